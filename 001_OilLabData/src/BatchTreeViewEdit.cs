@@ -1,0 +1,4 @@
+/// <summary>
+/// Summary description for BatchTreeViewEdit.
+/// </summary>
+public delegate void AddToBatchDelegate(int SampleKey);

@@ -1,0 +1,4 @@
+/// <summary>
+/// Summary description for JobComplete.
+/// </summary>
+public delegate void FinishedDelegate();

@@ -132,7 +132,7 @@ namespace C1.Win.C1Chart
 			g.Clear(BackColor);
 			using (Font bold = new Font(Font, FontStyle.Bold))
 				TextRenderer.DrawText(g, Header.Text, bold, new Rectangle(0, 4, Width, 20), ForeColor, TextFormatFlags.HorizontalCenter);
-			Rectangle plot = new Rectangle(60, 30, Width - 80, Height - 60);
+			Rectangle plot = new Rectangle(60, 30, Width - 105, Height - 60);
 			if (plot.Width < 10 || plot.Height < 10)
 				return;
 			// Data range over all series.

@@ -130,12 +130,14 @@ namespace C1.Win.C1FlexGrid
 	public class Column
 	{
 		internal ColumnCollection Owner;
-		public int Width { get; set; } = -1;
+		int width = -1;
+		/// <summary>The column's width; ColumnInfo's default width until one is set.</summary>
+		public int Width { get { return width < 0 ? Owner.DefaultSize : width; } set { width = value; } }
 		public bool Visible { get; set; } = true;
 		public string Name { get; set; }
 		public TextAlignEnum? TextAlign { get; set; }
 		public int Index { get { return Owner.IndexOf(this); } }
-		internal int ShownWidth { get { return !Visible ? 0 : Width < 0 ? Owner.DefaultSize : Width; } }
+		internal int ShownWidth { get { return Visible ? Width : 0; } }
 	}
 
 	internal class Cell

@@ -668,9 +668,11 @@ namespace C1.Win.C1FlexGrid
 				return;
 			editor = null;
 			string text = ed.Text;
+			bool focused = ed.ContainsFocus;
 			Controls.Remove(ed);
 			ed.Dispose();
-			Focus();
+			if (focused)
+				Focus();
 			if (!save)
 				return;
 			SetData(editRow, editCol, text);

@@ -434,6 +434,7 @@ public static void UpdateWearContChem(int SampleKey)
 	if (iSeverity == 0)
 	{
 		iParmID = detailReader.GetOrdinal("ParmID");
+		iItemValue = detailReader.GetOrdinal("ItemValue");
 		iSeverity = detailReader.GetOrdinal("Severity");
 	}
 
@@ -1319,6 +1320,7 @@ public static void LoadAEPdesc(int PointKey)
 			PointID = reader.GetString(1).Trim();
 			PointDesc = reader.GetString(2).Trim();
 		}
+		reader.Close();
 	}
 	catch (Exception e)
 	{

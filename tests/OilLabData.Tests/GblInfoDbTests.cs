@@ -229,7 +229,7 @@ namespace OilLabData.Tests
 					gblInfo.NodeDesc = "1,2026,3,5";
 					Assert.Equal(new ArrayList { other }, gblInfo.GetPointList());
 					gblInfo.NodeType = 10;
-					gblInfo.NodeDesc = "0,2026,3,600";
+					gblInfo.NodeDesc = "0,2026,3,6,600";
 					Assert.Equal(new ArrayList { other }, gblInfo.GetPointList());
 					gblInfo.NodeType = 5;
 					Assert.Empty(gblInfo.GetPointList());

@@ -1167,9 +1167,9 @@ public static ArrayList GetPointList()
 			cmd_Point.CommandText = strSQL;
 			try
 			{
-				// The batch number is the fourth field of NodeDesc here. Duplicate points are
+				// The batch number is the fifth field of NodeDesc here. Duplicate points are
 				// dropped using the OwnerKey order.
-				cmd_Point.Parameters.Add("@BatchNumber", OleDbType.Integer).Value = Convert.ToInt32(parsedList[3]);
+				cmd_Point.Parameters.Add("@BatchNumber", OleDbType.Integer).Value = Convert.ToInt32(parsedList[4]);
 				reader = cmd_Point.ExecuteReader();
 				while (reader.Read())
 				{

@@ -1320,7 +1320,6 @@ public static void LoadAEPdesc(int PointKey)
 			PointID = reader.GetString(1).Trim();
 			PointDesc = reader.GetString(2).Trim();
 		}
-		reader.Close();
 	}
 	catch (Exception e)
 	{

@@ -1922,7 +1922,7 @@ namespace OilLabData
                     ii = ROW_PARAMETER + gblInfo.gParmMap[trendParms[plotParm]];
                     hdr = BlankIfNull(fgTrend.GetData(ii, 0));
                     vectorBound[0] = 0;
-                    vectorBound[1] = Convert.ToSingle(tableHeight);
+                    vectorBound[1] = 0;
                     vectorBound[2] = width;
                     vectorBound[3] = height;
                     int n = 0;
@@ -2091,7 +2091,7 @@ namespace OilLabData
                 {
                     desc = BlankIfNull(fgTrend.GetData(i, 0));
                     orig[0] = 0;
-                    orig[1] = Convert.ToSingle(tableWear);
+                    orig[1] = 0;
                     orig[2] = sizeA4 + 1800f;
                     orig[3] = sizeMax + 600f;
 

@@ -79,8 +79,8 @@ namespace C1.Win.C1Preview
 		public C1PrintDocument Document { get { return document; } set { document = value; Invalidate(); } }
 		public void BeginInit() { }
 		public void EndInit() { }
-		float Scale { get { return (ClientSize.Width - 20f) / document.PageW; } }
-		float Step { get { return document.PageH * Scale + 10; } }
+		float Zoom { get { return (ClientSize.Width - 20f) / document.PageW; } }
+		float Step { get { return document.PageH * Zoom + 10; } }
 		internal int Current { get { return (int)(-AutoScrollPosition.Y / Step + 0.5f); } }
 
 		internal void Go(int page)
@@ -98,8 +98,8 @@ namespace C1.Win.C1Preview
 			{
 				e.Graphics.ResetTransform();
 				e.Graphics.TranslateTransform(10, 10 + p * Step + AutoScrollPosition.Y);
-				e.Graphics.FillRectangle(Brushes.White, 0, 0, document.PageW * Scale, document.PageH * Scale);
-				document.DrawPage(e.Graphics, p, Scale, Scale * 1440 / e.Graphics.DpiY);
+				e.Graphics.FillRectangle(Brushes.White, 0, 0, document.PageW * Zoom, document.PageH * Zoom);
+				document.DrawPage(e.Graphics, p, Zoom, Zoom * 1440 / e.Graphics.DpiY);
 			}
 		}
 	}

@@ -397,7 +397,8 @@ namespace C1.C1Preview
 			}
 		}
 
-		/// <summary>Prints the kept pages on the printer of the settings.</summary>
+		/// <summary>Prints the kept pages on the printer of the settings, in points (Mono's printer graphics draws
+		/// fonts 100/72 too large, hence the text scale).</summary>
 		public void Print(PrinterSettings settings)
 		{
 			int p = 0;
@@ -405,7 +406,8 @@ namespace C1.C1Preview
 			pd.PrinterSettings = settings;
 			pd.PrintPage += (o, e) =>
 			{
-				DrawPage(e.Graphics, p, 100f / 1440, 1);
+				e.Graphics.PageUnit = GraphicsUnit.Point;
+				DrawPage(e.Graphics, p, 1f / 20, 0.72f);
 				e.HasMorePages = ++p < Pages.Count;
 			};
 			pd.Print();

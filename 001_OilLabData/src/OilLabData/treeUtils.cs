@@ -940,7 +940,7 @@ namespace OilLabData
                     sSQL = "UPDATE Point SET Point.ID = ?, Point.Description = ?, Point.UnitID = ?, Point.RefId = ? WHERE (Point.RecKey = ?)";
                     cmd.CommandText = sSQL;
                     cmd.Parameters.Add( "@ID", OleDbType.Char, 10 ).Value = sID;
-                    cmd.Parameters.Add( "@Description", OleDbType.Char, 28 ).Value = sDesc;
+                    cmd.Parameters.Add( "@Description", OleDbType.Char, 32 ).Value = sDesc;
                     cmd.Parameters.Add( "@UnitID", OleDbType.Char, 26 ).Value = sUnitID;
                     cmd.Parameters.Add( "@RefId", OleDbType.Integer ).Value = RefKey;
                     // RecKey is bound last to match the WHERE placeholder at the end of the

@@ -191,8 +191,9 @@ namespace OilLabData.Tests
 				TreeNode equipment = area.Nodes[0];
 				Action<Form> point = f =>
 				{
-					refItems = new string[((ComboBox)f.Controls.Find("lbRefOil", true)[0]).Items.Count];
-					((ComboBox)f.Controls.Find("lbRefOil", true)[0]).Items.CopyTo(refItems, 0);
+					ComboBox refOil = (ComboBox)f.Controls.Find("lbRefOil", true)[0];
+					refItems = new string[refOil.Items.Count];
+					refOil.Items.CopyTo(refItems, 0);
 					Enter("tbID", "P1", "tbDesc", "Bearing", "tbUnitID", "A1.PUMP1.P1", "lbRefOil", "Oil B")(f);
 				};
 				// Cancel adds nothing.

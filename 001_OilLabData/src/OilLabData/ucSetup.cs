@@ -291,7 +291,7 @@ namespace OilLabData
         /// </summary>
         private void CheckComPorts()
         {
-            for (int i = 1; i < (gblInfo.CFG_MAXPCPORT - 1); i++)
+            for (int i = 1; i < gblInfo.CFG_MAXPCPORT; i++)
             {
                 CommTest.PortName = "COM" + i.ToString();
                 gValidPort[i] = true;

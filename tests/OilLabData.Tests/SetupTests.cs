@@ -153,6 +153,74 @@ namespace OilLabData.Tests
 			}
 		}
 
+		[Fact]
+		public void RefOilsUsersAndDatabasesAreAdministeredThroughTheirDialogs()
+		{
+			using (TestDb db = new TestDb())
+			using (Form form = new Form())
+			{
+				db.Exec("INSERT INTO RefOil (Description) VALUES (?)", "Mobil DTE 25");
+				db.Exec("INSERT INTO DataBases (Description) VALUES (?)", "North");
+				try
+				{
+					gblInfo.cbHasDBLevel = true;
+					gblInfo.cbBcodeReader = false;
+					ucSetup setup = Host(form);
+					TabControl tabs = Find<TabControl>(setup, "tabControl");
+					tabs.SelectedIndex = 7;
+					ListView refs = Find<ListView>(setup, "lvRefs");
+					Action<Form> ok = f => DialogAnswer.Click(f, "OK");
+					Func<string, Action<Form>> type = text => f => { DialogAnswer.Fill(f, "tbField", text); DialogAnswer.Click(f, "OK"); };
+
+					// Add (a duplicate is refused, a blank name ignored), rename by key, delete after confirming.
+					using (DialogAnswer d = new DialogAnswer(type("Shell Tellus 46")))
+						Find<Button>(setup, "cmdAddRef").PerformClick();
+					using (DialogAnswer d = new DialogAnswer(type(" mobil dte 25 "), ok))
+					{
+						Find<Button>(setup, "cmdAddRef").PerformClick();
+						Assert.Equal("|Failed to Add: mobil dte 25\r\nDuplicate Name.", d.Shown[1]);
+					}
+					using (new DialogAnswer(type("  ")))
+						Find<Button>(setup, "cmdAddRef").PerformClick();
+					Assert.Equal(new[] { "Mobil DTE 25", "Shell Tellus 46" }, Texts(refs));
+					refs.Items[0].Selected = true;
+					using (DialogAnswer d = new DialogAnswer(f => { Assert.Equal("Mobil DTE 25", DialogAnswer.Text(f, "tbField")); type("Mobil DTE 24")(f); }))
+						Find<Button>(setup, "cmdUpdate").PerformClick();
+					Assert.Equal(1, (int)db.Exec("SELECT COUNT(*) FROM RefOil WHERE RecKey = 1 AND Description = 'Mobil DTE 24'"));
+					refs.Items[1].Selected = true;
+					using (new DialogAnswer(ok))
+						Find<Button>(setup, "cmdDeleteRef").PerformClick();
+					Assert.Equal(new[] { "Mobil DTE 24" }, Texts(refs));
+
+					// Users and databases: add both, map the database to the user, unmap it, delete the user.
+					tabs.SelectedIndex = 8;
+					using (new DialogAnswer(type("alice")))
+						Find<Button>(setup, "cmdAddUser").PerformClick();
+					using (new DialogAnswer(type("South")))
+						Find<Button>(setup, "cmdAddDatabase").PerformClick();
+					ListView users = Find<ListView>(setup, "lvUsers"), dbs = Find<ListView>(setup, "lvDatabases"), userDbs = Find<ListView>(setup, "lvUserDBs");
+					Assert.Equal(new[] { "North", "South" }, Texts(dbs));
+					users.Items[0].Selected = true;
+					dbs.Items[1].Selected = true;
+					Find<Button>(setup, "cmdAddToUser").PerformClick();
+					dbs.Items[0].Selected = true;
+					Find<Button>(setup, "cmdAddToUser").PerformClick();
+					Assert.Equal(new[] { "South", "North" }, Texts(userDbs));
+					userDbs.Items[0].Selected = true;
+					Find<Button>(setup, "cmdRemoveFromUser").PerformClick();
+					Assert.Equal(new[] { "North" }, Texts(userDbs));
+					using (new DialogAnswer(ok))
+						Find<Button>(setup, "cmdDeleteUser").PerformClick();
+					Assert.Empty(Texts(users));
+					Assert.Equal(0, (int)db.Exec("SELECT COUNT(*) FROM UserDBMap"));
+				}
+				finally
+				{
+					gblInfo.cbHasDBLevel = false;
+				}
+			}
+		}
+
 		static string[] Texts(ListView list)
 		{
 			string[] texts = new string[list.Items.Count];

@@ -22,6 +22,7 @@ namespace OilLabData
 			lblDesc.AutoSize = true;
 			lblDesc.Location = new Point(8, 12);
 			tbField = new TextBox();
+			tbField.Name = "tbField";
 			tbField.Location = new Point(8, 32);
 			tbField.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			btnOK = new Button();

@@ -207,6 +207,8 @@ namespace OilLabData
             // imageList2
             // 
             this.imageList2.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList2.ImageStream")));
+            // The image strip is missing art and not in the .resx: 29 blank images stand in for it.
+            for (int i = 0; i < 29; i++) this.imageList2.Images.Add(new System.Drawing.Bitmap(16, 16));
             this.imageList2.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList2.Images.SetKeyName(0, "OPENFLD.BMP");
             this.imageList2.Images.SetKeyName(1, "");
@@ -657,7 +659,7 @@ namespace OilLabData
 
 					if (gSelectedNodeTag != null)
 					{
-						if (gSelectedNodeTag.NodeType == TreeNodeType.POINT)
+						if (gSelectedNodeTag.NodeType == TreeNodeType.SAMPLE || gSelectedNodeTag.NodeType == TreeNodeType.POINT)
 							cmdAdd.Enabled=true;
 						else
 							cmdAdd.Enabled=false;
@@ -1649,7 +1651,7 @@ namespace OilLabData
 			}
 
 			//First strip off the leading nulls and trailing LF
-		    Str.TrimEnd('\n');
+		    Str = Str.TrimEnd('\n');
 
 			//Then split the words up.
 			string[] words = Str.Split(',');

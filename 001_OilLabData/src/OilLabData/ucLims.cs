@@ -1663,7 +1663,7 @@ namespace OilLabData
 
 				// Each comma-separated word must be "key:value"; a word with no colon has no
 				// wds[1] and throws, which includes a trailing empty word.
-				string[] wds = words[i].Split(':');
+				string[] wds = words[i].Split(new char[] { ':' }, 2);
 				// The colon is appended back so the switch keys read as "V:", "A:" and so on.
 				key = wds[0] + ":";                 //Pack back in the : for th eswitch statement
 				string svalue = wds[1];

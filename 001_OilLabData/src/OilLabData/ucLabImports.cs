@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using System.Globalization;
 
-using OilLabData.Util;
+using Util;
 
 namespace OilLabData
 {

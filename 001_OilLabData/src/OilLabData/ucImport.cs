@@ -2571,7 +2571,7 @@ namespace OilLabData
 
 		private string ExpTime (DateTime dt)
 		{
-			return dt.Hour.ToString() +":"+ dt.Minute.ToString() +":"+ dt.Millisecond.ToString();
+			return dt.Hour.ToString() +":"+ dt.Minute.ToString() +":"+ dt.Second.ToString();
 		}
 
 		private ArrayList GetSampleList()
@@ -2948,7 +2948,7 @@ namespace OilLabData
 			// Index 1 of cbImportInto is "Current Database". Index 0 scans every database.
 			if (ImportInto == 1)
 			{
-				DBList.Add(gblInfo.DBName);
+				DBList.Add(gblInfo.cbSQLServer ? gblInfo.DBName : gblInfo.DBName + ".mdb");
 				return (DBList);
 			}
 

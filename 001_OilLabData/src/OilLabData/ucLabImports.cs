@@ -246,7 +246,8 @@ namespace OilLabData
 			int _GenericOrd = dr.GetOrdinal("Generic");
 			
 			ParmHashTableList.Clear();
-			NumParmHashCodes = 0;
+			ParmHashTableList.Add(new clsParmHashTable());	// index 0: a bin or Next of 0 means "none"
+			NumParmHashCodes = 1;
 			while(dr.Read())
 			{
 				clsParmHashTable h = new clsParmHashTable();
@@ -260,9 +261,8 @@ namespace OilLabData
                 hashval = HashValue(tstr);
                 if (ParmHashBin[hashval] == 0) 
 				{
-					// A bin value of 0 means "empty", so the row stored at list index 0 can never
-					// be reached through its bin: a later key hashing to the same bin sees 0 and
-					// overwrites it. Next = 0 likewise ends a chain.
+					// A bin value of 0 means "empty" and Next = 0 ends a chain; list index 0 is
+					// the placeholder, so every row can be reached.
 					ParmHashBin[hashval] = NumParmHashCodes;
 					h.Next = 0;
 				}

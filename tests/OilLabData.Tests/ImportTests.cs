@@ -138,5 +138,128 @@ namespace OilLabData.Tests
 				Assert.Equal(new[] { 1 }, Only(pt[0]).ParmID.Take(Only(pt[0]).NumParms));
 			}
 		}
+
+		[Fact]
+		public void LabIdFileSetsValuesOfTheBatchSampleWithThatLabNumber()
+		{
+			using (TestDb db = new TestDb())
+			using (ImportTab tab = new ImportTab())
+			{
+				int pump = Points(db)[0];
+				int key = db.Sample(pump, "S1", new DateTime(2026, 3, 1));
+				db.Detail(key, 1, 3f, 2);
+				db.Batch(1, new DateTime(2026, 3, 1), 300, 301, key);
+				File.WriteAllText("lims.dat", Head + "CSINRID: 1\nUNITID: 301\nFE: 9.5\nCU: 2,B\nUNITID: 399\nFE: 1\n");
+				List<string> log = tab.Import_("lims.dat");
+				Assert.Contains("Lab ID not found!!! [399]", log);
+				Assert.Contains("1 of 2 samples successfully imported", log);
+				// Values only: the stored severity stays.
+				clsSample s = Only(pump);
+				Assert.Equal(new[] { 1, 2 }, s.ParmID.Take(s.NumParms));
+				Assert.Equal(new[] { 9.5f, 2f }, s.ItemValue.Take(2));
+				Assert.Equal(new byte[] { 2, 0 }, s.Severity.Take(2));
+			}
+		}
+
+		static void Export(ImportTab tab, string radio, string file, string dbName = "")
+		{
+			tab.Find<TabControl>("tabControl").SelectedIndex = 1;
+			tab.Find<RadioButton>(radio).Checked = true;
+			tab.Find<TextBox>("tbSaveAs").Text = file;
+			tab.Find<TextBox>("tbAEPDBName").Text = dbName;
+			tab.Find<Button>("cmdStartExp").PerformClick();
+			tab.Find<TabControl>("tabControl").SelectedIndex = 0;
+		}
+
+		[Fact]
+		public void GenericExportOfAPointImportsBackByDottedUnitIdToTheSameValues()
+		{
+			using (TestDb db = new TestDb())
+			using (ImportTab tab = new ImportTab())
+			{
+				int pump = Points(db)[0];
+				int key = db.Sample(pump, "S7", new DateTime(2026, 2, 3, 14, 5, 9), 55);
+				db.Exec("UPDATE Sample SET WearSev = 10, ContamSev = 30, ChemSev = 55, UnitUsage = 250, OilUsage = 100, OilAdded = 2, Comments = 'ok' WHERE RecKey = ?", key);
+				db.Detail(key, 1, 7.5f, 2);
+				db.Detail(key, 20, 11f, 0);
+				db.Detail(key, 40, 68.25f, 4);
+				clsSample a = Only(pump);
+				gblInfo.LoadAPS();
+				gblInfo.NodeType = (int)TreeNodeType.POINT;
+				gblInfo.PointKey = pump;
+				Export(tab, "rbExport1", "exp.txt", "Copy");
+				Assert.Contains("Export Complete, 1 samples", tab.Log("fgLog_1"));
+
+				// The dotted unit ID Copy.A1.PUMP01.P1 places the sample into Copy.mdb, adding area, equipment and point.
+				File.Copy("OilLabData.tpl", "Copy.mdb");
+				List<string> log = tab.Import_("exp.txt");
+				Assert.Contains("Adding Point: P1 - Bearing", log);
+				Assert.Contains("1 of 1 samples successfully imported", log);
+				gblInfo.gDB.Close();
+				gblInfo.gDB.ConnectionString = gblInfo.GetDBConnectionString(db.Dir + "\\Copy.mdb");
+				gblInfo.gDB.Open();
+				clsSample b = Only(Convert.ToInt32(db.Exec("SELECT RecKey FROM Point WHERE ID = 'P1'")));
+				Assert.Equal(new object[] { a.SampleID, a.SampleDate, a.Alarm, a.WearSev, a.ContamSev, a.ChemSev, a.UnitUsage, a.OilUsage, a.OilAdded, a.Comments },
+					new object[] { b.SampleID, b.SampleDate, b.Alarm, b.WearSev, b.ContamSev, b.ChemSev, b.UnitUsage, b.OilUsage, b.OilAdded, b.Comments });
+				Assert.Equal(a.ParmID.Take(a.NumParms), b.ParmID.Take(b.NumParms));
+				Assert.Equal(a.ItemValue.Take(3), b.ItemValue.Take(3));
+				Assert.Equal(a.Severity.Take(3), b.Severity.Take(3));
+			}
+		}
+
+		[Fact]
+		public void CommaExportWritesTheSamplesOfEachKindOfNode()
+		{
+			using (TestDb db = new TestDb())
+			using (ImportTab tab = new ImportTab())
+			{
+				int[] pt = Points(db);
+				int s1 = db.Sample(pt[0], "S1", new DateTime(2026, 3, 15), 30);
+				db.Detail(s1, 1, 12.5f, 3);
+				int s2 = db.Sample(pt[0], "S2", new DateTime(2026, 4, 1));
+				db.Detail(s2, 20, 4f);
+				db.Sample(pt[1], "S3", new DateTime(2026, 4, 2));
+				db.Batch(0, new DateTime(2026, 3, 15), 100, 100, 0);
+				db.Batch(0, new DateTime(2026, 3, 15), 100, 101, s1);
+				db.Batch(0, new DateTime(2026, 3, 15), 100, 102, s2);
+				gblInfo.LoadAPS();
+				gblInfo.AreaKey = Convert.ToInt32(db.Exec("SELECT RecKey FROM Area"));
+				gblInfo.EquipmentKey = Convert.ToInt32(db.Exec("SELECT RecKey FROM Equipment"));
+				gblInfo.PointKey = pt[0];
+				gblInfo.SampleKey = s1;
+				var nodes = new[] {
+					Tuple.Create(Node.DATABASE, "", 3), Tuple.Create(Node.ALL, "", 3), Tuple.Create(Node.AREA, "", 3),
+					Tuple.Create(Node.COMPONENT, "", 3), Tuple.Create(Node.MONITORPOINT, "", 2), Tuple.Create(Node.MPSAMPLE, "", 1),
+					Tuple.Create(Node.BATCH_BATCHTYPE, "0,2026", 2), Tuple.Create(Node.BATCH_BATCHTYPEYEAR, "0,2026,3", 2),
+					Tuple.Create(Node.BATCH_BATCHTYPEDATE, "0,2026,3,14", 0), Tuple.Create(Node.BATCH_BATCHTYPEDATENUM, "0,2026,3,15,100", 2) };
+				foreach (var n in nodes)
+				{
+					gblInfo.NodeType = (int)n.Item1;
+					gblInfo.NodeDesc = n.Item2;
+					File.Delete("exp.csv");
+					Export(tab, "rbExport2", "exp.csv");
+					if (n.Item3 == 0)
+						Assert.Equal("No data!", tab.Log("fgLog_1").Single());
+					else
+						Assert.Equal(n.Item3, File.ReadAllLines("exp.csv").Length - 1);
+				}
+
+				// With a database level, a database node holds the samples under its areas.
+				db.Exec("INSERT INTO Databases (Description) VALUES ('Plant')");
+				gblInfo.DbKey = Convert.ToInt32(db.Exec("SELECT RecKey FROM Databases"));
+				db.Exec("UPDATE Area SET OwnerKey = ?", gblInfo.DbKey);
+				gblInfo.NodeType = (int)Node.DATABASE;
+				gblInfo.cbHasDBLevel = true;
+				try { Export(tab, "rbExport2", "exp.csv"); } finally { gblInfo.cbHasDBLevel = false; }
+				Assert.Equal(3, File.ReadAllLines("exp.csv").Length - 1);
+
+				gblInfo.NodeType = (int)Node.MPSAMPLE;
+				Export(tab, "rbExport2", "exp.csv");
+				Assert.Equal(new[] {
+					"UNITID,AREAID,AREADESC,EQUIPID,EQUIPDESC,POINTID,POINTDESC,SAMPLEID,TAKEDATE,UNITOVER,OILOVER,WEARSTAT,CONTSTAT,CHEMSTAT,OVERSTAT,UNITUSAGE,OILUSAGE,OILADDED,COMMENTS,FE,SI",
+					"\"U-PUMP\",\"A1\",\"North\",\"PUMP01\",\"Feed pump\",\"P1\",\"Bearing\",\"S1\",\"" + new DateTime(2026, 3, 15).ToShortDateString() + "\",,30,,,,30,,,,\"\",12.5," },
+					File.ReadAllLines("exp.csv"));
+			}
+		}
 	}
 }

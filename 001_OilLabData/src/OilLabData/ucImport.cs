@@ -2594,7 +2594,7 @@ namespace OilLabData
 				case (int) Node.DATABASE:
 					if (gblInfo.cbHasDBLevel) 
 					{
-						SQLStmt = "SELECT Point.RecKey FROM Databases LEFT JOIN ((Area LEFT JOIN Equipment ON Area.RecKey = Equipment.OwnerKey) LEFT JOIN Point ON Equipment.RecKey = Point.OwnerKey) ON Databases.RecKey = Area.OwnerKey WHERE (Databases.RecKey=" + gblInfo.DbKey.ToString() + ");";
+						SQLStmt = "SELECT Sample.RecKey FROM Databases INNER JOIN (((Area INNER JOIN Equipment ON Area.RecKey = Equipment.OwnerKey) INNER JOIN Point ON Equipment.RecKey = Point.OwnerKey) INNER JOIN Sample ON Point.RecKey = Sample.OwnerKey) ON Databases.RecKey = Area.OwnerKey WHERE (Databases.RecKey=" + gblInfo.DbKey.ToString() + ");";
 					}
 					else
 					{

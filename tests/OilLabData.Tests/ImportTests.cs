@@ -118,7 +118,7 @@ namespace OilLabData.Tests
 		}
 
 		[Fact]
-		public void BadRevisionStopsAndUnknownKeywordIsSkipped()
+		public void LogReportsBadRevisionUnknownKeywordAndUnitIds()
 		{
 			using (TestDb db = new TestDb())
 			using (ImportTab tab = new ImportTab())
@@ -130,10 +130,15 @@ namespace OilLabData.Tests
 				Assert.Equal(new[] { "FILEREV Keyword Not Found" }, tab.Import_("norev.dat"));
 				Assert.Equal(0, Convert.ToInt32(db.Exec("SELECT COUNT(*) FROM Sample")));
 
+				int dup = db.Point(Convert.ToInt32(db.Exec("SELECT RecKey FROM Equipment")), "P3", "Spare");
+				db.Exec("UPDATE Point SET UnitID = ? WHERE RecKey = ?", "U-PUMP", dup);
 				File.WriteAllText("odd.dat", Head + Pump.Replace("CU: 4", "XYZ: 4") + "UNITID: U-NONE\nSAMPLEID: S9\nTAKEDATE: 1/2/2026\n");
 				List<string> log = tab.Import_("odd.dat");
 				Assert.Contains("Warning: Invalid keyword at line: 17 XYZ: 4", log);
 				Assert.Contains("Warning - UnitId [U-NONE] NOT Found", log);
+				// The first point holding a unit ID keeps it.
+				Assert.Equal(new[] { "Warning - UnitId [U-PUMP] Duplicate, cannot import data for:", "   Test.mdb - A1 - PUMP01 - P3",
+					"   Because the UnitID has already been used for:", "   Test.mdb - A1 - PUMP01 - P1" }, log.Skip(4).Take(4));
 				Assert.Contains("1 of 2 samples successfully imported", log);
 				Assert.Equal(new[] { 1 }, Only(pt[0]).ParmID.Take(Only(pt[0]).NumParms));
 			}
@@ -172,33 +177,40 @@ namespace OilLabData.Tests
 		}
 
 		[Fact]
-		public void GenericExportOfAPointImportsBackByDottedUnitIdToTheSameValues()
+		public void GenericExportImportsBackByDottedUnitIdToTheSameValues()
 		{
 			using (TestDb db = new TestDb())
 			using (ImportTab tab = new ImportTab())
 			{
-				int pump = Points(db)[0];
-				int key = db.Sample(pump, "S7", new DateTime(2026, 2, 3, 14, 5, 9), 55);
+				int[] pt = Points(db);
+				int fan = pt[1];
+				db.Sample(pt[0], "S8", new DateTime(2025, 6, 1));
+				int key = db.Sample(fan, "S7", new DateTime(2026, 2, 3, 14, 5, 9), 55);
 				db.Exec("UPDATE Sample SET WearSev = 10, ContamSev = 30, ChemSev = 55, UnitUsage = 250, OilUsage = 100, OilAdded = 2, Comments = 'ok' WHERE RecKey = ?", key);
 				db.Detail(key, 1, 7.5f, 2);
 				db.Detail(key, 20, 11f, 0);
 				db.Detail(key, 40, 68.25f, 4);
-				clsSample a = Only(pump);
+				clsSample a = Only(fan);
 				gblInfo.LoadAPS();
-				gblInfo.NodeType = (int)TreeNodeType.POINT;
-				gblInfo.PointKey = pump;
+				// The equipment's samples within the date filter.
+				gblInfo.NodeType = (int)TreeNodeType.EQUIPMENT;
+				gblInfo.EquipmentKey = Convert.ToInt32(db.Exec("SELECT RecKey FROM Equipment"));
+				tab.Find<CheckBox>("rbExport3").Checked = true;
+				tab.Find<TextBox>("tbStart").Text = "2026-01-01";
+				tab.Find<TextBox>("tbEnd").Text = "2026-12-31";
 				Export(tab, "rbExport1", "exp.txt", "Copy");
 				Assert.Contains("Export Complete, 1 samples", tab.Log("fgLog_1"));
 
-				// The dotted unit ID Copy.A1.PUMP01.P1 places the sample into Copy.mdb, adding area, equipment and point.
+				// The dotted unit ID Copy.A1.PUMP01.P2 places the sample into Copy.mdb, adding area, equipment and point.
 				File.Copy("OilLabData.tpl", "Copy.mdb");
 				List<string> log = tab.Import_("exp.txt");
-				Assert.Contains("Adding Point: P1 - Bearing", log);
+				Assert.Contains("Adding Point: P2 - Fan", log);
 				Assert.Contains("1 of 1 samples successfully imported", log);
+				Assert.DoesNotContain(log, l => l.StartsWith("Invalid Date"));
 				gblInfo.gDB.Close();
 				gblInfo.gDB.ConnectionString = gblInfo.GetDBConnectionString(db.Dir + "\\Copy.mdb");
 				gblInfo.gDB.Open();
-				clsSample b = Only(Convert.ToInt32(db.Exec("SELECT RecKey FROM Point WHERE ID = 'P1'")));
+				clsSample b = Only(Convert.ToInt32(db.Exec("SELECT RecKey FROM Point WHERE ID = 'P2'")));
 				Assert.Equal(new object[] { a.SampleID, a.SampleDate, a.Alarm, a.WearSev, a.ContamSev, a.ChemSev, a.UnitUsage, a.OilUsage, a.OilAdded, a.Comments },
 					new object[] { b.SampleID, b.SampleDate, b.Alarm, b.WearSev, b.ContamSev, b.ChemSev, b.UnitUsage, b.OilUsage, b.OilAdded, b.Comments });
 				Assert.Equal(a.ParmID.Take(a.NumParms), b.ParmID.Take(b.NumParms));

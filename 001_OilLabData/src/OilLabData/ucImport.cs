@@ -2190,7 +2190,12 @@ namespace OilLabData
 			{
 				skipIt = false;
 
-				if (rbExport0.Checked)
+				if (rbExport3.Checked && DateTime.Compare(Ipt.SampleDate, minDateTime) < 0 | DateTime.Compare(Ipt.SampleDate, maxDateTime) > 0)
+				{
+					skipIt = true;
+				}
+
+				if (rbExport0.Checked && !skipIt)
 				{
 					if (Ipt.UnitID == "")
 					{
@@ -2203,16 +2208,11 @@ namespace OilLabData
 					}
 				}
 
-				if (rbExport1.Checked)
+				if (rbExport1.Checked && !skipIt)
 				{
 					sw.WriteLine(GTag((int) clsAPS.APS.UNITID) + ":" + tbAEPDBName.Text+"."+Ipt.AreaID+"."+Ipt.EquipmentID+"."+Ipt.PointID);
 				}
 			
-				if (rbExport3.Checked && DateTime.Compare(Ipt.SampleDate, minDateTime) < 0 | DateTime.Compare(Ipt.SampleDate, maxDateTime) > 0)
-				{
-					skipIt = true;
-				}
-
 				if (!skipIt)
 				{
 					DisplayMessage("Exporting: "+Ipt.SampleID+", "+Ipt.SampleDate.ToShortDateString());
@@ -2918,10 +2918,10 @@ namespace OilLabData
 							if (DupExists) 
 							{
 								DisplayMessage(Utilities.ReplaceTokens("Warning - UnitId [$] Duplicate, cannot import data for:", UnitIDDesc), true);
-								DisplayMessage(Utilities.ReplaceTokens("   $ - $ - $", DBName+Pipe+AreaID+Pipe+EquipmentID+Pipe+PointID), true);
+								DisplayMessage(Utilities.ReplaceTokens("   $ - $ - $ - $", DBName+Pipe+AreaID+Pipe+EquipmentID+Pipe+PointID), true);
 								DisplayMessage("   Because the UnitID has already been used for:", true);
 								MyNodePtr = (clsMyHash) MyHashTable[MarchingKey];
-								DisplayMessage(Utilities.ReplaceTokens("   $ - $ - $", MyNodePtr.DatabaseName+Pipe+MyNodePtr.AreaID+Pipe+MyNodePtr.EquipmentID+Pipe+MyNodePtr.PointID), true);
+								DisplayMessage(Utilities.ReplaceTokens("   $ - $ - $ - $", MyNodePtr.DatabaseName+Pipe+MyNodePtr.AreaID+Pipe+MyNodePtr.EquipmentID+Pipe+MyNodePtr.PointID), true);
 							}
 							else
 							{

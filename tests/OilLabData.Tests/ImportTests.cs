@@ -166,6 +166,23 @@ namespace OilLabData.Tests
 			}
 		}
 
+		[Fact]
+		public void DottedUnitIdWithADatabaseLevelPlacesSamplesUnderThatDatabaseRow()
+		{
+			using (TestDb db = new TestDb())
+			using (ImportTab tab = new ImportTab())
+			{
+				File.WriteAllText("a.dat", Head + "CSINRID: 11\nUNITID: Plant.A1.EQ.P1\nSAMPLEID: 1\nTAKEDATE: 1/2/2026\nFE: 3\n");
+				gblInfo.cbHasDBLevel = true;
+				try { Assert.Contains("Adding Database: Plant", tab.Import_("a.dat")); }
+				finally { gblInfo.cbHasDBLevel = false; }
+				int plant = Convert.ToInt32(db.Exec("SELECT RecKey FROM Databases WHERE Description = 'Plant'"));
+				Assert.Equal(plant, Convert.ToInt32(db.Exec("SELECT OwnerKey FROM Area WHERE ID = 'A1'")));
+				Assert.Equal(plant, Convert.ToInt32(db.Exec("SELECT MIN(OwnerKey) FROM BatchInfo")));
+				Assert.Equal(3f, Only(Convert.ToInt32(db.Exec("SELECT RecKey FROM Point"))).ItemValue[0]);
+			}
+		}
+
 		static void Export(ImportTab tab, string radio, string file, string dbName = "")
 		{
 			tab.Find<TabControl>("tabControl").SelectedIndex = 1;

@@ -879,7 +879,7 @@ namespace OilLabData
 				{
 					DisplayMessage(Utilities.ReplaceTokens("Invalid AEP format!!! [$]", Unit), true);
 				}
-				else if (!gblInfo.cbSQLServer)
+				else if (!gblInfo.cbSQLServer && !gblInfo.cbHasDBLevel)
 				{
 					cSample.DatabaseName = gblInfo.gDataDirectory + "\\" + cSample.DatabaseName + ".mdb";
 					if (System.IO.File.Exists(cSample.DatabaseName))

@@ -879,7 +879,7 @@ namespace OilLabData
 				{
 					DisplayMessage(Utilities.ReplaceTokens("Invalid AEP format!!! [$]", Unit), true);
 				}
-				else if (!gblInfo.cbSQLServer)
+				else if (!gblInfo.cbSQLServer && !gblInfo.cbHasDBLevel)
 				{
 					cSample.DatabaseName = gblInfo.gDataDirectory + "\\" + cSample.DatabaseName + ".mdb";
 					if (System.IO.File.Exists(cSample.DatabaseName))
@@ -2190,7 +2190,12 @@ namespace OilLabData
 			{
 				skipIt = false;
 
-				if (rbExport0.Checked)
+				if (rbExport3.Checked && DateTime.Compare(Ipt.SampleDate, minDateTime) < 0 | DateTime.Compare(Ipt.SampleDate, maxDateTime) > 0)
+				{
+					skipIt = true;
+				}
+
+				if (rbExport0.Checked && !skipIt)
 				{
 					if (Ipt.UnitID == "")
 					{
@@ -2203,16 +2208,11 @@ namespace OilLabData
 					}
 				}
 
-				if (rbExport1.Checked)
+				if (rbExport1.Checked && !skipIt)
 				{
 					sw.WriteLine(GTag((int) clsAPS.APS.UNITID) + ":" + tbAEPDBName.Text+"."+Ipt.AreaID+"."+Ipt.EquipmentID+"."+Ipt.PointID);
 				}
 			
-				if (rbExport3.Checked && DateTime.Compare(Ipt.SampleDate, minDateTime) < 0 | DateTime.Compare(Ipt.SampleDate, maxDateTime) > 0)
-				{
-					skipIt = true;
-				}
-
 				if (!skipIt)
 				{
 					DisplayMessage("Exporting: "+Ipt.SampleID+", "+Ipt.SampleDate.ToShortDateString());
@@ -2571,7 +2571,7 @@ namespace OilLabData
 
 		private string ExpTime (DateTime dt)
 		{
-			return dt.Hour.ToString() +":"+ dt.Minute.ToString() +":"+ dt.Millisecond.ToString();
+			return dt.Hour.ToString() +":"+ dt.Minute.ToString() +":"+ dt.Second.ToString();
 		}
 
 		private ArrayList GetSampleList()
@@ -2594,7 +2594,7 @@ namespace OilLabData
 				case (int) Node.DATABASE:
 					if (gblInfo.cbHasDBLevel) 
 					{
-						SQLStmt = "SELECT Point.RecKey FROM Databases LEFT JOIN ((Area LEFT JOIN Equipment ON Area.RecKey = Equipment.OwnerKey) LEFT JOIN Point ON Equipment.RecKey = Point.OwnerKey) ON Databases.RecKey = Area.OwnerKey WHERE (Databases.RecKey=" + gblInfo.DbKey.ToString() + ");";
+						SQLStmt = "SELECT Sample.RecKey FROM Databases INNER JOIN (((Area INNER JOIN Equipment ON Area.RecKey = Equipment.OwnerKey) INNER JOIN Point ON Equipment.RecKey = Point.OwnerKey) INNER JOIN Sample ON Point.RecKey = Sample.OwnerKey) ON Databases.RecKey = Area.OwnerKey WHERE (Databases.RecKey=" + gblInfo.DbKey.ToString() + ");";
 					}
 					else
 					{
@@ -2918,10 +2918,10 @@ namespace OilLabData
 							if (DupExists) 
 							{
 								DisplayMessage(Utilities.ReplaceTokens("Warning - UnitId [$] Duplicate, cannot import data for:", UnitIDDesc), true);
-								DisplayMessage(Utilities.ReplaceTokens("   $ - $ - $", DBName+Pipe+AreaID+Pipe+EquipmentID+Pipe+PointID), true);
+								DisplayMessage(Utilities.ReplaceTokens("   $ - $ - $ - $", DBName+Pipe+AreaID+Pipe+EquipmentID+Pipe+PointID), true);
 								DisplayMessage("   Because the UnitID has already been used for:", true);
 								MyNodePtr = (clsMyHash) MyHashTable[MarchingKey];
-								DisplayMessage(Utilities.ReplaceTokens("   $ - $ - $", MyNodePtr.DatabaseName+Pipe+MyNodePtr.AreaID+Pipe+MyNodePtr.EquipmentID+Pipe+MyNodePtr.PointID), true);
+								DisplayMessage(Utilities.ReplaceTokens("   $ - $ - $ - $", MyNodePtr.DatabaseName+Pipe+MyNodePtr.AreaID+Pipe+MyNodePtr.EquipmentID+Pipe+MyNodePtr.PointID), true);
 							}
 							else
 							{
@@ -2948,7 +2948,7 @@ namespace OilLabData
 			// Index 1 of cbImportInto is "Current Database". Index 0 scans every database.
 			if (ImportInto == 1)
 			{
-				DBList.Add(gblInfo.DBName);
+				DBList.Add(gblInfo.cbSQLServer ? gblInfo.DBName : gblInfo.DBName + ".mdb");
 				return (DBList);
 			}
 

@@ -164,7 +164,7 @@ namespace OilLabData
 			for (int i = 0; i < gblInfo.CFG_MAXPCPORT; i++)
 			{
 				gblInfo.Port[i] = Convert.ToInt32(ini.GetPrivateProfileString(SETUP, "Port" + i, "0"));
-				gblInfo.PortSettings[i] = ini.GetPrivateProfileString(SETUP, "PortSettings" + i, "9600,n,8,1");
+				gblInfo.PortSettings[i] = ini.GetPrivateProfileString(SETUP, "PortSettings" + i, "");
 			}
 		}
 

@@ -172,14 +172,17 @@ namespace OilLabData.Tests
 			using (TestDb db = new TestDb())
 			using (ImportTab tab = new ImportTab())
 			{
-				File.WriteAllText("a.dat", Head + "CSINRID: 11\nUNITID: Plant.A1.EQ.P1\nSAMPLEID: 1\nTAKEDATE: 1/2/2026\nFE: 3\n");
+				File.WriteAllText("a.dat", Head + "CSINRID: 11\nUNITID: Plant.A1.EQ.P1\nLUID: U-1\nSAMPLEID: 1\nTAKEDATE: 1/2/2026\nFE: 3\n" +
+					"UNITID: Plant.A1.EQ.P2\nSAMPLEID: 2\nTAKEDATE: 1/2/2026\n");
 				gblInfo.cbHasDBLevel = true;
 				try { Assert.Contains("Adding Database: Plant", tab.Import_("a.dat")); }
 				finally { gblInfo.cbHasDBLevel = false; }
 				int plant = Convert.ToInt32(db.Exec("SELECT RecKey FROM Databases WHERE Description = 'Plant'"));
 				Assert.Equal(plant, Convert.ToInt32(db.Exec("SELECT OwnerKey FROM Area WHERE ID = 'A1'")));
 				Assert.Equal(plant, Convert.ToInt32(db.Exec("SELECT MIN(OwnerKey) FROM BatchInfo")));
-				Assert.Equal(3f, Only(Convert.ToInt32(db.Exec("SELECT RecKey FROM Point"))).ItemValue[0]);
+				Assert.Equal(3f, Only(Convert.ToInt32(db.Exec("SELECT RecKey FROM Point WHERE UnitID = 'U-1'"))).ItemValue[0]);
+				// A new point takes the unit ID (LUID) of its own sample only.
+				Assert.Equal("", db.Exec("SELECT UnitID FROM Point WHERE ID = 'P2'"));
 			}
 		}
 

@@ -835,6 +835,7 @@ namespace OilLabData
 			Sample.EquipDesc = "";
 			Sample.MPDesc = "";
 			Sample.CompID = "";
+			Sample.LUID = "";
 
 			Sample.SampleID = "";
 			Sample.Comments = "";

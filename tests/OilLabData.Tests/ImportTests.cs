@@ -132,9 +132,10 @@ namespace OilLabData.Tests
 
 				int dup = db.Point(Convert.ToInt32(db.Exec("SELECT RecKey FROM Equipment")), "P3", "Spare");
 				db.Exec("UPDATE Point SET UnitID = ? WHERE RecKey = ?", "U-PUMP", dup);
-				File.WriteAllText("odd.dat", Head + Pump.Replace("CU: 4", "XYZ: 4") + "UNITID: U-NONE\nSAMPLEID: S9\nTAKEDATE: 1/2/2026\n");
+				File.WriteAllText("odd.dat", Head + Pump.Replace("CU: 4", "XYZ: 4") + "SPECTRO2_HEAD: 1\n" + string.Concat(Enumerable.Repeat("raw line\n", 16)) + "UNITID: U-NONE\nSAMPLEID: S9\nTAKEDATE: 1/2/2026\n");
 				List<string> log = tab.Import_("odd.dat");
-				Assert.Contains("Warning: Invalid keyword at line: 17 XYZ: 4", log);
+				// A block keyword skips its raw lines unread.
+				Assert.Equal(new[] { "Warning: Invalid keyword at line: 17 XYZ: 4" }, log.Where(l => l.StartsWith("Warning:")).Distinct());
 				Assert.Contains("Warning - UnitId [U-NONE] NOT Found", log);
 				// The first point holding a unit ID keeps it.
 				Assert.Equal(new[] { "Warning - UnitId [U-PUMP] Duplicate, cannot import data for:", "   Test.mdb - A1 - PUMP01 - P3",

@@ -24,7 +24,7 @@ namespace OilLabData.Tests
 
 		public T Find<T>(string name) where T : Control { return (T)Import.Controls.Find(name, true)[0]; }
 
-		public List<string> Import_(string file, int into = 0)
+		public List<string> Run(string file, int into = 0)
 		{
 			Find<TextBox>("tbImportFileName").Text = file;
 			Find<ComboBox>("cbImportInto").SelectedIndex = into;
@@ -99,7 +99,7 @@ namespace OilLabData.Tests
 			{
 				int[] pt = Points(db);
 				File.WriteAllText("lab1.dat", Head + Pump + Fan);
-				AssertImported(db, pt, tab.Import_(db.Dir + "\\lab1.dat"));
+				AssertImported(db, pt, tab.Run(db.Dir + "\\lab1.dat"));
 			}
 			using (TestDb db = new TestDb())
 			using (ImportTab tab = new ImportTab())
@@ -112,7 +112,7 @@ namespace OilLabData.Tests
 				File.Delete("lab2.dat");
 				// "Current Database" is <DBName>.mdb of the data directory.
 				gblInfo.DBName = "Test";
-				AssertImported(db, pt, tab.Import_(db.Dir + "\\in\\lab2.zip", 1));
+				AssertImported(db, pt, tab.Run(db.Dir + "\\in\\lab2.zip", 1));
 				Assert.False(File.Exists("lab2.dat"));
 			}
 		}
@@ -125,15 +125,15 @@ namespace OilLabData.Tests
 			{
 				int[] pt = Points(db);
 				File.WriteAllText("bad.dat", Head.Replace("1.04", "2.00") + Pump);
-				Assert.Contains("ERROR: Incorrect File Revision [2.00], 1.03 is current", tab.Import_("bad.dat"));
+				Assert.Contains("ERROR: Incorrect File Revision [2.00], 1.03 is current", tab.Run("bad.dat"));
 				File.WriteAllText("norev.dat", "LEVEL00: N\n" + Pump);
-				Assert.Equal(new[] { "FILEREV Keyword Not Found" }, tab.Import_("norev.dat"));
+				Assert.Equal(new[] { "FILEREV Keyword Not Found" }, tab.Run("norev.dat"));
 				Assert.Equal(0, Convert.ToInt32(db.Exec("SELECT COUNT(*) FROM Sample")));
 
 				int dup = db.Point(Convert.ToInt32(db.Exec("SELECT RecKey FROM Equipment")), "P3", "Spare");
 				db.Exec("UPDATE Point SET UnitID = ? WHERE RecKey = ?", "U-PUMP", dup);
 				File.WriteAllText("odd.dat", Head + Pump.Replace("CU: 4", "XYZ: 4") + "SPECTRO2_HEAD: 1\n" + string.Concat(Enumerable.Repeat("raw line\n", 16)) + "UNITID: U-NONE\nSAMPLEID: S9\nTAKEDATE: 1/2/2026\n");
-				List<string> log = tab.Import_("odd.dat");
+				List<string> log = tab.Run("odd.dat");
 				// A block keyword skips its raw lines unread.
 				Assert.Equal(new[] { "Warning: Invalid keyword at line: 17 XYZ: 4" }, log.Where(l => l.StartsWith("Warning:")).Distinct());
 				Assert.Contains("Warning - UnitId [U-NONE] NOT Found", log);
@@ -141,7 +141,8 @@ namespace OilLabData.Tests
 				Assert.Equal(new[] { "Warning - UnitId [U-PUMP] Duplicate, cannot import data for:", "   Test.mdb - A1 - PUMP01 - P3",
 					"   Because the UnitID has already been used for:", "   Test.mdb - A1 - PUMP01 - P1" }, log.Skip(4).Take(4));
 				Assert.Contains("1 of 2 samples successfully imported", log);
-				Assert.Equal(new[] { 1 }, Only(pt[0]).ParmID.Take(Only(pt[0]).NumParms));
+				clsSample s = Only(pt[0]);
+				Assert.Equal(new[] { 1 }, s.ParmID.Take(s.NumParms));
 			}
 		}
 
@@ -156,7 +157,7 @@ namespace OilLabData.Tests
 				db.Detail(key, 1, 3f, 2);
 				db.Batch(1, new DateTime(2026, 3, 1), 300, 301, key);
 				File.WriteAllText("lims.dat", Head + "CSINRID: 1\nUNITID: 301\nFE: 9.5\nCU: 2,B\nUNITID: 399\nFE: 1\n");
-				List<string> log = tab.Import_("lims.dat");
+				List<string> log = tab.Run("lims.dat");
 				Assert.Contains("Lab ID not found!!! [399]", log);
 				Assert.Contains("1 of 2 samples successfully imported", log);
 				// Values only: the stored severity stays.
@@ -176,7 +177,7 @@ namespace OilLabData.Tests
 				File.WriteAllText("a.dat", Head + "CSINRID: 11\nUNITID: Plant.A1.EQ.P1\nLUID: U-1\nSAMPLEID: 1\nTAKEDATE: 1/2/2026\nFE: 3\n" +
 					"UNITID: Plant.A1.EQ.P2\nSAMPLEID: 2\nTAKEDATE: 1/2/2026\n");
 				gblInfo.cbHasDBLevel = true;
-				try { Assert.Contains("Adding Database: Plant", tab.Import_("a.dat")); }
+				try { Assert.Contains("Adding Database: Plant", tab.Run("a.dat")); }
 				finally { gblInfo.cbHasDBLevel = false; }
 				int plant = Convert.ToInt32(db.Exec("SELECT RecKey FROM Databases WHERE Description = 'Plant'"));
 				Assert.Equal(plant, Convert.ToInt32(db.Exec("SELECT OwnerKey FROM Area WHERE ID = 'A1'")));
@@ -224,7 +225,7 @@ namespace OilLabData.Tests
 
 				// The dotted unit ID Copy.A1.PUMP01.P2 places the sample into Copy.mdb, adding area, equipment and point.
 				File.Copy("OilLabData.tpl", "Copy.mdb");
-				List<string> log = tab.Import_("exp.txt");
+				List<string> log = tab.Run("exp.txt");
 				Assert.Contains("Adding Point: P2 - Fan", log);
 				Assert.Contains("1 of 1 samples successfully imported", log);
 				Assert.DoesNotContain(log, l => l.StartsWith("Invalid Date"));

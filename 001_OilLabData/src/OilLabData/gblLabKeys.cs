@@ -32,7 +32,7 @@ namespace OilLabData
 		public const int LSIAPS_NRID		= gblInfo.APS_CSINRID;
 		public const int LSIAPS_COMSTD		= gblInfo.APS_NEWISO;
 
-		// Blocks of raw lines that GenericNext skips; gblInfo has no code for them.
+		// Blocks of raw lines that GenericNext skips; gblInfo has no code for them (APS rows -85..-92).
 		public const int LSIAPS_BASTPART_HEAD		= -85;
 		public const int LSIAPS_SPECTRO1_BASTDATA	= -86;
 		public const int LSIAPS_SPECTRO1_GDATAHEAD	= -87;

@@ -26,6 +26,7 @@ namespace OilLabData.Tests
 			public Host(TestDb db)
 			{
 				gblInfo.DBName = "Test";
+				gblInfo.cb3Color = false;
 				gblInfo.LoadAPS();
 				gblInfo.BatchNum = 100;
 				gblInfo.BatchType = 1;

@@ -1,6 +1,8 @@
 extern alias app;
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using OleDbCommand = app::System.Data.OleDb.OleDbCommand;
 
 namespace OilLabData.Tests
@@ -10,15 +12,33 @@ namespace OilLabData.Tests
 	/// Test.mdb copied from it, with gblInfo.gDataDirectory set and gblInfo.gDB opened on Test.mdb through
 	/// gblInfo.GetDBConnectionString, as the program starts. Dispose closes gDB and puts both back.
 	/// The insert helpers write through the program's OleDb stand-in and return the new RecKey.
+	/// Each TestDb first puts gblInfo's settings and node fields back as they were when the tests began.
 	/// </summary>
 	public sealed class TestDb : IDisposable
 	{
+		static readonly Dictionary<FieldInfo, object> initial = new Dictionary<FieldInfo, object>();
+
+		static TestDb()
+		{
+			foreach (FieldInfo f in typeof(gblInfo).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+				if (!f.IsLiteral && (f.FieldType.IsValueType || f.FieldType == typeof(string) || f.FieldType.IsArray))
+					initial[f] = Copy(f.GetValue(null));
+		}
+
+		static object Copy(object value)
+		{
+			Array array = value as Array;
+			return array == null ? value : array.Clone();
+		}
+
 		public readonly string Dir = Path.Combine(Path.GetTempPath(), "OilLabData.Tests." + Guid.NewGuid().ToString("N"));
 		readonly string oldDir = Environment.CurrentDirectory;
 		readonly string oldData = gblInfo.gDataDirectory;
 
 		public TestDb()
 		{
+			foreach (KeyValuePair<FieldInfo, object> f in initial)
+				f.Key.SetValue(null, Copy(f.Value));
 			string tpl = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OilLabData.tpl");
 			Directory.CreateDirectory(Dir);
 			File.Copy(tpl, Path.Combine(Dir, "OilLabData.tpl"));

@@ -29,6 +29,7 @@ namespace OilLabData
 			gblInfo.gDataDirectory = Directory.GetCurrentDirectory();
 			LoadSettings();
 			OpenDatabase();
+			gblInfo.LoadAPS();
 			gblInfo.LoadUnits();
 			gblInfo.RollUpAlarms(gblInfo.gDB);
 

@@ -9,31 +9,13 @@ namespace OilLabData.Tests
 	{
 		static readonly DateTime Day = new DateTime(2026, 3, 5, 10, 15, 0);
 
-		/// <summary>A tree whose BeforeExpand calls the matching treeUtils.TreeAdd*, as the main window's does.</summary>
+		/// <summary>The main window's tree (its BeforeExpand calls the matching treeUtils.TreeAdd*), on Test.mdb, roots cleared.</summary>
 		static TreeView Tree()
 		{
-			TreeView tv = new TreeView();
-			tv.BeforeExpand += delegate (object s, TreeViewCancelEventArgs e)
-			{
-				switch (((treeNodeTag)e.Node.Tag).NodeType)
-				{
-					case TreeNodeType.SQLROOT: treeUtils.TreeAddDB(e.Node); break;
-					case TreeNodeType.DBROOT: treeUtils.TreeAddArea(e.Node); break;
-					case TreeNodeType.AREA: treeUtils.TreeAddEquipment(e.Node); break;
-					case TreeNodeType.EQUIPMENT: treeUtils.TreeAddPoint(e.Node); break;
-					case TreeNodeType.POINT: treeUtils.TreeAddSample(e.Node); break;
-					case TreeNodeType.BATCHROOT:
-					case TreeNodeType.TBATCHROOT: treeUtils.TreeAddYear(e.Node); break;
-					case TreeNodeType.BATCHYEAR: treeUtils.TreeAddMonth(e.Node); break;
-					case TreeNodeType.BATCHMONTH: treeUtils.TreeAddDay(e.Node); break;
-					case TreeNodeType.BATCHDAY: treeUtils.TreeAddBatch(e.Node); break;
-					case TreeNodeType.BATCH: treeUtils.TreeAddBatchSample(e.Node); break;
-					case TreeNodeType.ACTIONROOT: treeUtils.TreeAddAction(e.Node); break;
-				}
-				// An empty level keeps a placeholder, or it could not be expanded (and so reloaded) again.
-				if (e.Node.Nodes.Count == 0)
-					treeUtils.AddDummy(e.Node);
-			};
+			System.IO.File.WriteAllText("OilLabData.ini", "[SETUP]\r\nDBName=Test\r\n");
+			gblInfo.gDB.Close();
+			TreeView tv = new frmMain().treeView;
+			tv.Nodes.Clear();
 			return tv;
 		}
 
@@ -84,11 +66,11 @@ namespace OilLabData.Tests
 		{
 			using (TestDb db = new TestDb())
 			{
+				TreeView tv = Tree();
 				int[] k = Fill(db);
 				db.Exec("INSERT INTO RefOil (Description) VALUES ('Oil A')");
 				int refOil = (int)db.Exec("SELECT MAX(RecKey) FROM RefOil");
 				db.Exec("UPDATE Point SET RefId = ? WHERE RecKey = ?", refOil, k[3]);
-				TreeView tv = Tree();
 
 				// Database > areas (by ID) > equipment > point > samples (newest first); images 1/7/13/19 + alarm level.
 				TreeNode areas = Open(Root(tv, TreeNodeType.DBROOT, -1, "Test"));
@@ -129,7 +111,7 @@ namespace OilLabData.Tests
 				try
 				{
 					gblInfo.cbSQLServer = true;
-					TreeNode lims = Open(Open(Root(tv, TreeNodeType.TBATCHROOT, -1, "1")).Nodes[0]);
+					TreeNode lims = Open(Open(Root(tv, TreeNodeType.BATCHROOT, -1, "1")).Nodes[0]);
 					Node(lims.Nodes[0], "May", TreeNodeType.BATCHMONTH, 5, "1,2026,5", 26);
 					Assert.Equal("5", Open(lims.Nodes[0]).Nodes[0].Text);
 				}
@@ -215,11 +197,11 @@ namespace OilLabData.Tests
 		{
 			using (TestDb db = new TestDb())
 			{
+				TreeView tv = Tree();
 				int[] k = Fill(db);
 				db.Exec("INSERT INTO RefOil (Description) VALUES ('Oil A'), ('Oil B')");
 				db.Exec("UPDATE Point SET UnitID = 'U1', RefId = 2 WHERE RecKey = ?", k[3]);
 				db.Exec("UPDATE Sample SET UnitUsage = 1500, OilAdded = 2.5 WHERE RecKey = ?", k[4]);
-				TreeView tv = Tree();
 				TreeNode areas = Open(Root(tv, TreeNodeType.DBROOT, -1, "Test"));
 				string shown = null;
 
@@ -265,8 +247,8 @@ namespace OilLabData.Tests
 		{
 			using (TestDb db = new TestDb())
 			{
-				int[] k = Fill(db);
 				TreeView tv = Tree();
+				int[] k = Fill(db);
 				TreeNode samples = Open(Open(Open(Open(Root(tv, TreeNodeType.DBROOT, -1, "Test")).Nodes[0]).Nodes[0]).Nodes[0]);
 				TreeNode batch = Open(Open(Open(Open(Open(Root(tv, TreeNodeType.BATCHROOT, -1, "0")).Nodes[0]).Nodes[0]).Nodes[0]).Nodes[0]);
 				TreeNode action = Open(Root(tv, TreeNodeType.ACTIONROOT, -1, "Action"));
@@ -318,8 +300,9 @@ namespace OilLabData.Tests
 		{
 			using (TestDb db = new TestDb())
 			{
+				TreeView tv = Tree();
 				int[] k = Fill(db);
-				TreeNode areas = Open(Root(Tree(), TreeNodeType.DBROOT, -1, "Test"));
+				TreeNode areas = Open(Root(tv, TreeNodeType.DBROOT, -1, "Test"));
 				TreeNode pump = Open(areas.Nodes[0]).Nodes[0];
 				using (DialogAnswer d = new DialogAnswer(f => DialogAnswer.Click(f, "Cancel"), Ok))
 				{

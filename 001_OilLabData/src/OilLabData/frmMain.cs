@@ -60,7 +60,6 @@ namespace OilLabData
 			treeView.ItemDrag += delegate(object sender, ItemDragEventArgs e) { treeView.DoDragDrop(e.Item, DragDropEffects.Move); };
 			treeView.DragOver += delegate(object sender, DragEventArgs e) { e.Effect = DragDropEffects.Move; };
 			treeView.DragDrop += new DragEventHandler(treeView_DragDrop);
-			treeView.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { if (e.Button == MouseButtons.Right) treeView.SelectedNode = e.Node; };
 
 			treeMenu = new ContextMenuStrip();
 			treeMenu.Items.Add("&Add", null, delegate { if (treeView.SelectedNode != null) treeUtils.TreeLevelAdd(treeView.SelectedNode); });
@@ -70,6 +69,10 @@ namespace OilLabData
 			treeMenu.Items.Add(mnuNewBatch);
 			treeMenu.Opening += delegate
 			{
+				// The menu acts on the node right-clicked (Mono opens the menu before NodeMouseClick).
+				TreeNode hit = treeView.GetNodeAt(treeView.PointToClient(Cursor.Position));
+				if (hit != null)
+					treeView.SelectedNode = hit;
 				// The roots are fixed: they are neither edited nor deleted.
 				mnuEdit.Enabled = mnuDelete.Enabled = treeView.SelectedNode != null && treeView.SelectedNode.Parent != null;
 				mnuNewBatch.Visible = IsLimsBatchRoot(treeView.SelectedNode);
@@ -356,8 +359,13 @@ namespace OilLabData
 		{
 			TreeNode source = (TreeNode)e.Data.GetData(typeof(TreeNode));
 			TreeNode target = treeView.GetNodeAt(treeView.PointToClient(new Point(e.X, e.Y)));
-			if (source != null && target != null && source != target)
-				treeUtils.TreeDragDrop(target, source);
+			if (source == null || target == null || source == target)
+				return;
+			TreeNode parent = source.Parent;
+			treeUtils.TreeDragDrop(target, source);
+			// A level left empty keeps a placeholder so that it can still be expanded (and reloaded) later.
+			if (parent != null && parent.Nodes.Count == 0)
+				treeUtils.AddDummy(parent);
 		}
 
 		private static bool IsLimsBatchRoot(TreeNode node)

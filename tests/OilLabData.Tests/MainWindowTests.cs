@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -136,6 +138,36 @@ namespace OilLabData.Tests
 				Call(main, "ucLims_RemoveBatch");
 				Assert.Equal(1, (int)db.Exec("SELECT COUNT(*) FROM BatchInfo WHERE BatchNumber=100 AND SampleKey>0"));
 				Assert.Single(batch.Nodes);
+				main.Close();
+			}
+		}
+			[Fact]
+		public void TheTreeMenuTakesTheNodeUnderThePointerAndALevelEmptiedByADragStaysExpandable()
+		{
+			using (TestDb db = new TestDb())
+			{
+				File.WriteAllText("OilLabData.ini", "[SETUP]\r\nDBName=Test\r\n");
+				int area = db.Area("A1", "North");
+				db.Point(db.Equipment(area, "PUMP1", "Feed pump"), "P1", "Bearing");
+				int spare = db.Equipment(area, "PUMP2", "Spare pump");
+				frmMain main = Open();
+
+				// Mono opens the menu before the click selects the node: the menu takes the node under the pointer.
+				TreeNode lims = main.treeView.Nodes[2];
+				Cursor.Position = main.treeView.PointToScreen(new Point(lims.Bounds.X + 2, lims.Bounds.Y + 2));
+				typeof(ToolStripDropDown).GetMethod("OnOpening", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main.treeView.ContextMenuStrip, new object[] { new CancelEventArgs() });
+				Assert.Same(lims, main.treeView.SelectedNode);
+				Assert.True(main.treeView.ContextMenuStrip.Items[3].Available);
+
+				// Moving the only point away leaves a placeholder, so the equipment still expands (and shows a new point).
+				TreeNode areaNode = Child(main.treeView.Nodes[0], "A1 - North");
+				TreeNode pump1 = Child(areaNode, "PUMP1 - Feed pump"), pump2 = Child(areaNode, "PUMP2 - Spare pump");
+				TreeNode p1 = Child(pump1, "P1 - Bearing");
+				Point to = main.treeView.PointToScreen(new Point(pump2.Bounds.X + 2, pump2.Bounds.Y + 2));
+				using (new DialogAnswer(f => DialogAnswer.Click(f, "OK")))
+					Call(main, "treeView_DragDrop", main.treeView, new DragEventArgs(new DataObject(p1), 0, to.X, to.Y, DragDropEffects.Move, DragDropEffects.Move));
+				Assert.Equal(spare, Convert.ToInt32(db.Exec("SELECT OwnerKey FROM Point")));
+				Assert.Equal(TreeNodeType.DUMMY, ((treeNodeTag)pump1.Nodes[0].Tag).NodeType);
 				main.Close();
 			}
 		}

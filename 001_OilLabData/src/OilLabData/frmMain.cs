@@ -34,7 +34,7 @@ namespace OilLabData
 			gblInfo.RollUpAlarms(gblInfo.gDB);
 
 			this.Text = "OilLabData";
-			this.ClientSize = new Size(1100, 720);
+			this.ClientSize = new Size(1200, 720);
 
 			MenuStrip menu = new MenuStrip();
 			ToolStripMenuItem report = new ToolStripMenuItem("&Report");

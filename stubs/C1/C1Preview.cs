@@ -319,7 +319,7 @@ namespace C1.C1Preview
 			{
 				float rh = 0;
 				for (int c = 0; c < nc; c++)
-					rh = Math.Max(rh, Pick(t, c, t.Cells.Find(r, c), s => s.Font).GetHeight(96) * 15 + 40);
+					rh = Math.Max(rh, Pick(t, c, t.Cells.Find(r, c), s => s.Font).GetHeight(96) * 15 + 20);
 				if (t.Rows[r].Height != null)
 					rh = (float)(double)t.Rows[r].Height;
 				for (int c = 0; c < nc && rh > 0; c += Math.Max(1, t.Cells.Find(r, c).SpanCols))

@@ -76,7 +76,7 @@ namespace C1.Win.C1Preview
 			BackColor = Color.Gray;
 		}
 
-		public C1PrintDocument Document { get { return document; } set { document = value; Invalidate(); } }
+		public C1PrintDocument Document { get { return document; } set { document = value; AutoScrollPosition = Point.Empty; Invalidate(); } }
 		public void BeginInit() { }
 		public void EndInit() { }
 		float Zoom { get { return (ClientSize.Width - 20f) / document.PageW; } }

@@ -38,7 +38,7 @@ namespace System.Data.OleDb
 			string file = FileOf(ConnectionString ?? "");
 			if (!File.Exists(file))
 				throw new FileNotFoundException("Could not find file '" + file + "'.", file);
-			SqliteConnection db = new SqliteConnection("Data Source=" + file + ";Version=3");
+			SqliteConnection db = new SqliteConnection("Data Source=" + file + ";Version=3;Journal Mode=Wal");
 			db.Open();
 			Db = db;
 		}

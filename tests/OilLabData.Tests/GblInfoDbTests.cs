@@ -98,6 +98,7 @@ namespace OilLabData.Tests
 		{
 			using (TestDb db = new TestDb())
 			{
+				gblInfo.LoadAPS();
 				int s = db.Sample(1, "S1", Day);
 				gblInfo.SetData(s, 2, "3.5");
 				gblInfo.SetData(s, 40, "60");
@@ -112,6 +113,8 @@ namespace OilLabData.Tests
 				Assert.Equal(0, smp.Severity[0]);
 				Assert.Equal(61.5f, smp.ItemValue[1]);
 				Assert.Equal(4, smp.Severity[1]);
+				// The sample's chemistry status and Alarm follow the severity set by hand.
+				Assert.Equal(new[] { 55, 55 }, new[] { smp.ChemSev, smp.Alarm });
 
 				gblInfo.SetNoData(s, 40);
 				gblInfo.SetNoData(s, 41);
@@ -119,6 +122,7 @@ namespace OilLabData.Tests
 				smp = (clsSample)gblInfo.SampleList[0];
 				Assert.Equal(1, smp.NumParms);
 				Assert.Equal(2, smp.ParmID[0]);
+				Assert.Equal(new[] { 0, 0 }, new[] { smp.ChemSev, smp.Alarm });
 			}
 		}
 

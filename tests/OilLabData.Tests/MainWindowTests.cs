@@ -15,7 +15,7 @@ namespace OilLabData.Tests
 	/// </summary>
 	public class MainWindowTests
 	{
-		static frmMain Open()
+		internal static frmMain Open()
 		{
 			gblInfo.gDB.Close();
 			frmMain main = new frmMain();
@@ -28,7 +28,7 @@ namespace OilLabData.Tests
 			o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
 		}
 
-		static TreeNode Child(TreeNode node, string caption)
+		internal static TreeNode Child(TreeNode node, string caption)
 		{
 			node.Expand();
 			foreach (TreeNode child in node.Nodes)
@@ -99,7 +99,7 @@ namespace OilLabData.Tests
 				TreeNode pointNode = Child(Child(Child(main.treeView.Nodes[0], "A1 - North"), "PUMP1 - Feed pump"), "P1 - Bearing");
 				main.treeView.SelectedNode = pointNode;
 				Assert.Equal((int)TreeNodeType.POINT, gblInfo.NodeType);
-				Assert.Equal(new object[] { area, "A1", equipment, "PUMP1", point, "P1", -1 },
+				Assert.Equal(new object[] { area, "A1", equipment, "PUMP1", point, "P1", 0 },
 					new object[] { gblInfo.AreaKey, gblInfo.AreaID, gblInfo.EquipmentKey, gblInfo.EquipmentID, gblInfo.PointKey, gblInfo.PointID, gblInfo.SampleKey });
 				C1FlexGrid grid = (C1FlexGrid)typeof(ucTrend).GetField("fgTrend", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.ucTrend);
 				Assert.Equal("S1", grid[1, 2]);

@@ -161,14 +161,19 @@ namespace OilLabData.Tests
 				Assert.NotNull(Get<PictureBox>(trend, "picB").Image);
 
 				// A right click on a parameter's label opens its detail chart; down steps to the next parameter.
+				// A value emptied by No Data is charted as blank.
 				Get<TabControl>(trend, "tabControl").SelectedIndex = 0;
 				C1FlexGrid grid = Get<C1FlexGrid>(trend, "fgTrend");
+				Set(trend, "gRow", ROW_IRON);
+				Set(trend, "gCol", 3);
+				Get<MenuItem>(trend, "mnuPickNoData").PerformClick();
 				Rectangle cell = (Rectangle)typeof(C1FlexGrid).GetMethod("CellRect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { ROW_IRON, 0 });
 				Raise(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0));
 				ucDetailTrend detail = Get<ucDetailTrend>(trend, "ucDetailTrend1");
 				C1.Win.C1Chart.C1Chart chart = Get<C1.Win.C1Chart.C1Chart>(detail, "ChartDetail");
 				Assert.True(detail.Visible);
 				Assert.Equal("Iron ", chart.Header.Text);
+				Assert.Equal(-5e-18f, Convert.ToSingle(Get<C1.Win.C1Chart.ChartDataSeries>(detail, "series0").Y[1]));
 				Get<Button>(detail, "cmdDown").PerformClick();
 				Assert.Equal("Copper ", chart.Header.Text);
 				Get<Button>(detail, "cmdUp").PerformClick();
@@ -181,11 +186,15 @@ namespace OilLabData.Tests
 		public void SampleReportPdfHoldsThePointAndItsValues()
 		{
 			using (TestDb db = new TestDb())
-			using (Form form = new Form())
 			{
+				// The oldest sample is selected in the main window's tree, then its point.
 				Point(db, "P1");
-				ucTrend trend = Show(form);
-				trend.UpdateTabs(-1);
+				File.WriteAllText("OilLabData.ini", "[SETUP]\r\nDBName=Test\r\n");
+				frmMain main = MainWindowTests.Open();
+				TreeNode point = MainWindowTests.Child(MainWindowTests.Child(MainWindowTests.Child(main.treeView.Nodes[0], "A1 - North"), "PUMP1 - Feed pump"), "P1 - Bearing P1");
+				main.treeView.SelectedNode = MainWindowTests.Child(point, Day.ToShortDateString() + " - S1");
+				main.treeView.SelectedNode = point;
+				ucTrend trend = main.ucTrend;
 				string pdf = Path.Combine(db.Dir, "sample.pdf");
 				trend.PrintReport(gblInfo.RPT_SAVE, 0, pdf);
 				Assert.False(File.Exists(pdf));
@@ -202,6 +211,7 @@ namespace OilLabData.Tests
 				trend.PrintReport(gblInfo.RPT_CLOSE, 0, "");
 				Assert.False(Get<Control>(trend, "PrintPreview").Visible);
 				Assert.True(Get<C1FlexGrid>(trend, "fgTrend").Visible);
+				main.Close();
 			}
 		}
 

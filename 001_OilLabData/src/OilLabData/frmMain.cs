@@ -67,12 +67,18 @@ namespace OilLabData
 			ToolStripItem mnuDelete = treeMenu.Items.Add("&Delete", null, delegate { treeUtils.TreeLevelDelete(treeView.SelectedNode); });
 			mnuNewBatch = new ToolStripMenuItem("&New LIMS batch", null, new EventHandler(mnuNewBatch_Click));
 			treeMenu.Items.Add(mnuNewBatch);
-			treeMenu.Opening += delegate
+			treeMenu.Opening += delegate(object sender, System.ComponentModel.CancelEventArgs e)
 			{
 				// The menu acts on the node right-clicked (Mono opens the menu before NodeMouseClick).
 				TreeNode hit = treeView.GetNodeAt(treeView.PointToClient(Cursor.Position));
 				if (hit != null)
 					treeView.SelectedNode = hit;
+				// The EMPTY placeholder of a level with no rows opens no menu.
+				if (treeView.SelectedNode != null && ((treeNodeTag)treeView.SelectedNode.Tag).NodeType == TreeNodeType.DUMMY)
+				{
+					e.Cancel = true;
+					return;
+				}
 				// The roots are fixed: they are neither edited nor deleted.
 				mnuEdit.Enabled = mnuDelete.Enabled = treeView.SelectedNode != null && treeView.SelectedNode.Parent != null;
 				mnuNewBatch.Visible = IsLimsBatchRoot(treeView.SelectedNode);
@@ -312,7 +318,8 @@ namespace OilLabData
 			treeNodeTag tag = (treeNodeTag)e.Node.Tag;
 			gblInfo.NodeType = (int)tag.NodeType;
 			gblInfo.NodeDesc = tag.Desc;
-			gblInfo.AreaKey = gblInfo.EquipmentKey = gblInfo.PointKey = gblInfo.SampleKey = -1;
+			gblInfo.AreaKey = gblInfo.EquipmentKey = gblInfo.PointKey = -1;
+			gblInfo.SampleKey = 0;
 			gblInfo.RefId = -1;
 			for (TreeNode node = e.Node; node != null; node = node.Parent)
 			{

@@ -546,8 +546,8 @@ public static int LSEVtoRTVS(int lsev)
 	return rtvs;
 }
 /// <summary>
-/// Sets the severity of one parameter on one sample. It does not recompute the sample totals;
-/// UpdateWearContChem does that.
+/// Sets the severity of one parameter on one sample, then recomputes the sample totals through
+/// UpdateWearContChem.
 /// </summary>
 public static void SetSeverity(byte Severity, int SampleKey, int ParmID)
 {
@@ -570,6 +570,7 @@ public static void SetSeverity(byte Severity, int SampleKey, int ParmID)
 	{
 		MessageBox.Show("Failed to parameter data: \r\n" + e.Message);
 	}
+	UpdateWearContChem(SampleKey);
 }
 /// <summary>
 /// Marks a parameter as having no data by deleting its detail row. If no row matches, nothing
@@ -595,6 +596,7 @@ public static void SetNoData(int SampleKey, int ParmID)
 	{
 		MessageBox.Show("Failed to remove data: \r\n" + e.Message);
 	}
+	UpdateWearContChem(SampleKey);
 }
 /// <summary>
 /// Inserts the value if the sample has no row for this parameter yet, otherwise updates the

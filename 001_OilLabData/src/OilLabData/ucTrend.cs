@@ -2880,7 +2880,7 @@ namespace OilLabData
             {
                 pDates.Add(fgTrend.GetData(ROW_DATE, i));
                 object obj = fgTrend.GetData(Row, i);
-                if (obj == null)
+                if (obj == null || obj.ToString().Length == 0)
                 {
                     pVals.Add(Yn0fix);
                 }

@@ -12,6 +12,7 @@
 // Year()/Month()/Day() become strftime; UPDATE T SET T.Col = drops the T. of the set columns.
 // Dates are stored as text "yyyy-MM-dd HH:mm:ss"; readers convert stored values as Jet's typed getters do,
 // and integers from ExecuteScalar (COUNT(*), MAX(RecKey)) come back as Int32.
+// ExecuteReader reads all rows and closes SQLite's reader at once, so a reader left open holds no snapshot.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -25,7 +26,6 @@ namespace System.Data.OleDb
 	public class OleDbConnection : IDisposable
 	{
 		internal SqliteConnection Db;
-		internal List<OleDbDataReader> Readers = new List<OleDbDataReader>();
 
 		public string ConnectionString { get; set; }
 
@@ -45,8 +45,6 @@ namespace System.Data.OleDb
 
 		public void Close()
 		{
-			foreach (OleDbDataReader r in Readers.ToArray())
-				r.Close();
 			if (Db != null)
 				Db.Close();
 			Db = null;
@@ -153,8 +151,22 @@ namespace System.Data.OleDb
 
 		public OleDbDataReader ExecuteReader()
 		{
-			SqliteCommand c = Make();
-			return new OleDbDataReader(Connection, c, c.ExecuteReader());
+			using (SqliteCommand c = Make())
+			using (SqliteDataReader r = c.ExecuteReader())
+			{
+				string[] names = new string[r.FieldCount];
+				for (int i = 0; i < names.Length; i++)
+					names[i] = r.GetName(i);
+				List<object[]> rows = new List<object[]>();
+				while (r.Read())
+				{
+					object[] row = new object[names.Length];
+					for (int i = 0; i < row.Length; i++)
+						row[i] = r.GetValue(i);
+					rows.Add(row);
+				}
+				return new OleDbDataReader(names, rows);
+			}
 		}
 
 		public int ExecuteNonQuery()
@@ -205,36 +217,34 @@ namespace System.Data.OleDb
 
 	public class OleDbDataReader : IDisposable
 	{
-		OleDbConnection conn;
-		SqliteCommand cmd;
-		SqliteDataReader r;
+		string[] names;
+		List<object[]> rows;
+		int row = -1;
 
-		internal OleDbDataReader(OleDbConnection conn, SqliteCommand cmd, SqliteDataReader r)
+		internal OleDbDataReader(string[] names, List<object[]> rows)
 		{
-			this.conn = conn;
-			this.cmd = cmd;
-			this.r = r;
-			HasRows = r.HasRows;
-			conn.Readers.Add(this);
+			this.names = names;
+			this.rows = rows;
+			HasRows = rows.Count > 0;
 		}
 
 		public bool HasRows { get; private set; }
 
-		public bool Read() { return r.Read(); }
+		public bool Read() { return ++row < rows.Count; }
 
 		public int GetOrdinal(string name)
 		{
-			for (int i = 0; i < r.FieldCount; i++)
-				if (string.Equals(r.GetName(i), name, StringComparison.OrdinalIgnoreCase))
+			for (int i = 0; i < names.Length; i++)
+				if (string.Equals(names[i], name, StringComparison.OrdinalIgnoreCase))
 					return i;
 			throw new IndexOutOfRangeException(name);
 		}
 
-		public bool IsDBNull(int i) { return r.IsDBNull(i); }
+		public bool IsDBNull(int i) { return rows[row][i] is DBNull; }
 
 		object Value(int i)
 		{
-			object v = r.GetValue(i);
+			object v = rows[row][i];
 			if (v is DBNull)
 				throw new InvalidCastException("Specified cast is not valid: column " + i + " is null.");
 			return v;
@@ -247,15 +257,7 @@ namespace System.Data.OleDb
 		public string GetString(int i) { return Convert.ToString(Value(i), CultureInfo.InvariantCulture); }
 		public DateTime GetDateTime(int i) { return Convert.ToDateTime(Value(i), CultureInfo.InvariantCulture); }
 
-		public void Close()
-		{
-			if (r == null)
-				return;
-			r.Close();
-			cmd.Dispose();
-			conn.Readers.Remove(this);
-			r = null;
-		}
+		public void Close() { rows = new List<object[]>(); }
 
 		public void Dispose() { Close(); }
 	}

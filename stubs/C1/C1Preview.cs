@@ -78,14 +78,15 @@ namespace C1.C1Preview
 	public class TableCol { public Unit Width; public Style Style = new Style(); }
 	public class TableRow { public Unit Height; }
 
-	/// <summary>Rows or columns of a table; Count cuts or adds, and an index past the end adds.</summary>
+	/// <summary>Rows or columns of a table; Count cuts (the cut rows' cells go with them) or adds, and an index past the end adds.</summary>
 	public class Band<T> where T : new()
 	{
 		List<T> items = new List<T>();
+		internal Action<int> Cut;
 		public int Count
 		{
 			get { return items.Count; }
-			set { while (items.Count < value) items.Add(new T()); items.RemoveRange(value, items.Count - value); }
+			set { while (items.Count < value) items.Add(new T()); if (value < items.Count) Cut?.Invoke(value); items.RemoveRange(value, items.Count - value); }
 		}
 		public T this[int i] { get { if (i >= Count) Count = i + 1; return items[i]; } }
 	}
@@ -107,6 +108,7 @@ namespace C1.C1Preview
 			}
 		}
 		internal TableCell Find(int row, int col) { TableCell c; cells.TryGetValue(row * 10000L + col, out c); return c ?? new TableCell(); }
+		internal void DropRows(int from) { foreach (long key in new List<long>(cells.Keys)) if (key / 10000 >= from) cells.Remove(key); }
 	}
 
 	public class RenderTable
@@ -117,7 +119,7 @@ namespace C1.C1Preview
 		public Band<TableCol> Cols = new Band<TableCol>();
 		public Band<TableRow> Rows = new Band<TableRow>();
 		public TableCells Cells;
-		public RenderTable(C1PrintDocument doc) { Cells = new TableCells(this); }
+		public RenderTable(C1PrintDocument doc) { Cells = new TableCells(this); Rows.Cut = Cells.DropRows; }
 	}
 
 	public class RenderImage { public Image Image; }

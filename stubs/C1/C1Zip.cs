@@ -36,11 +36,11 @@ namespace C1.C1Zip
 
 		public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
 
-		/// <summary>Writes the named entry to the file of the same name (relative to the working directory).</summary>
+		/// <summary>Writes the named entry to the file of the same name in the zip file's folder.</summary>
 		public void Extract(string entryName)
 		{
 			using (ZipArchive zip = ZipFile.OpenRead(zipName))
-				Write(zip.GetEntry(entryName), entryName);
+				Write(zip.GetEntry(entryName), Path.Combine(Path.GetDirectoryName(zipName), entryName));
 		}
 
 		/// <summary>Writes every entry under the folder, keeping the entries' paths and replacing files.</summary>

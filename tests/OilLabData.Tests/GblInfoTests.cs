@@ -79,6 +79,10 @@ namespace OilLabData.Tests
 				gblInfo.LastXSamples = 9;
 				gblInfo.TrendRange(0, out start, out end, out from, out to);
 				Assert.Equal(9, start);
+				// From a later trend start, X samples that would run past the oldest end at the oldest.
+				gblInfo.LastXSamples = 5;
+				gblInfo.TrendRange(7, out start, out end, out from, out to);
+				Assert.Equal(9, start);
 			}
 			finally
 			{

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using Xunit;
@@ -110,10 +112,22 @@ namespace OilLabData.Tests
 				using (ZipArchive z = ZipFile.Open("in/lab2.zip", ZipArchiveMode.Create))
 					z.CreateEntryFromFile("lab2.dat", "lab2.dat");
 				File.Delete("lab2.dat");
-				// "Current Database" is <DBName>.mdb of the data directory.
+				// "Current Database" is <DBName>.mdb of the data directory. The entry extracted beside the zip is
+				// read and then deleted there.
 				gblInfo.DBName = "Test";
-				AssertImported(db, pt, tab.Run(db.Dir + "\\in\\lab2.zip", 1));
-				Assert.False(File.Exists("lab2.dat"));
+				AssertImported(db, pt, tab.Run(Path.Combine(db.Dir, "in", "lab2.zip"), 1));
+				Assert.False(File.Exists(Path.Combine(db.Dir, "in", "lab2.dat")));
+			}
+			using (TestDb db = new TestDb())
+			using (ImportTab tab = new ImportTab())
+			{
+				// Revision 1.02 gives the ratings as level text, also where the decimal separator is a comma.
+				int[] pt = Points(db);
+				File.WriteAllText("lab3.dat", Head.Replace("1.04", "1.02") + Pump.Replace("STAT: 30", "STAT: C").Replace("STAT: 10", "STAT: B") + Fan.Replace("55", "D"));
+				CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+				try { AssertImported(db, pt, tab.Run("lab3.dat")); }
+				finally { Thread.CurrentThread.CurrentCulture = culture; }
 			}
 		}
 

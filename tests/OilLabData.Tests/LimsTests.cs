@@ -126,6 +126,13 @@ namespace OilLabData.Tests
 					Button add = h.Get<Button>("cmdAdd"), remove = h.Get<Button>("cmdRemove");
 					TreeNode pump = h.Open(h.Open(h.Open(tv.Nodes, "Test").Nodes, "10 - North").Nodes, "PUMP3");
 
+					// A node dropped on the tree's empty space below the nodes moves nothing; the selection stays.
+					TreeNode selected = tv.SelectedNode;
+					Point empty = tv.PointToScreen(new Point(5, tv.ClientSize.Height - 5));
+					typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tv,
+						new object[] { new DragEventArgs(new DataObject(pump), 0, empty.X, empty.Y, DragDropEffects.Move, DragDropEffects.Move) });
+					Assert.Same(selected, tv.SelectedNode);
+
 					// An existing sample of the LIMS tree goes in as the next lab number.
 					tv.SelectedNode = h.Open(h.Open(pump.Nodes, "3 - Bearing").Nodes, Day.AddDays(2).ToShortDateString());
 					Assert.True(add.Enabled);
@@ -198,6 +205,13 @@ namespace OilLabData.Tests
 					Assert.Equal(Color.Yellow, back(3, 3));
 					Assert.Equal(Color.Red, back(3, 2));
 					Assert.Equal(g.Styles.Normal.BackColor, back(3, 5));
+
+					// Another database opened: its own manual parameters only (TAN is none there).
+					db.Exec("UPDATE APS SET Manual = 0 WHERE New = 42");
+					gblInfo.NewLIMSDB = true;
+					gblInfo.ForceLIMSUpdate = true;
+					h.Lims.UpdateTabs(-1);
+					Assert.Equal("Lab #||Water|Viscosity 40C|Viscosity 100C|TBN", Row(g, 0, 0, g.Cols.Count - 1));
 				}
 			}
 		}

@@ -86,6 +86,11 @@ namespace OilLabData.Tests
 					Leave(pitch);
 					Assert.Equal("250", gblInfo.OilLabel[2]);
 					Assert.Equal(250, Find<NumericUpDown>(setup, "udLabel2").Value);
+					// An eighth of an inch is kept to the nearest hundredth, so the tab loads it again.
+					pitch.Text = "2.125\"";
+					Leave(pitch);
+					setup.UpdateTabs(5);
+					Assert.Equal(212, Find<NumericUpDown>(setup, "udLabel2").Value);
 					TextBox across = Find<TextBox>(setup, "tbLabel6");
 					across.Text = "two";
 					Leave(across);

@@ -138,6 +138,12 @@ namespace OilLabData.Tests
 				TreeNode areas = Open(dbs.Nodes[0]);
 				Assert.Single(areas.Nodes);
 				Assert.Equal("X1 - Alpha area", areas.Nodes[0].Text);
+
+				// An area added under a database is that database's: an ID used outside it is no duplicate.
+				using (DialogAnswer d = new DialogAnswer(Enter("tbID", "A1", "tbDesc", "Alpha one")))
+					treeUtils.TreeLevelAdd(areas);
+				Assert.Equal("A1 - Alpha one", areas.Nodes[0].Text);
+				Assert.Equal(2, areas.Nodes.Count);
 			}
 		}
 
@@ -189,6 +195,11 @@ namespace OilLabData.Tests
 				Assert.Equal("P1 - Bearing", equipment.Nodes[0].Text);
 				Assert.Equal(1, Tag(equipment.Nodes[0]).RefId);
 				Assert.Equal("A1.PUMP1.P1", db.Exec("SELECT UnitID FROM Point"));
+
+				// Text typed into the reference oil box that is no item means no reference.
+				using (DialogAnswer d = new DialogAnswer(Enter("tbID", "P2", "tbDesc", "Spare", "lbRefOil", "Oil Z")))
+					treeUtils.TreeLevelAdd(equipment);
+				Assert.Equal(-1, Tag(equipment.Nodes[1]).RefId);
 			}
 		}
 

@@ -206,6 +206,7 @@ namespace OilLabData.Tests
 				Assert.Contains("A1 - North", text);
 				Assert.Contains("P1 - Bearing P1", text);
 				Assert.Contains("Iron 32.5 22.5 12.5", text);
+				Assert.Contains("Copper 5.0 4.0 3.0", text);		// the wear table holds each wear parameter
 				Assert.Contains("Note 3", text);
 
 				trend.PrintReport(gblInfo.RPT_CLOSE, 0, "");
@@ -248,7 +249,7 @@ namespace OilLabData.Tests
 			using (TestDb db = new TestDb())
 			using (Form form = new Form())
 			{
-				Point(db, "P1");
+				int[] s = Point(db, "P1");
 				ucTrend trend = Show(form);
 				trend.UpdateTabs(-1);
 				string pdf = Path.Combine(db.Dir, "trend.pdf");
@@ -265,6 +266,13 @@ namespace OilLabData.Tests
 						Assert.Contains(tab == 1 ? "Wear Trend" : "Chemistry Trend", string.Join(" ", page.GetWords().Select(w => w.Text)));
 					}
 				}
+
+				// After the reports a click on a sample's column in the grid selects that sample again.
+				int picked = 0;
+				trend.SelFromGrid += key => picked = key;
+				Get<TabControl>(trend, "tabControl").SelectedIndex = 0;
+				Get<C1FlexGrid>(trend, "fgTrend").Col = 3;
+				Assert.Equal(s[1], picked);
 			}
 		}
 	}

@@ -193,12 +193,10 @@ namespace OilLabData
 		{
 			set
 			{
-				// The assigned value is ignored. Any assignment shows the unit and reference-oil
-				// controls.
-				tbUnitID.Visible = true;
-				lblUnitID.Visible = true;
-				lbRefOil.Visible = true;
-				lblRefOil.Visible = true;
+				tbUnitID.Visible = value;
+				lblUnitID.Visible = value;
+				lbRefOil.Visible = value;
+				lblRefOil.Visible = value;
 			}
 		}
 
@@ -251,8 +249,10 @@ namespace OilLabData
 			get
 			{
 				int i = lbRefOil.SelectedIndex;
-				// SelectedIndex is -1 if the user cleared the selection, and that would throw
-				// here.
+				// SelectedIndex is -1 if the user cleared the selection or typed text that is no
+				// item; that falls back to "No Reference", the first item.
+				if (i < 0)
+					i = 0;
 				return mRefKeyList[i];
 			}
 			set

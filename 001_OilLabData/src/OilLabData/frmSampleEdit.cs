@@ -245,6 +245,7 @@ namespace OilLabData
             {
                 tbDate.Text = Convert.ToString(frmCal.CalDate.ToShortDateString());
             }
+            frmCal.Dispose();
         }
 
         private void tbUnitUsage_Leave(object sender, System.EventArgs e)

@@ -766,6 +766,7 @@ public static void LoadUnits()
 	catch (Exception e)
 	{
 		MessageBox.Show(e.Message);
+		dbc.Close();
 		return;
 	}
 	New = newUnits.GetOrdinal("New");
@@ -892,7 +893,8 @@ public static void RollUpAlarms(OleDbConnection DB)
 		OleDbDataReader PtAlarms = cmd_Alarms.ExecuteReader();
 		if (PtAlarms.HasRows)
 		{
-			while (PtAlarms.Read())
+			// Only the first row is taken: TOP 1 returns every sample tied on the newest date.
+			if (PtAlarms.Read())
 			{
 				Alarms.Add(PtAlarms.GetInt16(0));
 			}
@@ -1285,9 +1287,10 @@ public static void TrendRange(int TrendStart, out int PlotStart, out int PlotEnd
 	if (rbLastXSamples)
 	{
 		// X samples counted from PlotEnd end at PlotEnd + X - 1. For example, TrendStart 2 and X 5
-		// give PlotStart 6. This applies only when X is below the current oldest index.
+		// give PlotStart 6. This applies only when X is below the count from PlotEnd to the
+		// current oldest index, so PlotStart stays inside the list.
 		if (LastXSamples > 0)
-		if (LastXSamples < end)
+		if (LastXSamples < end - PlotEnd)
 		{
 			PlotStart = PlotEnd + LastXSamples - 1;
 			end = PlotStart;
@@ -1322,6 +1325,7 @@ public static void LoadAEPdesc(int PointKey)
 			PointID = reader.GetString(1).Trim();
 			PointDesc = reader.GetString(2).Trim();
 		}
+		reader.Close();
 	}
 	catch (Exception e)
 	{

@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using System.Collections;
+using System.Text.RegularExpressions;
 
 namespace OilLabData
 {
@@ -633,7 +634,9 @@ namespace OilLabData
                     cmd.Connection = gblInfo.gDB;
                     sSQL = "SELECT COUNT(*) FROM Area WHERE (Area.OwnerKey = ? AND Area.ID = ?)";
                     cmd.CommandText = sSQL;
-                    cmd.Parameters.Add( "@OwnerKey", OleDbType.Integer ).Value = -1;
+                    // The area is checked and inserted under the selected database's key (-1 for
+                    // the root without a database level).
+                    cmd.Parameters.Add( "@OwnerKey", OleDbType.Integer ).Value = myTag.dbKey;
                     cmd.Parameters.Add( "@ID", OleDbType.Char, 4 ).Value = sID;
                     // An existing ID under the same owner stops the insert. The count runs before
                     // the insert, so the two steps are not atomic.
@@ -646,8 +649,9 @@ namespace OilLabData
                     // Parameters must be cleared before the command is reused, because OleDb would
                     // otherwise bind the old values by position.
                     cmd.Parameters.Clear();
-                    sSQL = "INSERT INTO Area (ID,Description) VALUES (?,?)";
+                    sSQL = "INSERT INTO Area (OwnerKey, ID,Description) VALUES (?,?,?)";
                     cmd.CommandText = sSQL;
+                    cmd.Parameters.Add( "@OwnerKey", OleDbType.Integer ).Value = myTag.dbKey;
                     cmd.Parameters.Add( "@ID", OleDbType.Char, 4 ).Value = sID;
                     cmd.Parameters.Add( "@Description", OleDbType.Char, 32 ).Value = sDesc;
                     try
@@ -802,7 +806,7 @@ namespace OilLabData
                     cmd.Connection = gblInfo.gDB;
                     sSQL = "SELECT COUNT(*) FROM Area WHERE (Area.OwnerKey = ? AND Area.ID = ?)";
                     cmd.CommandText = sSQL;
-                    cmd.Parameters.Add( "@OwnerKey", OleDbType.Integer ).Value = -1;
+                    cmd.Parameters.Add( "@OwnerKey", OleDbType.Integer ).Value = myTag.OwnerKey;
                     cmd.Parameters.Add( "@ID", OleDbType.Char, 4 ).Value = sID;
                     // The comparison ignores case, so changing only the case of an ID skips the
                     // duplicate check.
@@ -1014,13 +1018,14 @@ namespace OilLabData
                         catch ( Exception err )
                         {
                             MessageBox.Show( "Failed to Edit: " + sID + " - " + sDesc + "\r\n" + err.Message );
+                            formSampEdit.Dispose();
                             return;
                         }
                         // Tells other views that trend data must be read again after a sample
                         // changes.
                         gblInfo.ReReadTrend = true;
-                        formSampEdit.Dispose();
                     }
+                    formSampEdit.Dispose();
                     break;
             }
             // The parent is collapsed and expanded so it reloads with the edited captions and
@@ -1172,10 +1177,11 @@ namespace OilLabData
                         sSQL = "UPDATE Sample SET Marked = 1 WHERE RecKey = " + gblInfo.SampleKey;
                         break;
                 }
-                // The Access dialect accepts "DELETE *" but SQL Server does not, so the asterisk
-                // is removed for SQL Server.
+                // The Access dialect accepts "DELETE *", a field list before FROM and @ names bound
+                // by position, but SQL Server does not, so for SQL Server the asterisk and the
+                // field list are removed and the @ names become ? placeholders.
                 if ( gblInfo.cbSQLServer )
-                    sSQL = sSQL.Replace( "DELETE *", "DELETE" );
+                    sSQL = Regex.Replace( Regex.Replace( sSQL.Replace( "DELETE *", "DELETE" ), "^DELETE .* FROM BatchInfo ", "DELETE FROM BatchInfo " ), @"@\w+", "?" );
                 cmd.CommandText = sSQL;
 
                 try

@@ -657,9 +657,9 @@ namespace OilLabData
 			int				ZipIt;
 
 			ImportHoldingFile = "";
-			// This is a case-sensitive substring test anywhere after the first character, not an
+			// This is a substring test, in any case, anywhere after the first character, not an
 			// extension check.
-			ZipIt = ImportFile.IndexOf(".zip");
+			ZipIt = ImportFile.ToLower().IndexOf(".zip");
 			if (ZipIt > 0)
 			{
 				C1.C1Zip.C1ZipFile	cZipFile = new C1.C1Zip.C1ZipFile();
@@ -672,6 +672,8 @@ namespace OilLabData
 				{
 					string sErrorMessage = e.Message;
 					bCloseIt = false;
+					DisplayMessage(sErrorMessage);
+					return;
 				}
 
 				if (bCloseIt)
@@ -725,9 +727,10 @@ namespace OilLabData
 					}
 
 					// The whole archive goes into the data directory. The chosen entry is also
-					// extracted by name and then read as the import file.
+					// extracted by name next to the zip file and then read as the import file.
 					cZipFile.Entries.ExtractFolder(gblInfo.gDataDirectory);
 					cZipFile.Entries.Extract(ImportHoldingFile);
+					ImportHoldingFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(ImportFile), ImportHoldingFile);
 					ImportFile = ImportHoldingFile;
 				}
 			}
@@ -1204,6 +1207,8 @@ namespace OilLabData
 				//-----------------------------------------------------------------------------------
 				SampleProcessing (DB, PointKey, Ipt);
 			}
+			if (!gblInfo.cbHasDBLevel)							// The database opened here is closed again
+				DB.Close();
 		}
 
 		/* SampleProcessing (DB, PointKey, Ipt)
@@ -1691,6 +1696,7 @@ namespace OilLabData
 				//--------------------------
 				SampleProcessing (DB, Ipt.PointKey, Ipt);
 			}
+			DB.Close();
 			SampleList.Clear();
 
 			if (gCancel)
@@ -2104,6 +2110,7 @@ namespace OilLabData
 			}
 
 			this.Cursor = Cursors.WaitCursor;
+			gCancel = false;
 			gSwitchOK = false;
 			frmFormat.Enabled = false;
 			frmDateFilter.Enabled = false;
@@ -2363,11 +2370,11 @@ namespace OilLabData
 					DisplayMessage("Exporting: "+Ipt.SampleID+", "+Ipt.SampleDate.ToShortDateString());
 					instr = Q+Ipt.UnitID+Q;
 					instr = instr + "," + Q+Ipt.AreaID+Q;
-					instr = instr + "," + Q+Ipt.AreaDesc+Q;
+					instr = instr + "," + Q+Ipt.AreaDesc.Replace(Q, Q+Q)+Q;
 					instr = instr + "," + Q+Ipt.EquipmentID+Q;
-					instr = instr + "," + Q+Ipt.EquipmentDesc+Q;
+					instr = instr + "," + Q+Ipt.EquipmentDesc.Replace(Q, Q+Q)+Q;
 					instr = instr + "," + Q+Ipt.PointID+Q;
-					instr = instr + "," + Q+Ipt.PointDesc+Q;
+					instr = instr + "," + Q+Ipt.PointDesc.Replace(Q, Q+Q)+Q;
 					instr = instr + "," + Q+Ipt.SampleID+Q;
 					instr = instr + "," + Q+Ipt.SampleDate.ToShortDateString()+Q;
 					if (Ipt.WearSev>0)
@@ -2449,7 +2456,7 @@ namespace OilLabData
 					{
 						instr += ",";
 					}
-					instr = instr + "," + Q+Ipt.Comments+Q;
+					instr = instr + "," + Q+(Ipt.Comments ?? "").Replace(Q, Q+Q)+Q;
 
 					SQLStmt = "SELECT * FROM SampleDetails WHERE OwnerKey = ?;";
 					Com.CommandText = SQLStmt;

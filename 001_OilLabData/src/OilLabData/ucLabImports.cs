@@ -228,7 +228,7 @@ namespace OilLabData
 			// Only the generic format qualifies the selected columns with the APS table name.
 			// Otherwise they are left unqualified.
 			if(LabType == GENERIC_FORMAT)
-				APStable = "APS";
+				APStable = "APS.";
 
 			// Initialize Hashtable
 			for(hashval = 0; hashval < 224; hashval++)
@@ -238,7 +238,7 @@ namespace OilLabData
 			cmd.Connection = gDB;
 			// Rows come back sorted by New, so a row's list index matches its position in that
 			// order.
-			string strCmd = "SELECT " + APStable + ".New, " + APStable + ".Generic FROM APS ORDER BY APS.New";
+			string strCmd = "SELECT " + APStable + "New, " + APStable + "Generic FROM APS ORDER BY APS.New";
 			cmd.CommandText = strCmd;
 			OleDbDataReader dr = cmd.ExecuteReader();
 			
@@ -310,9 +310,12 @@ namespace OilLabData
 					RaiseWarning("Unable to open file: " + gFileName);
 					return OF_OPENFILE;
 				}
-				// The file stays open when the lab type is rejected.
+				// The file is closed again when the lab type is rejected.
 				if(LabType < LUBRICON || LabType > MOBIL_SIGNUM)
+				{
+					gFileStream.Close();
 					return OF_BADLABTYPE;
+				}
 
 				gZenlelixNRID = -1;
 				gNewISO = false;
@@ -323,7 +326,10 @@ namespace OilLabData
 					retval = GenericInit();
 
 				if(retval < 0)
+				{
+					gFileStream.Close();
 					return retval;
+				}
 
 				gFirstTime = false;
 			}
@@ -368,7 +374,7 @@ namespace OilLabData
 					RaiseWarning(Utilities.ReplaceTokens(BadFileRev, ts));
 					return OF_BADFILEREV;
 			}
-			gFileRev = Convert.ToSingle(ts);
+			gFileRev = Convert.ToSingle(ts, CultureInfo.InvariantCulture);
 
 			return 0;
 		}
@@ -528,7 +534,7 @@ namespace OilLabData
 						Sample.ItemValue[idx] = 0.0F;
 
 					if(p != -1)
-						Level = Value.Substring(p + 1);
+						Level = Value.Substring(p + 1).Trim();
 					else
 						Level = gLevels[0];
 

@@ -98,6 +98,7 @@ namespace OilLabData
 				{
 					components.Dispose();
 				}
+				CommPort0.Close();
 			}
 			base.Dispose( disposing );
 		}
@@ -462,6 +463,8 @@ namespace OilLabData
 			cmd.CommandText = SQLString;
 		
 			gManualCnt     = 0;                            //Number of manual parms
+			Array.Clear(gManual, 0, gManual.Length);       //A database opened again starts from no manual parms
+			gManualSortList.Clear();
 			try
 			{
 				OleDbDataReader Reader = cmd.ExecuteReader();
@@ -604,6 +607,7 @@ namespace OilLabData
 					{
 						MessageBox.Show("Unable to open serial port: " + e.Message);
 					}
+					break;                      //CommPort0 is the one barcode device: the first port configured as one
 				}
 				
 			}
@@ -1488,6 +1492,8 @@ namespace OilLabData
 
 			// Retrieve the node at the drop location.
 			TreeNode targetNode = treeView.GetNodeAt(targetPoint);
+			if (targetNode == null)         //Dropped on empty space: nothing to move to
+				return;
 
 			// Retrieve the node that was dragged.
 			TreeNode draggedNode = (TreeNode)e.Data.GetData(typeof(TreeNode));
@@ -1536,9 +1542,12 @@ namespace OilLabData
 			// everything after the CR in the same chunk is discarded when the line is reset.
 			gComLine  += System.Text.Encoding.ASCII.GetString(buffer,0,buffer.Length);
 			// The raw bytes are kept alongside the text only for the hex dump shown on a bad
-			// version; more than 128 bytes before a CR makes CopyTo throw.
-			buffer.CopyTo(gByteBuf,gByteIdx);
-			gByteIdx += buffer.Length;
+			// version; bytes past the first 128 before a CR are left out of it.
+			if (gByteIdx + buffer.Length <= gByteBuf.Length)
+			{
+				buffer.CopyTo(gByteBuf,gByteIdx);
+				gByteIdx += buffer.Length;
+			}
 			if (gComLine.Contains("\r"))                          //All barcodes start with V and end with CR
 			{
                 // If a CR arrives while a barcode is still being processed, this chunk returns
@@ -1578,6 +1587,7 @@ namespace OilLabData
 			//Area.Eq.Point data
 			if(!idtr.HasRows)
 			{
+				idtr.Close();
 				MessageBox.Show(string.Format("Area.Equipment.Point not found: {0}.{1}.{2}",AreaID,EquipmentID,PointID));
 				return false;
 			}
@@ -1650,8 +1660,8 @@ namespace OilLabData
 				return;
 			}
 
-			//First strip off the leading nulls and trailing LF
-		    Str = Str.TrimEnd('\n');
+			//First strip off the leading nulls and trailing CR/LF
+		    Str = Str.Trim('\0', '\r', '\n');
 
 			//Then split the words up.
 			string[] words = Str.Split(',');

@@ -1049,6 +1049,8 @@ namespace OilLabData
                 {
                     Val = Val * 100;
                 }
+                // The setting is a whole number (the Labels tab reads it with ToInt32).
+                Val = (float)Math.Round(Val);
                 udBox.Value = System.Convert.ToDecimal(Val);
                 gblInfo.OilLabel[strIndex] = Val.ToString();
             }
@@ -1707,6 +1709,7 @@ namespace OilLabData
                     DataBaseName = Reader.GetString(3);
                     lvUserDBs.Items.Add(DataBaseName);
                 }
+                Reader.Close();
             }
             catch (Exception exc)
             {

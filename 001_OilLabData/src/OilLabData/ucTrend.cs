@@ -2155,6 +2155,7 @@ namespace OilLabData
                 }
             }
             PrintDoc.EndDoc();
+            gInTrendLoad = false;
         }
         private void DefineHeaderBlock(RenderTable TableHdr, TableCell tc, int fontSize)
         {
@@ -2571,9 +2572,8 @@ namespace OilLabData
                     if( y[j] == NULLNUMBER )
                     {
                         DrawObj.DrawRectangle( pensil, Orign[1] + Xleft + (x[j] *  ppu1) - DOT_RADIOUS,
-                                                       Orign[0] + Orign[3] - Ybot - ((ppu2 - Yn0) * y0) + DOT_RADIOUS
-                                            ,Orign[1] + Xleft + (x[j] * ppu1) + DOT_RADIOUS,
-                                                       Orign[0] + Orign[3] - Ybot - ((ppu2 - Yn0) * y0) - DOT_RADIOUS);
+                                                       Orign[0] + Orign[3] - Ybot - ((ppu2 - Yn0) * y0) - DOT_RADIOUS
+                                            ,2 * DOT_RADIOUS, 2 * DOT_RADIOUS);
                     }
                     else
                     {
@@ -2657,7 +2657,7 @@ namespace OilLabData
                 yp = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(ye, 1))].nflg & flag;
                 if (yp == flag)
                 {
-                    TableHdr.Rows.Count = 1;
+                    TableHdr.Rows.Count = ii + 1;
                     ss = 0;
                     tc1 = TableHdr.Cells[ii, ss];
                     tc1.Text = BlankIfNull(fgTrend.GetData(ye, 0));
@@ -2820,6 +2820,7 @@ namespace OilLabData
                         }
                         Graphics g = Graphics.FromHwnd(this.Handle);
                         SizeF szf = g.MeasureString(cs.Comments, txtToolTip.Font);
+                        g.Dispose();
                         int textLen = (int)szf.Width;
                         int toolTipWidth = tabControl.Width - 80;
                         // Height is the measured lines times the line height. Example: 900 px of
@@ -3007,6 +3008,7 @@ namespace OilLabData
                         vectorBound, n, Xn, Yn, PC, desc, TrendStart, TrendEnd, parm,
                         32,
                         true);
+                    DrawObj.Dispose();
 
                     // A new bitmap is made for every chart, because the cell keeps a reference to
                     // the image it was given.

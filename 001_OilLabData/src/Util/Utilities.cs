@@ -85,7 +85,7 @@ namespace Util
                 {
                     return 3;
                 } else return 2;
-            } else if (Severity >= 21 && Severity <= 41) {
+            } else if (Severity >= 21 && Severity <= 40) {
                 return 3;
             } else if (Severity >= 41 && Severity <= 70) {
                 if (OilLabData.gblInfo.cb3Color == true)

@@ -117,6 +117,10 @@ namespace OilLabData.Tests
 				gblInfo.DBName = "Test";
 				AssertImported(db, pt, tab.Run(Path.Combine(db.Dir, "in", "lab2.zip"), 1));
 				Assert.False(File.Exists(Path.Combine(db.Dir, "in", "lab2.dat")));
+				// A file of the entry's name that was beside the zip already is the user's and stays.
+				File.WriteAllText(Path.Combine(db.Dir, "in", "lab2.dat"), Head + Pump + Fan);
+				tab.Run(Path.Combine(db.Dir, "in", "lab2.zip"), 1);
+				Assert.True(File.Exists(Path.Combine(db.Dir, "in", "lab2.dat")));
 			}
 			using (TestDb db = new TestDb())
 			using (ImportTab tab = new ImportTab())

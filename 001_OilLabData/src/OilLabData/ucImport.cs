@@ -727,11 +727,13 @@ namespace OilLabData
 					}
 
 					// The whole archive goes into the data directory. The chosen entry is also
-					// extracted by name next to the zip file and then read as the import file.
+					// extracted by name next to the zip file and then read as the import file; it is
+					// deleted after the import unless a file of that name was there already.
 					cZipFile.Entries.ExtractFolder(gblInfo.gDataDirectory);
+					ImportFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(ImportFile), ImportHoldingFile);
+					bCloseIt = !System.IO.File.Exists(ImportFile);
 					cZipFile.Entries.Extract(ImportHoldingFile);
-					ImportHoldingFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(ImportFile), ImportHoldingFile);
-					ImportFile = ImportHoldingFile;
+					ImportHoldingFile = ImportFile;
 				}
 			}
 

@@ -617,9 +617,9 @@ namespace OilLabData
 
 		private void cmdStart_Click(object sender, System.EventArgs e)
 		{
-			// curtype maps the cbImportType index to a lab type. Its only entry, 4, is
+			// curtype maps the cbImportType index to a lab type. Its only entry is
 			// Lab.GENERIC.
-			int[]   curtype= {4};
+			int[]   curtype= {(int) Lab.GENERIC};
 
 			gNumLabSamples = 0;
 			gNumPlacedSamples = 0;
@@ -2189,7 +2189,7 @@ namespace OilLabData
 
 			for (int ii = 0; ii < 6; ii++)
 			{
-				sw.WriteLine(GTag(-2 - ii)+":"+ii.ToString());
+				sw.WriteLine(GTag(gblInfo.APS_LEVEL00 - ii)+":"+ii.ToString());
 			}
 
 			System.Data.OleDb.OleDbCommand		Com       = new System.Data.OleDb.OleDbCommand();
@@ -2267,16 +2267,16 @@ namespace OilLabData
 
 					if (Ipt.UnitUsage>0)
 					{
-						sw.WriteLine(GTagAP(259)+ ":"+Ipt.UnitUsage.ToString());
+						sw.WriteLine(GTagAP(gblInfo.APS_UNITTIME)+ ":"+Ipt.UnitUsage.ToString());
 					}
 
 					if (Ipt.OilUsage>0)
 					{
-						sw.WriteLine(GTagAP(258)+ ":"+Ipt.OilUsage.ToString());
+						sw.WriteLine(GTagAP(gblInfo.APS_OILTIME)+ ":"+Ipt.OilUsage.ToString());
 					}
 					if (Ipt.OilAdded>0)
 					{
-						sw.WriteLine(GTagAP(257)+ ":"+Ipt.OilAdded.ToString());
+						sw.WriteLine(GTagAP(gblInfo.APS_OILADDED)+ ":"+Ipt.OilAdded.ToString());
 					}
 
 					SQLStmt = "SELECT * FROM SampleDetails WHERE OwnerKey = "+Ipt.SampleKey.ToString();
@@ -2312,8 +2312,8 @@ namespace OilLabData
 			int				ii;
 			int					APID=0;
 			// ParmIDs index these arrays directly, so each stored ParmID must be below 700.
-			bool				[]Parms = new bool[700];
-			string				[]PVal = new string[700];
+			bool				[]Parms = new bool[gblInfo.APS_MAX];
+			string				[]PVal = new string[gblInfo.APS_MAX];
 			bool				skipIt;
 			int					dmyP=0, dmyE=0, dmyS=0;
 			DateTime			minDateTime = DateTime.Now;
@@ -2352,7 +2352,7 @@ namespace OilLabData
 
 			foreach (clsSample Ipt in SampleList)
 			{
-				for (ii=0;ii<700;ii++)
+				for (ii=0;ii<gblInfo.APS_MAX;ii++)
 				{
 					// Clear values for each sample, so a parameter the sample lacks leaves an
 					// empty field.
@@ -2482,7 +2482,7 @@ namespace OilLabData
 					}
 					dbr.Close();
 
-					for (ii=0;ii<700;ii++)
+					for (ii=0;ii<gblInfo.APS_MAX;ii++)
 					{
 						if (Parms[ii])
 						{
@@ -2565,7 +2565,7 @@ namespace OilLabData
 		{
 			// Generic tags sit at offset 449 in gAPS. The header loop's -2..-7 map to entries
 			// 447..442.
-			return gblInfo.gAPS[449 + APID].Generic;
+			return gblInfo.gAPS[gblInfo.NEGATIVES + APID].Generic;
 		}
 
 		private string GTagAP(int APID)

@@ -553,7 +553,7 @@ namespace OilLabData
 			gStartup = true;
 
 			// Q is the double-quote character that wraps text fields in the comma export.
-			Q = Convert.ToString((Char)'"');
+			Q = Convert.ToString('"');
 
 			cbImportType.SelectedIndex = 0;
 			cbImportInto.SelectedIndex = 0;
@@ -580,10 +580,6 @@ namespace OilLabData
 			if (gStartup)
 			{
 				Start();
-			}
-			if (gSwitchOK)
-			{
-				gSwitchOK = true;
 			}
 		}
 
@@ -670,9 +666,7 @@ namespace OilLabData
 				}
 				catch (Exception e)
 				{
-					string sErrorMessage = e.Message;
-					bCloseIt = false;
-					DisplayMessage(sErrorMessage);
+					DisplayMessage(e.Message);
 					return;
 				}
 
@@ -1475,7 +1469,7 @@ namespace OilLabData
 			}
 			else
 			{
-				MaxBatch = (int) 1;
+				MaxBatch = 1;
 				BatchDate = System.DateTime.Now;
 			}
 			dbr.Close();
@@ -1770,7 +1764,6 @@ namespace OilLabData
 			int				RealKey;
 			string			SQLStmt = "";
 			System.Data.OleDb.OleDbCommand		Com       = new System.Data.OleDb.OleDbCommand(SQLStmt, gblInfo.gDB);
-			Com.Connection = gblInfo.gDB;
 			System.Data.OleDb.OleDbDataReader		dbr;
 			foreach (clsSample Ipt in SampleList)
 			{
@@ -1849,8 +1842,7 @@ namespace OilLabData
 			long			lValue = 0;
 	
 			PrimaryIndex = 0;
-			Encoding		encoding	= Encoding.ASCII;
-			byte[]			str		= encoding.GetBytes (Str);
+			byte[]			str		= Encoding.ASCII.GetBytes (Str);
 
 			for (i=0; i < len; i++)
 			{
@@ -2597,8 +2589,7 @@ namespace OilLabData
 			System.Data.OleDb.OleDbCommand			Com = new System.Data.OleDb.OleDbCommand();
 			Com.Connection = gblInfo.gDB;
 
-			Int32 iNodeType = gblInfo.NodeType;
-			switch (iNodeType)
+			switch (gblInfo.NodeType)
 			{
 				case (int) Node.DATABASE:
 					if (gblInfo.cbHasDBLevel) 
@@ -2723,7 +2714,7 @@ namespace OilLabData
 					break;
 
 				case (int) Node.MPSAMPLE:            
-					SampleKeyList.Add(System.Convert.ToInt32(gblInfo.SampleKey));
+					SampleKeyList.Add(gblInfo.SampleKey);
 					break;
 
 				case (int) Node.BATCH_BATCHTYPE:
@@ -2971,7 +2962,6 @@ namespace OilLabData
 				if (gblInfo.ServerName == "")
 				{
 					MessageBox.Show("Please select the SQL Server on the Setup tab.");
-					DBList.Clear();
 					return DBList;
 				}
 				srv = new Microsoft.SqlServer.Management.Smo.Server (gblInfo.ServerName); 	// Create a server-object out of the parameter-string
@@ -3033,7 +3023,7 @@ namespace OilLabData
 			f.ShowDialog();
 			if (f.OkCancel)
 			{
-				tbStart.Text = Convert.ToString (f.CalDate.ToShortDateString());
+				tbStart.Text = f.CalDate.ToShortDateString();
 			}
 		}
 
@@ -3043,7 +3033,7 @@ namespace OilLabData
 			f.ShowDialog();
 			if (f.OkCancel)
 			{
-				tbEnd.Text = Convert.ToString (f.CalDate.ToShortDateString());
+				tbEnd.Text = f.CalDate.ToShortDateString();
 			}
 		}
 		private void LabImport_RaiseWarning(string Message)

@@ -1626,14 +1626,14 @@ namespace OilLabData
 				cSample.NumParms = LabImport.NumParms;
 				short NParms = 0;
 
-				for (short iii = 0; iii < cSample.NumParms; iii++)
+				for (short i = 0; i < cSample.NumParms; i++)
 				{
-					int iTag = LabImport.APSType(iii);
+					int iTag = LabImport.APSType(i);
 					if (iTag < (int) clsAPS.APS.TEST_HOURS || iTag > (int) clsAPS.APS.TEST_LUBEADD)
 					{
 						cSample.ParmID[NParms] = iTag;
-						cSample.ItemValue[NParms] = LabImport.ItemValue((short) iii);
-						Index = LabImport.Severity(iii);
+						cSample.ItemValue[NParms] = LabImport.ItemValue(i);
+						Index = LabImport.Severity(i);
 						if (Index < 0)
 						{
 							cSample.Severity[NParms] = 0;
@@ -1747,11 +1747,11 @@ namespace OilLabData
 				cSample.NumParms = LabImport.NumParms;
 				i = 0;
 
-				for (int ixx = 0; ixx < cSample.NumParms; ixx++)
+				for (int iParm = 0; iParm < cSample.NumParms; iParm++)
 				{
-					index = LabImport.APSType((short) ixx);
+					index = LabImport.APSType((short) iParm);
 					cSample.ParmID[i] = index;
-					cSample.ItemValue[i] = LabImport.ItemValue((short) ixx);
+					cSample.ItemValue[i] = LabImport.ItemValue((short) iParm);
 					i ++;
 				}
 
@@ -2156,9 +2156,9 @@ namespace OilLabData
 
 		private void ExportGeneric(ArrayList SampleList)
 		{
-			int					dmyP=0;
-			int				dmyE=0;
-			int				FirstAP=0;
+			int					iParmID=0;
+			int				iItemValue=0;
+			int				iSeverity=0;
 			string				SQLStmt;
 			System.Data.OleDb.OleDbDataReader		dbr;
 			DateTime			minDateTime = DateTime.Now;
@@ -2276,16 +2276,16 @@ namespace OilLabData
 					dbr = Com.ExecuteReader();
 					while (dbr.Read())
 					{
-						if (FirstAP == 0)
+						if (iSeverity == 0)
 						{
-							dmyP = dbr.GetOrdinal ("ParmID");						// which column holds the information we need?
-							dmyE = dbr.GetOrdinal ("ItemValue");						// which column holds the information we need?
-							FirstAP = dbr.GetOrdinal ("Severity");						// which column holds the information we need?
+							iParmID = dbr.GetOrdinal ("ParmID");						// which column holds the information we need?
+							iItemValue = dbr.GetOrdinal ("ItemValue");						// which column holds the information we need?
+							iSeverity = dbr.GetOrdinal ("Severity");						// which column holds the information we need?
 						}
 
-						sw.Write(GTagAP(dbr.GetInt16(dmyP))+":");
-						sw.Write(dbr.GetFloat(dmyE).ToString()+",");
-						sw.WriteLine(dbr.GetByte(FirstAP).ToString());
+						sw.Write(GTagAP(dbr.GetInt16(iParmID))+":");
+						sw.Write(dbr.GetFloat(iItemValue).ToString()+",");
+						sw.WriteLine(dbr.GetByte(iSeverity).ToString());
 					}
 					dbr.Close();
 					iSampleCount ++;
@@ -2307,7 +2307,7 @@ namespace OilLabData
 			bool				[]Parms = new bool[gblInfo.APS_MAX];
 			string				[]PVal = new string[gblInfo.APS_MAX];
 			bool				skipIt;
-			int					dmyP=0, dmyE=0, dmyS=0;
+			int					iParmID=0, iItemValue=0, iSeverity=0;
 			DateTime			minDateTime = DateTime.Now;
 			DateTime			maxDateTime = DateTime.Now;
 			int				iSampleCount = 0;
@@ -2462,15 +2462,15 @@ namespace OilLabData
 					{
 						// Column ordinals are looked up on the first detail row and reused for
 						// later samples.
-						if (dmyS == 0)
+						if (iSeverity == 0)
 						{
-							dmyP = dbr.GetOrdinal ("ParmID");						// which column holds the information we need?
-							dmyE = dbr.GetOrdinal ("ItemValue");						// which column holds the information we need?
-							dmyS = dbr.GetOrdinal ("Severity");						// which column holds the information we need?
+							iParmID = dbr.GetOrdinal ("ParmID");						// which column holds the information we need?
+							iItemValue = dbr.GetOrdinal ("ItemValue");						// which column holds the information we need?
+							iSeverity = dbr.GetOrdinal ("Severity");						// which column holds the information we need?
 						}
 
-						APID = dbr.GetInt16(dmyP);
-						PVal[APID] = dbr.GetFloat(dmyE).ToString();
+						APID = dbr.GetInt16(iParmID);
+						PVal[APID] = dbr.GetFloat(iItemValue).ToString();
 					}
 					dbr.Close();
 

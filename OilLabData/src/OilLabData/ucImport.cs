@@ -833,7 +833,7 @@ namespace OilLabData
 			DateTime		minDateTime = DateTime.Parse("Jan 1, 1970");
 			DateTime		maxDateTime = DateTime.Parse("Dec 31, 2036");
 			clsSample		cSample;
-			int				Index;
+			int				Sev;
 			short			NParms;
 
 			DisplayMessage("Opening Data File");
@@ -929,22 +929,22 @@ namespace OilLabData
 
 					for (i=0; i<cSample.NumParms; i++)
 					{
-						int dIndex;
-						dIndex = LabImport.APSType((short) i);
+						int iTag;
+						iTag = LabImport.APSType((short) i);
 						// Parameters in the TEST_HOURS..TEST_LUBEADD range are not kept as detail
 						// rows. Kept entries are packed from index 0, and NParms counts them.
-						if (dIndex < (int) clsAPS.APS.TEST_HOURS  || dIndex > (int) clsAPS.APS.TEST_LUBEADD)
+						if (iTag < (int) clsAPS.APS.TEST_HOURS  || iTag > (int) clsAPS.APS.TEST_LUBEADD)
 						{
-							cSample.ParmID[NParms] = dIndex;
+							cSample.ParmID[NParms] = iTag;
 							cSample.ItemValue[NParms] = LabImport.ItemValue((short) i);
-							Index = LabImport.Severity((short) i);
-							if (Index < 0)
+							Sev = LabImport.Severity((short) i);
+							if (Sev < 0)
 							{
 								cSample.Severity[NParms] = 0;
 							}
 							else
 							{
-								cSample.Severity[NParms] = (byte) Index;
+								cSample.Severity[NParms] = (byte) Sev;
 							}
 							NParms ++;
 						}
@@ -1521,7 +1521,7 @@ namespace OilLabData
 			DateTime		maxDateTime = DateTime.Parse("Dec 31, 2036");
 			clsSample		cSample;
 			clsMyHash		MyNodePtr;
-			int				Index;
+			int				Sev;
 			bool			bFirst = true;
 
 			DisplayMessage("Opening Data File");
@@ -1633,14 +1633,14 @@ namespace OilLabData
 					{
 						cSample.ParmID[NParms] = iTag;
 						cSample.ItemValue[NParms] = LabImport.ItemValue(i);
-						Index = LabImport.Severity(i);
-						if (Index < 0)
+						Sev = LabImport.Severity(i);
+						if (Sev < 0)
 						{
 							cSample.Severity[NParms] = 0;
 						}
 						else
 						{
-							cSample.Severity[NParms] = (byte) Index;
+							cSample.Severity[NParms] = (byte) Sev;
 						}
 						NParms ++;
 					}
@@ -1714,7 +1714,7 @@ namespace OilLabData
 			int				i;
 			int				j;
 			int				RNum = 0;
-			int				index;
+			int				iTag;
 			ArrayList		SampleList = new ArrayList();
 			clsSample		cSample;
 
@@ -1749,8 +1749,8 @@ namespace OilLabData
 
 				for (int iParm = 0; iParm < cSample.NumParms; iParm++)
 				{
-					index = LabImport.APSType((short) iParm);
-					cSample.ParmID[i] = index;
+					iTag = LabImport.APSType((short) iParm);
+					cSample.ParmID[i] = iTag;
 					cSample.ItemValue[i] = LabImport.ItemValue((short) iParm);
 					i ++;
 				}

@@ -632,7 +632,7 @@ namespace OilLabData
 				nt = NewTab;
 
 			// Any open barcode form is closed whenever the selection leaves a batch node.
-			if (gblInfo.NodeType != 10)		//Must not be a batch
+			if (gblInfo.NodeType != (int)TreeNodeType.BATCH)		//Must not be a batch
 				if (gBarcodeFrm != null)
 				{
 					gBarcodeFrm.Close();
@@ -642,8 +642,8 @@ namespace OilLabData
 			//This is to catch the maintanence edit lims 
 			if(gCurBatch!=gblInfo.BatchNum || gblInfo.ForceLIMSUpdate)
 			{                 
-				gTrendDataLoaded[0] = false;
-				gTrendDataLoaded[1] = false;
+				gTrendDataLoaded[T_ASSIGN] = false;
+				gTrendDataLoaded[T_MANUAL] = false;
 				gCurBatch=gblInfo.BatchNum;
 				gblInfo.ForceLIMSUpdate = false;
 			}
@@ -652,7 +652,7 @@ namespace OilLabData
 			{
 				case T_ASSIGN:      //Sample assign tab
 					//Make sure we are displayed on a opened batch
-					if (gblInfo.BatchType == 1 && (gblInfo.NodeType == 10 || gblInfo.NodeType == 11))
+					if (gblInfo.BatchType == 1 && (gblInfo.NodeType == (int)TreeNodeType.BATCH || gblInfo.NodeType == (int)TreeNodeType.BATCHSAMPLE))
 					{
 						DisplayPic.Visible = false;
 						if (!gTrendDataLoaded[nt])
@@ -671,7 +671,7 @@ namespace OilLabData
 					else
 						cmdAdd.Enabled=false;
 
-					if (gblInfo.NodeType == 11)     //It's a sample
+					if (gblInfo.NodeType == (int)TreeNodeType.BATCHSAMPLE)     //It's a sample
 						cmdRemove.Enabled=true;
 					else
 						cmdRemove.Enabled=false;
@@ -680,7 +680,7 @@ namespace OilLabData
 					
 				case T_MANUAL:      //Manual Entry tab
 					//Make sure we are displayed on a open batch
-					if (gblInfo.BatchType == 1 && (gblInfo.NodeType == 10 || gblInfo.NodeType == 11))
+					if (gblInfo.BatchType == 1 && (gblInfo.NodeType == (int)TreeNodeType.BATCH || gblInfo.NodeType == (int)TreeNodeType.BATCHSAMPLE))
 					{
 						DisplayPic1.Visible = false;
 						if (!gTrendDataLoaded[nt])      
@@ -935,7 +935,7 @@ namespace OilLabData
 
 			fgAssign.Redraw        = true;		//Update grid
 			gInTrendLoad           = false;		//Allow updates
-			gTrendDataLoaded[0]    = true;		//We have the data
+			gTrendDataLoaded[T_ASSIGN]    = true;		//We have the data
 		}  
 		//Using the APS table, create a table to hold and display this sample set's manual parms
 		private void GridManualTableLoad()
@@ -1078,7 +1078,7 @@ namespace OilLabData
 			}
 
 			fgManual.Redraw        = true;		//Update grid
-			gTrendDataLoaded[1]    = true;		//We have the data
+			gTrendDataLoaded[T_MANUAL]    = true;		//We have the data
 		}
 
 		//Used for manual tab
@@ -1654,7 +1654,7 @@ namespace OilLabData
 			int i;
 
 			//First check to make sure we are in a trend
-			if (gblInfo.NodeType != 10)
+			if (gblInfo.NodeType != (int)TreeNodeType.BATCH)
 			{
 				MessageBox.Show("Please select a Batch.");
 				return;

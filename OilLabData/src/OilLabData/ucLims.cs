@@ -833,34 +833,34 @@ namespace OilLabData
 
 			fgAssign.Redraw  = false;           //Start cleanly
 			fgAssign.Clear();
-			fgAssign.Cols[1].Width = 50;
-			fgAssign.SetData(0,1,"Area");
+			fgAssign.Cols[COL_A].Width = 50;
+			fgAssign.SetData(0,COL_A,"Area");
 
-			fgAssign.Cols[2].Width = 100;
-			fgAssign.SetData(0,2,"Equipment");
+			fgAssign.Cols[COL_E].Width = 100;
+			fgAssign.SetData(0,COL_E,"Equipment");
 
-			fgAssign.Cols[3].Width = 40;
-			fgAssign.SetData(0,3,"Point");
+			fgAssign.Cols[COL_P].Width = 40;
+			fgAssign.SetData(0,COL_P,"Point");
 
-			fgAssign.Cols[4].Width = 60;
-			fgAssign.SetData(0,4,"Lab #");
+			fgAssign.Cols[COL_LAB].Width = 60;
+			fgAssign.SetData(0,COL_LAB,"Lab #");
 
-			fgAssign.Cols[5].Width = 80;
-			fgAssign.SetData(0,5,"Date");
+			fgAssign.Cols[COL_DATE].Width = 80;
+			fgAssign.SetData(0,COL_DATE,"Date");
 
-			fgAssign.Cols[6].Width = 70;
-			fgAssign.SetData(0,6,"Sample ID");
+			fgAssign.Cols[COL_DESC].Width = 70;
+			fgAssign.SetData(0,COL_DESC,"Sample ID");
 
-			fgAssign.Cols[7].Width = 65;
-			fgAssign.SetData(0,7,"Unit Usage");
+			fgAssign.Cols[COL_UNITUSAGE].Width = 65;
+			fgAssign.SetData(0,COL_UNITUSAGE,"Unit Usage");
 
-			fgAssign.Cols[8].Width = 65;
-			fgAssign.SetData(0,8,"Oil Usage");
+			fgAssign.Cols[COL_OILUSAGE].Width = 65;
+			fgAssign.SetData(0,COL_OILUSAGE,"Oil Usage");
 
-			fgAssign.Cols[9].Width = 65;
-			fgAssign.SetData(0,9,"Oil Added");
+			fgAssign.Cols[COL_OILADDED].Width = 65;
+			fgAssign.SetData(0,COL_OILADDED,"Oil Added");
 
-			fgAssign.Cols[0].Visible = false;	//Don't show sample key
+			fgAssign.Cols[COL_SAMPLEKEY].Visible = false;	//Don't show sample key
 
 			ArrayList keys = new ArrayList();
 			ArrayList lab  = new ArrayList();
@@ -907,19 +907,19 @@ namespace OilLabData
 					OleDbDataReader Reader=cmd.ExecuteReader();  
 					while(Reader.Read())
 					{
-						fgAssign.SetData(gridrow,1,Reader.GetString(7));
-						fgAssign.SetData(gridrow,2,Reader.GetString(9));
-						fgAssign.SetData(gridrow,3,Reader.GetString(11));
-						fgAssign.SetData(gridrow,4,lab[i].ToString());
-						fgAssign.SetData(gridrow,5,Reader.GetDateTime(2).ToShortDateString());
-						fgAssign.SetData(gridrow,6,Reader.GetString(1));
+						fgAssign.SetData(gridrow,COL_A,Reader.GetString(7));
+						fgAssign.SetData(gridrow,COL_E,Reader.GetString(9));
+						fgAssign.SetData(gridrow,COL_P,Reader.GetString(11));
+						fgAssign.SetData(gridrow,COL_LAB,lab[i].ToString());
+						fgAssign.SetData(gridrow,COL_DATE,Reader.GetDateTime(2).ToShortDateString());
+						fgAssign.SetData(gridrow,COL_DESC,Reader.GetString(1));
 						if (Reader.GetFloat(3) >= 0)
-							fgAssign.SetData(gridrow,7,Reader.GetFloat(3).ToString());
+							fgAssign.SetData(gridrow,COL_UNITUSAGE,Reader.GetFloat(3).ToString());
 						if (Reader.GetFloat(4) >= 0)
-							fgAssign.SetData(gridrow,8,Reader.GetFloat(4).ToString());
+							fgAssign.SetData(gridrow,COL_OILUSAGE,Reader.GetFloat(4).ToString());
 						if (Reader.GetFloat(5) >= 0)
-							fgAssign.SetData(gridrow,9,Reader.GetFloat(5).ToString());
-						fgAssign.SetData(gridrow,0,keys[i].ToString());
+							fgAssign.SetData(gridrow,COL_OILADDED,Reader.GetFloat(5).ToString());
+						fgAssign.SetData(gridrow,COL_SAMPLEKEY,keys[i].ToString());
 						gridrow++;
 					}
 					Reader.Close(); 
@@ -1396,7 +1396,7 @@ namespace OilLabData
 		{
 			gCell = fgAssign[e.Row,e.Col];                //Save orig in case of error
 			// Only Unit Usage, Oil Usage and Oil Added, columns 7 to 9, can be edited.
-			if(e.Col < 7 || e.Col >9)
+			if(e.Col < COL_UNITUSAGE || e.Col >COL_OILADDED)
 				e.Cancel = true;
 		}
 
@@ -1413,7 +1413,7 @@ namespace OilLabData
 
 			float f = Convert.ToSingle(val);
 			// The sample key is kept in hidden column 0.
-			int sk = Convert.ToInt32(fgAssign[e.Row,0]);  //sample key is hidden in col 0
+			int sk = Convert.ToInt32(fgAssign[e.Row,COL_SAMPLEKEY]);  //sample key is hidden in col 0
 
 			switch(e.Col)
 			{

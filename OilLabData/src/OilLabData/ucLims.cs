@@ -438,7 +438,7 @@ namespace OilLabData
 		//Called on first UpdateTre call.
 		private void Start()
 		{
-            ArrayList manualcntlist = new ArrayList();
+            ArrayList unmatchedNames = new ArrayList();
             bool foundit = false;
 
 			// Cleared before the query so a failed APS read is not retried on every UpdateTabs
@@ -507,10 +507,10 @@ namespace OilLabData
 						}
 					}
 					if (!foundit)
-						manualcntlist.Add(ss);
+						unmatchedNames.Add(ss);
 				}
 
-				foreach (string ss in manualcntlist)
+				foreach (string ss in unmatchedNames)
 					gManualSortList.Remove(ss);
 			}
 		}
@@ -1000,9 +1000,9 @@ namespace OilLabData
 			// two extra rows plus one spare.
 			fgManual.Rows.Count = keys.Count+3;		//Adjust the size of the grid
 
-			int lastparm=0;                  
+			int parmindx=0;                  
 			int funcparm;
-			int lastcol = 0;
+			int valueindx = 0;
 			float funcitemvalue;
 			int severityindx=0;
 			byte severity;
@@ -1028,13 +1028,13 @@ namespace OilLabData
 					// sample, and reused for all later readers.
 					if (severityindx == 0)
 					{
-						lastparm = Reader.GetOrdinal("ParmID");
-						lastcol = Reader.GetOrdinal("ItemValue");
+						parmindx = Reader.GetOrdinal("ParmID");
+						valueindx = Reader.GetOrdinal("ItemValue");
 						severityindx = Reader.GetOrdinal("Severity");
 					}
 
-					funcparm = Reader.GetInt16(lastparm);
-					funcitemvalue = Reader.GetFloat(lastcol);
+					funcparm = Reader.GetInt16(parmindx);
+					funcitemvalue = Reader.GetFloat(valueindx);
 					format = funcitemvalue.ToString(gblInfo.GetDisplayFormat(gblInfo.gAPS[funcparm].precision));             
 					severity = Reader.GetByte(severityindx);
 					// Details come sorted by ParmID and columns are in increasing parameter order,

@@ -460,7 +460,6 @@ namespace OilLabData
 			//Build Manual Data Table array
 			String SQLString = "Select New, PARAMETER, Manual FROM APS WHERE Manual=1";
 			OleDbCommand cmd = new OleDbCommand(SQLString,gblInfo.gDB);
-			cmd.CommandText = SQLString;
 		
 			gManualCnt     = 0;                            //Number of manual parms
 			Array.Clear(gManual, 0, gManual.Length);       //A database opened again starts from no manual parms
@@ -522,8 +521,7 @@ namespace OilLabData
 		{
 			gComPortInit=true;              //Remember I've been called
 			string[] options;
-			string SEPARATOR1 = ",";
-			char[] SEPARATOR = SEPARATOR1.ToCharArray();
+			char[] SEPARATOR = ",".ToCharArray();
 
 			//Loop through all the com ports attached to this system
 			for (int i = 1;i<gblInfo.CFG_MAXPCPORT;i++)
@@ -1576,7 +1574,6 @@ namespace OilLabData
 				"WHERE Area.ID=? AND Equipment.ID=? AND Point.ID=?;"; 
 
 			OleDbCommand idcmd = new OleDbCommand(query,gblInfo.gDB);
-			idcmd.CommandText=query;
 			idcmd.Parameters.AddWithValue("@AreaID", AreaID);
 			idcmd.Parameters.AddWithValue("@EquipmentID", EquipmentID);
 			idcmd.Parameters.AddWithValue("@PointID", PointID);

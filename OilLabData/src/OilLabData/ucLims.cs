@@ -208,7 +208,7 @@ namespace OilLabData
             // imageList2
             // 
             this.imageList2.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList2.ImageStream")));
-            // The image strip is missing art and not in the .resx: 29 blank images stand in for it.
+            // The .resx holds no image strip, so 29 blank images fill the list for the key names set below.
             for (int i = 0; i < 29; i++) this.imageList2.Images.Add(new System.Drawing.Bitmap(16, 16));
             this.imageList2.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList2.Images.SetKeyName(0, "OPENFLD.BMP");

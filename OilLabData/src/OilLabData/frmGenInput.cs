@@ -257,10 +257,9 @@ namespace OilLabData
 			}
 			set
 			{
-				int rKey = value;
 				for (int i = 0; i < mRefKeyList.Count; i++)
 				{
-					if (mRefKeyList[i] == rKey)
+					if (mRefKeyList[i] == value)
 					{
 						lbRefOil.SelectedIndex = i;
 						return;

@@ -243,7 +243,7 @@ namespace OilLabData
 
             if (frmCal.OkCancel == true)
             {
-                tbDate.Text = Convert.ToString(frmCal.CalDate.ToShortDateString());
+                tbDate.Text = frmCal.CalDate.ToShortDateString();
             }
             frmCal.Dispose();
         }

@@ -208,7 +208,7 @@ namespace OilLabData
             // imageList2
             // 
             this.imageList2.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList2.ImageStream")));
-            // The image strip is missing art and not in the .resx: 29 blank images stand in for it.
+            // The .resx holds no image strip, so 29 blank images fill the list for the key names set below.
             for (int i = 0; i < 29; i++) this.imageList2.Images.Add(new System.Drawing.Bitmap(16, 16));
             this.imageList2.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList2.Images.SetKeyName(0, "OPENFLD.BMP");
@@ -438,7 +438,7 @@ namespace OilLabData
 		//Called on first UpdateTre call.
 		private void Start()
 		{
-            ArrayList manualcntlist = new ArrayList();
+            ArrayList unmatchedNames = new ArrayList();
             bool foundit = false;
 
 			// Cleared before the query so a failed APS read is not retried on every UpdateTabs
@@ -460,7 +460,6 @@ namespace OilLabData
 			//Build Manual Data Table array
 			String SQLString = "Select New, PARAMETER, Manual FROM APS WHERE Manual=1";
 			OleDbCommand cmd = new OleDbCommand(SQLString,gblInfo.gDB);
-			cmd.CommandText = SQLString;
 		
 			gManualCnt     = 0;                            //Number of manual parms
 			Array.Clear(gManual, 0, gManual.Length);       //A database opened again starts from no manual parms
@@ -507,10 +506,10 @@ namespace OilLabData
 						}
 					}
 					if (!foundit)
-						manualcntlist.Add(ss);
+						unmatchedNames.Add(ss);
 				}
 
-				foreach (string ss in manualcntlist)
+				foreach (string ss in unmatchedNames)
 					gManualSortList.Remove(ss);
 			}
 		}
@@ -522,8 +521,7 @@ namespace OilLabData
 		{
 			gComPortInit=true;              //Remember I've been called
 			string[] options;
-			string SEPARATOR1 = ",";
-			char[] SEPARATOR = SEPARATOR1.ToCharArray();
+			char[] SEPARATOR = ",".ToCharArray();
 
 			//Loop through all the com ports attached to this system
 			for (int i = 1;i<gblInfo.CFG_MAXPCPORT;i++)
@@ -632,7 +630,7 @@ namespace OilLabData
 				nt = NewTab;
 
 			// Any open barcode form is closed whenever the selection leaves a batch node.
-			if (gblInfo.NodeType != 10)		//Must not be a batch
+			if (gblInfo.NodeType != (int)TreeNodeType.BATCH)		//Must not be a batch
 				if (gBarcodeFrm != null)
 				{
 					gBarcodeFrm.Close();
@@ -642,8 +640,8 @@ namespace OilLabData
 			//This is to catch the maintanence edit lims 
 			if(gCurBatch!=gblInfo.BatchNum || gblInfo.ForceLIMSUpdate)
 			{                 
-				gTrendDataLoaded[0] = false;
-				gTrendDataLoaded[1] = false;
+				gTrendDataLoaded[T_ASSIGN] = false;
+				gTrendDataLoaded[T_MANUAL] = false;
 				gCurBatch=gblInfo.BatchNum;
 				gblInfo.ForceLIMSUpdate = false;
 			}
@@ -652,7 +650,7 @@ namespace OilLabData
 			{
 				case T_ASSIGN:      //Sample assign tab
 					//Make sure we are displayed on a opened batch
-					if (gblInfo.BatchType == 1 && (gblInfo.NodeType == 10 || gblInfo.NodeType == 11))
+					if (gblInfo.BatchType == 1 && (gblInfo.NodeType == (int)TreeNodeType.BATCH || gblInfo.NodeType == (int)TreeNodeType.BATCHSAMPLE))
 					{
 						DisplayPic.Visible = false;
 						if (!gTrendDataLoaded[nt])
@@ -671,7 +669,7 @@ namespace OilLabData
 					else
 						cmdAdd.Enabled=false;
 
-					if (gblInfo.NodeType == 11)     //It's a sample
+					if (gblInfo.NodeType == (int)TreeNodeType.BATCHSAMPLE)     //It's a sample
 						cmdRemove.Enabled=true;
 					else
 						cmdRemove.Enabled=false;
@@ -680,7 +678,7 @@ namespace OilLabData
 					
 				case T_MANUAL:      //Manual Entry tab
 					//Make sure we are displayed on a open batch
-					if (gblInfo.BatchType == 1 && (gblInfo.NodeType == 10 || gblInfo.NodeType == 11))
+					if (gblInfo.BatchType == 1 && (gblInfo.NodeType == (int)TreeNodeType.BATCH || gblInfo.NodeType == (int)TreeNodeType.BATCHSAMPLE))
 					{
 						DisplayPic1.Visible = false;
 						if (!gTrendDataLoaded[nt])      
@@ -833,34 +831,34 @@ namespace OilLabData
 
 			fgAssign.Redraw  = false;           //Start cleanly
 			fgAssign.Clear();
-			fgAssign.Cols[1].Width = 50;
-			fgAssign.SetData(0,1,"Area");
+			fgAssign.Cols[COL_A].Width = 50;
+			fgAssign.SetData(0,COL_A,"Area");
 
-			fgAssign.Cols[2].Width = 100;
-			fgAssign.SetData(0,2,"Equipment");
+			fgAssign.Cols[COL_E].Width = 100;
+			fgAssign.SetData(0,COL_E,"Equipment");
 
-			fgAssign.Cols[3].Width = 40;
-			fgAssign.SetData(0,3,"Point");
+			fgAssign.Cols[COL_P].Width = 40;
+			fgAssign.SetData(0,COL_P,"Point");
 
-			fgAssign.Cols[4].Width = 60;
-			fgAssign.SetData(0,4,"Lab #");
+			fgAssign.Cols[COL_LAB].Width = 60;
+			fgAssign.SetData(0,COL_LAB,"Lab #");
 
-			fgAssign.Cols[5].Width = 80;
-			fgAssign.SetData(0,5,"Date");
+			fgAssign.Cols[COL_DATE].Width = 80;
+			fgAssign.SetData(0,COL_DATE,"Date");
 
-			fgAssign.Cols[6].Width = 70;
-			fgAssign.SetData(0,6,"Sample ID");
+			fgAssign.Cols[COL_DESC].Width = 70;
+			fgAssign.SetData(0,COL_DESC,"Sample ID");
 
-			fgAssign.Cols[7].Width = 65;
-			fgAssign.SetData(0,7,"Unit Usage");
+			fgAssign.Cols[COL_UNITUSAGE].Width = 65;
+			fgAssign.SetData(0,COL_UNITUSAGE,"Unit Usage");
 
-			fgAssign.Cols[8].Width = 65;
-			fgAssign.SetData(0,8,"Oil Usage");
+			fgAssign.Cols[COL_OILUSAGE].Width = 65;
+			fgAssign.SetData(0,COL_OILUSAGE,"Oil Usage");
 
-			fgAssign.Cols[9].Width = 65;
-			fgAssign.SetData(0,9,"Oil Added");
+			fgAssign.Cols[COL_OILADDED].Width = 65;
+			fgAssign.SetData(0,COL_OILADDED,"Oil Added");
 
-			fgAssign.Cols[0].Visible = false;	//Don't show sample key
+			fgAssign.Cols[COL_SAMPLEKEY].Visible = false;	//Don't show sample key
 
 			ArrayList keys = new ArrayList();
 			ArrayList lab  = new ArrayList();
@@ -907,19 +905,19 @@ namespace OilLabData
 					OleDbDataReader Reader=cmd.ExecuteReader();  
 					while(Reader.Read())
 					{
-						fgAssign.SetData(gridrow,1,Reader.GetString(7));
-						fgAssign.SetData(gridrow,2,Reader.GetString(9));
-						fgAssign.SetData(gridrow,3,Reader.GetString(11));
-						fgAssign.SetData(gridrow,4,lab[i].ToString());
-						fgAssign.SetData(gridrow,5,Reader.GetDateTime(2).ToShortDateString());
-						fgAssign.SetData(gridrow,6,Reader.GetString(1));
+						fgAssign.SetData(gridrow,COL_A,Reader.GetString(7));
+						fgAssign.SetData(gridrow,COL_E,Reader.GetString(9));
+						fgAssign.SetData(gridrow,COL_P,Reader.GetString(11));
+						fgAssign.SetData(gridrow,COL_LAB,lab[i].ToString());
+						fgAssign.SetData(gridrow,COL_DATE,Reader.GetDateTime(2).ToShortDateString());
+						fgAssign.SetData(gridrow,COL_DESC,Reader.GetString(1));
 						if (Reader.GetFloat(3) >= 0)
-							fgAssign.SetData(gridrow,7,Reader.GetFloat(3).ToString());
+							fgAssign.SetData(gridrow,COL_UNITUSAGE,Reader.GetFloat(3).ToString());
 						if (Reader.GetFloat(4) >= 0)
-							fgAssign.SetData(gridrow,8,Reader.GetFloat(4).ToString());
+							fgAssign.SetData(gridrow,COL_OILUSAGE,Reader.GetFloat(4).ToString());
 						if (Reader.GetFloat(5) >= 0)
-							fgAssign.SetData(gridrow,9,Reader.GetFloat(5).ToString());
-						fgAssign.SetData(gridrow,0,keys[i].ToString());
+							fgAssign.SetData(gridrow,COL_OILADDED,Reader.GetFloat(5).ToString());
+						fgAssign.SetData(gridrow,COL_SAMPLEKEY,keys[i].ToString());
 						gridrow++;
 					}
 					Reader.Close(); 
@@ -935,7 +933,7 @@ namespace OilLabData
 
 			fgAssign.Redraw        = true;		//Update grid
 			gInTrendLoad           = false;		//Allow updates
-			gTrendDataLoaded[0]    = true;		//We have the data
+			gTrendDataLoaded[T_ASSIGN]    = true;		//We have the data
 		}  
 		//Using the APS table, create a table to hold and display this sample set's manual parms
 		private void GridManualTableLoad()
@@ -1000,9 +998,9 @@ namespace OilLabData
 			// two extra rows plus one spare.
 			fgManual.Rows.Count = keys.Count+3;		//Adjust the size of the grid
 
-			int lastparm=0;                  
+			int parmindx=0;                  
 			int funcparm;
-			int lastcol = 0;
+			int valueindx = 0;
 			float funcitemvalue;
 			int severityindx=0;
 			byte severity;
@@ -1028,13 +1026,13 @@ namespace OilLabData
 					// sample, and reused for all later readers.
 					if (severityindx == 0)
 					{
-						lastparm = Reader.GetOrdinal("ParmID");
-						lastcol = Reader.GetOrdinal("ItemValue");
+						parmindx = Reader.GetOrdinal("ParmID");
+						valueindx = Reader.GetOrdinal("ItemValue");
 						severityindx = Reader.GetOrdinal("Severity");
 					}
 
-					funcparm = Reader.GetInt16(lastparm);
-					funcitemvalue = Reader.GetFloat(lastcol);
+					funcparm = Reader.GetInt16(parmindx);
+					funcitemvalue = Reader.GetFloat(valueindx);
 					format = funcitemvalue.ToString(gblInfo.GetDisplayFormat(gblInfo.gAPS[funcparm].precision));             
 					severity = Reader.GetByte(severityindx);
 					// Details come sorted by ParmID and columns are in increasing parameter order,
@@ -1078,7 +1076,7 @@ namespace OilLabData
 			}
 
 			fgManual.Redraw        = true;		//Update grid
-			gTrendDataLoaded[1]    = true;		//We have the data
+			gTrendDataLoaded[T_MANUAL]    = true;		//We have the data
 		}
 
 		//Used for manual tab
@@ -1396,7 +1394,7 @@ namespace OilLabData
 		{
 			gCell = fgAssign[e.Row,e.Col];                //Save orig in case of error
 			// Only Unit Usage, Oil Usage and Oil Added, columns 7 to 9, can be edited.
-			if(e.Col < 7 || e.Col >9)
+			if(e.Col < COL_UNITUSAGE || e.Col >COL_OILADDED)
 				e.Cancel = true;
 		}
 
@@ -1413,7 +1411,7 @@ namespace OilLabData
 
 			float f = Convert.ToSingle(val);
 			// The sample key is kept in hidden column 0.
-			int sk = Convert.ToInt32(fgAssign[e.Row,0]);  //sample key is hidden in col 0
+			int sk = Convert.ToInt32(fgAssign[e.Row,COL_SAMPLEKEY]);  //sample key is hidden in col 0
 
 			switch(e.Col)
 			{
@@ -1576,7 +1574,6 @@ namespace OilLabData
 				"WHERE Area.ID=? AND Equipment.ID=? AND Point.ID=?;"; 
 
 			OleDbCommand idcmd = new OleDbCommand(query,gblInfo.gDB);
-			idcmd.CommandText=query;
 			idcmd.Parameters.AddWithValue("@AreaID", AreaID);
 			idcmd.Parameters.AddWithValue("@EquipmentID", EquipmentID);
 			idcmd.Parameters.AddWithValue("@PointID", PointID);
@@ -1654,7 +1651,7 @@ namespace OilLabData
 			int i;
 
 			//First check to make sure we are in a trend
-			if (gblInfo.NodeType != 10)
+			if (gblInfo.NodeType != (int)TreeNodeType.BATCH)
 			{
 				MessageBox.Show("Please select a Batch.");
 				return;

@@ -320,7 +320,7 @@ namespace OilLabData
                 e.Cancel = true;
                 return;
             }
-            if ((e.Row == 0) || (e.Col == 0))
+            if ((e.Row == 0) || (e.Col == COL_PORT))
             {
                 e.Cancel = true;
                 return;
@@ -378,12 +378,12 @@ namespace OilLabData
             int DevID = 0;
             int iFlow;
 
-            if (e.Col == 1) // device selection
+            if (e.Col == COL_DEVICE) // device selection
             {
                 // A description with no match leaves DevID at 0, the "None" device.
                 for (int i = 0; i < gNumSerialDevs; i++)
                 {
-                    if (fgSerial[e.Row, 1].ToString() == gSerialDevs[i].desc)
+                    if (fgSerial[e.Row, COL_DEVICE].ToString() == gSerialDevs[i].desc)
                     {
                         DevID = gSerialDevs[i].devID;
                         break;
@@ -399,7 +399,7 @@ namespace OilLabData
                 iFlow = 0;
                 for (int i = 0; i < gHandshakeText.Length; i++)
                 {
-                    if (fgSerial[e.Row, 6].ToString() == gHandshakeText[i])
+                    if (fgSerial[e.Row, COL_FLOW].ToString() == gHandshakeText[i])
                     {
                         iFlow = i;
                         break;
@@ -446,7 +446,7 @@ namespace OilLabData
             fgSerial.SetData(0, COL_SBITS, "Stop Bits");
             fgSerial.SetData(0, COL_FLOW, "Flow Control");
             fgSerial.SetData(0, COL_PSTAT, "Port Status ");
-            fgSerial.Cols[0].TextAlign = TextAlignEnum.CenterCenter;
+            fgSerial.Cols[COL_PORT].TextAlign = TextAlignEnum.CenterCenter;
             for (int iCol = 1; iCol < (fgSerial.Cols.Count - 1); iCol++)
             {
                 fgSerial.Cols[iCol].TextAlign = TextAlignEnum.LeftCenter;
@@ -484,12 +484,12 @@ namespace OilLabData
                             // The settings string must contain five comma-separated fields. Field
                             // 4 indexes gHandshakeText, so it must be between 0 and 3.
                             Settings = gblInfo.PortSettings[iPortRow].Split(splitChar);
-                            fgSerial.SetData(iPortRow, 2, Settings[0]);
-                            fgSerial.SetData(iPortRow, 3, Settings[1]);
-                            fgSerial.SetData(iPortRow, 4, Settings[2]);
-                            fgSerial.SetData(iPortRow, 5, Settings[3]);
-                            int JunkSxd = System.Convert.ToInt32(Settings[4]);
-                            fgSerial.SetData(iPortRow, 6, gHandshakeText[JunkSxd]);
+                            fgSerial.SetData(iPortRow, COL_BAUD, Settings[0]);
+                            fgSerial.SetData(iPortRow, COL_PARITY, Settings[1]);
+                            fgSerial.SetData(iPortRow, COL_DBITS, Settings[2]);
+                            fgSerial.SetData(iPortRow, COL_SBITS, Settings[3]);
+                            int iFlow = System.Convert.ToInt32(Settings[4]);
+                            fgSerial.SetData(iPortRow, COL_FLOW, gHandshakeText[iFlow]);
                         }
                     }
                 }

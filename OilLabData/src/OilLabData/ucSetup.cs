@@ -129,11 +129,11 @@ namespace OilLabData
             // shift Com Ports (8) before it is removed in turn.
             if (!gblInfo.cbHasDBLevel)
             {
-                tabControl.TabPages.RemoveAt(9);
+                tabControl.TabPages.RemoveAt(T_USERS);
             }
             if (!gblInfo.cbBcodeReader)
             {
-                tabControl.TabPages.RemoveAt(8);
+                tabControl.TabPages.RemoveAt(T_SERIAL);
             }
 
             // The ports must be probed before the grid is loaded, because SerialGridLoad reads

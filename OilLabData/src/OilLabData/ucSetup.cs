@@ -48,8 +48,7 @@ namespace OilLabData
         const int COL_PSTAT = 7;
         const int COL_DEVID = 8;
         /// <summary>
-        /// W_MEDIUM is a column width, and it is also the divisor that turns label measurements
-        /// stored in hundredths of an inch into inches.
+        /// Column widths of the serial grid.
         /// </summary>
         private const int W_NARROW = 80;
         private const int W_MEDIUM = 100;
@@ -240,17 +239,17 @@ namespace OilLabData
                     // plain counts across and down, and are shown without scaling or the inch
                     // mark.
                     udLabel0.Value = System.Convert.ToInt32(gblInfo.OilLabel[0]);
-                    tbLabel0.Text = System.Convert.ToString(udLabel0.Value / W_MEDIUM) + QT;
+                    tbLabel0.Text = System.Convert.ToString(udLabel0.Value / 100) + QT;
                     udLabel1.Value = System.Convert.ToInt32(gblInfo.OilLabel[1]);
-                    tbLabel1.Text = System.Convert.ToString(udLabel1.Value / W_MEDIUM) + QT;
+                    tbLabel1.Text = System.Convert.ToString(udLabel1.Value / 100) + QT;
                     udLabel2.Value = System.Convert.ToInt32(gblInfo.OilLabel[2]);
-                    tbLabel2.Text = System.Convert.ToString(udLabel2.Value / W_MEDIUM) + QT;
+                    tbLabel2.Text = System.Convert.ToString(udLabel2.Value / 100) + QT;
                     udLabel3.Value = System.Convert.ToInt32(gblInfo.OilLabel[3]);
-                    tbLabel3.Text = System.Convert.ToString(udLabel3.Value / W_MEDIUM) + QT;
+                    tbLabel3.Text = System.Convert.ToString(udLabel3.Value / 100) + QT;
                     udLabel4.Value = System.Convert.ToInt32(gblInfo.OilLabel[4]);
-                    tbLabel4.Text = System.Convert.ToString(udLabel4.Value / W_MEDIUM) + QT;
+                    tbLabel4.Text = System.Convert.ToString(udLabel4.Value / 100) + QT;
                     udLabel5.Value = System.Convert.ToInt32(gblInfo.OilLabel[5]);
-                    tbLabel5.Text = System.Convert.ToString(udLabel5.Value / W_MEDIUM) + QT;
+                    tbLabel5.Text = System.Convert.ToString(udLabel5.Value / 100) + QT;
                     udLabel6.Value = System.Convert.ToInt32(gblInfo.OilLabel[6]);
                     tbLabel6.Text = System.Convert.ToString(udLabel6.Value);
                     udLabel7.Value = System.Convert.ToInt32(gblInfo.OilLabel[7]);
@@ -1058,7 +1057,7 @@ namespace OilLabData
             {
                 if (strIndex < 6)
                 {
-                    myBox.Text = System.Convert.ToString(udBox.Value / W_MEDIUM) + QT;
+                    myBox.Text = System.Convert.ToString(udBox.Value / 100) + QT;
                 }
                 else
                 {

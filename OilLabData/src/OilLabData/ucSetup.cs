@@ -813,7 +813,7 @@ namespace OilLabData
             Calendar.ShowDialog();
             if (Calendar.OkCancel)
             {
-                tbSinceDate.Text = System.Convert.ToString(Calendar.CalDate.ToShortDateString());
+                tbSinceDate.Text = Calendar.CalDate.ToShortDateString();
             }
         }
         private void tbSinceDate_TextChanged(object sender, EventArgs e)
@@ -992,10 +992,10 @@ namespace OilLabData
             {
                 return;
             }
-            CheckBox chkhBox = (CheckBox)sender;
-            string name = chkhBox.Name.ToString();
+            CheckBox chkBox = (CheckBox)sender;
+            string name = chkBox.Name;
             int index = System.Convert.ToInt32(name.Substring(9));
-            gblInfo.cbBarcode[index] = chkhBox.Checked;
+            gblInfo.cbBarcode[index] = chkBox.Checked;
             gblInfo.SetupInfoChange = true;
         }
 
@@ -1022,7 +1022,7 @@ namespace OilLabData
                 return;
             }
             System.Windows.Forms.TextBox myBox = (System.Windows.Forms.TextBox)sender;
-            string myName = myBox.Name.ToString();
+            string myName = myBox.Name;
             int strIndex = System.Convert.ToInt32(myName.Substring(7));
             string tmpStr = myBox.Text;
             tmpStr = tmpStr.Replace(QT, "");

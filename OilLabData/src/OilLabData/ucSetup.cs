@@ -1756,16 +1756,16 @@ namespace OilLabData
             OleDbCommand cmd = new OleDbCommand();
             string CmdTxt;
 
-            frmSingleField NewUserDlg = new frmSingleField();
-            NewUserDlg.Title = "Enter Reference Oil Name";
-            NewUserDlg.Desc = "Name:";
-            NewUserDlg.FieldWidth = 50;
-            NewUserDlg.FieldValue = "";
-            NewUserDlg.FormWidth = 500;
-            NewUserDlg.ShowDialog();
-            if (NewUserDlg.DialogResult == DialogResult.OK)
+            frmSingleField RefNameDlg = new frmSingleField();
+            RefNameDlg.Title = "Enter Reference Oil Name";
+            RefNameDlg.Desc = "Name:";
+            RefNameDlg.FieldWidth = 50;
+            RefNameDlg.FieldValue = "";
+            RefNameDlg.FormWidth = 500;
+            RefNameDlg.ShowDialog();
+            if (RefNameDlg.DialogResult == DialogResult.OK)
             {
-                NewName = NewUserDlg.FieldValue.Trim();
+                NewName = RefNameDlg.FieldValue.Trim();
                 if (NewName == "")
                 {
                     return;
@@ -1879,16 +1879,16 @@ namespace OilLabData
             }
             Reader.Close();
 
-            frmSingleField NewUserDlg = new frmSingleField();
-            NewUserDlg.Title = "Enter Reference Oil Name";
-            NewUserDlg.Desc = "Name:";
-            NewUserDlg.FieldWidth = 50;
-            NewUserDlg.FieldValue = SelectedRefName;
-            NewUserDlg.FormWidth = 500;
-            NewUserDlg.ShowDialog();
-            if (NewUserDlg.DialogResult == DialogResult.OK)
+            frmSingleField RefNameDlg = new frmSingleField();
+            RefNameDlg.Title = "Enter Reference Oil Name";
+            RefNameDlg.Desc = "Name:";
+            RefNameDlg.FieldWidth = 50;
+            RefNameDlg.FieldValue = SelectedRefName;
+            RefNameDlg.FormWidth = 500;
+            RefNameDlg.ShowDialog();
+            if (RefNameDlg.DialogResult == DialogResult.OK)
             {
-                SelectedRefName = NewUserDlg.FieldValue.Trim();
+                SelectedRefName = RefNameDlg.FieldValue.Trim();
                 if (SelectedRefName == "")
                 {
                     return;

@@ -48,8 +48,7 @@ namespace OilLabData
         const int COL_PSTAT = 7;
         const int COL_DEVID = 8;
         /// <summary>
-        /// W_MEDIUM is a column width, and it is also the divisor that turns label measurements
-        /// stored in hundredths of an inch into inches.
+        /// Column widths of the serial grid.
         /// </summary>
         private const int W_NARROW = 80;
         private const int W_MEDIUM = 100;
@@ -129,11 +128,11 @@ namespace OilLabData
             // shift Com Ports (8) before it is removed in turn.
             if (!gblInfo.cbHasDBLevel)
             {
-                tabControl.TabPages.RemoveAt(9);
+                tabControl.TabPages.RemoveAt(T_USERS);
             }
             if (!gblInfo.cbBcodeReader)
             {
-                tabControl.TabPages.RemoveAt(8);
+                tabControl.TabPages.RemoveAt(T_SERIAL);
             }
 
             // The ports must be probed before the grid is loaded, because SerialGridLoad reads
@@ -240,17 +239,17 @@ namespace OilLabData
                     // plain counts across and down, and are shown without scaling or the inch
                     // mark.
                     udLabel0.Value = System.Convert.ToInt32(gblInfo.OilLabel[0]);
-                    tbLabel0.Text = System.Convert.ToString(udLabel0.Value / W_MEDIUM) + QT;
+                    tbLabel0.Text = System.Convert.ToString(udLabel0.Value / 100) + QT;
                     udLabel1.Value = System.Convert.ToInt32(gblInfo.OilLabel[1]);
-                    tbLabel1.Text = System.Convert.ToString(udLabel1.Value / W_MEDIUM) + QT;
+                    tbLabel1.Text = System.Convert.ToString(udLabel1.Value / 100) + QT;
                     udLabel2.Value = System.Convert.ToInt32(gblInfo.OilLabel[2]);
-                    tbLabel2.Text = System.Convert.ToString(udLabel2.Value / W_MEDIUM) + QT;
+                    tbLabel2.Text = System.Convert.ToString(udLabel2.Value / 100) + QT;
                     udLabel3.Value = System.Convert.ToInt32(gblInfo.OilLabel[3]);
-                    tbLabel3.Text = System.Convert.ToString(udLabel3.Value / W_MEDIUM) + QT;
+                    tbLabel3.Text = System.Convert.ToString(udLabel3.Value / 100) + QT;
                     udLabel4.Value = System.Convert.ToInt32(gblInfo.OilLabel[4]);
-                    tbLabel4.Text = System.Convert.ToString(udLabel4.Value / W_MEDIUM) + QT;
+                    tbLabel4.Text = System.Convert.ToString(udLabel4.Value / 100) + QT;
                     udLabel5.Value = System.Convert.ToInt32(gblInfo.OilLabel[5]);
-                    tbLabel5.Text = System.Convert.ToString(udLabel5.Value / W_MEDIUM) + QT;
+                    tbLabel5.Text = System.Convert.ToString(udLabel5.Value / 100) + QT;
                     udLabel6.Value = System.Convert.ToInt32(gblInfo.OilLabel[6]);
                     tbLabel6.Text = System.Convert.ToString(udLabel6.Value);
                     udLabel7.Value = System.Convert.ToInt32(gblInfo.OilLabel[7]);
@@ -320,7 +319,7 @@ namespace OilLabData
                 e.Cancel = true;
                 return;
             }
-            if ((e.Row == 0) || (e.Col == 0))
+            if ((e.Row == 0) || (e.Col == COL_PORT))
             {
                 e.Cancel = true;
                 return;
@@ -378,12 +377,12 @@ namespace OilLabData
             int DevID = 0;
             int iFlow;
 
-            if (e.Col == 1) // device selection
+            if (e.Col == COL_DEVICE) // device selection
             {
                 // A description with no match leaves DevID at 0, the "None" device.
                 for (int i = 0; i < gNumSerialDevs; i++)
                 {
-                    if (fgSerial[e.Row, 1].ToString() == gSerialDevs[i].desc)
+                    if (fgSerial[e.Row, COL_DEVICE].ToString() == gSerialDevs[i].desc)
                     {
                         DevID = gSerialDevs[i].devID;
                         break;
@@ -399,7 +398,7 @@ namespace OilLabData
                 iFlow = 0;
                 for (int i = 0; i < gHandshakeText.Length; i++)
                 {
-                    if (fgSerial[e.Row, 6].ToString() == gHandshakeText[i])
+                    if (fgSerial[e.Row, COL_FLOW].ToString() == gHandshakeText[i])
                     {
                         iFlow = i;
                         break;
@@ -446,7 +445,7 @@ namespace OilLabData
             fgSerial.SetData(0, COL_SBITS, "Stop Bits");
             fgSerial.SetData(0, COL_FLOW, "Flow Control");
             fgSerial.SetData(0, COL_PSTAT, "Port Status ");
-            fgSerial.Cols[0].TextAlign = TextAlignEnum.CenterCenter;
+            fgSerial.Cols[COL_PORT].TextAlign = TextAlignEnum.CenterCenter;
             for (int iCol = 1; iCol < (fgSerial.Cols.Count - 1); iCol++)
             {
                 fgSerial.Cols[iCol].TextAlign = TextAlignEnum.LeftCenter;
@@ -484,12 +483,12 @@ namespace OilLabData
                             // The settings string must contain five comma-separated fields. Field
                             // 4 indexes gHandshakeText, so it must be between 0 and 3.
                             Settings = gblInfo.PortSettings[iPortRow].Split(splitChar);
-                            fgSerial.SetData(iPortRow, 2, Settings[0]);
-                            fgSerial.SetData(iPortRow, 3, Settings[1]);
-                            fgSerial.SetData(iPortRow, 4, Settings[2]);
-                            fgSerial.SetData(iPortRow, 5, Settings[3]);
-                            int JunkSxd = System.Convert.ToInt32(Settings[4]);
-                            fgSerial.SetData(iPortRow, 6, gHandshakeText[JunkSxd]);
+                            fgSerial.SetData(iPortRow, COL_BAUD, Settings[0]);
+                            fgSerial.SetData(iPortRow, COL_PARITY, Settings[1]);
+                            fgSerial.SetData(iPortRow, COL_DBITS, Settings[2]);
+                            fgSerial.SetData(iPortRow, COL_SBITS, Settings[3]);
+                            int iFlow = System.Convert.ToInt32(Settings[4]);
+                            fgSerial.SetData(iPortRow, COL_FLOW, gHandshakeText[iFlow]);
                         }
                     }
                 }
@@ -814,7 +813,7 @@ namespace OilLabData
             Calendar.ShowDialog();
             if (Calendar.OkCancel)
             {
-                tbSinceDate.Text = System.Convert.ToString(Calendar.CalDate.ToShortDateString());
+                tbSinceDate.Text = Calendar.CalDate.ToShortDateString();
             }
         }
         private void tbSinceDate_TextChanged(object sender, EventArgs e)
@@ -993,10 +992,10 @@ namespace OilLabData
             {
                 return;
             }
-            CheckBox chkhBox = (CheckBox)sender;
-            string name = chkhBox.Name.ToString();
+            CheckBox chkBox = (CheckBox)sender;
+            string name = chkBox.Name;
             int index = System.Convert.ToInt32(name.Substring(9));
-            gblInfo.cbBarcode[index] = chkhBox.Checked;
+            gblInfo.cbBarcode[index] = chkBox.Checked;
             gblInfo.SetupInfoChange = true;
         }
 
@@ -1023,7 +1022,7 @@ namespace OilLabData
                 return;
             }
             System.Windows.Forms.TextBox myBox = (System.Windows.Forms.TextBox)sender;
-            string myName = myBox.Name.ToString();
+            string myName = myBox.Name;
             int strIndex = System.Convert.ToInt32(myName.Substring(7));
             string tmpStr = myBox.Text;
             tmpStr = tmpStr.Replace(QT, "");
@@ -1058,7 +1057,7 @@ namespace OilLabData
             {
                 if (strIndex < 6)
                 {
-                    myBox.Text = System.Convert.ToString(udBox.Value / W_MEDIUM) + QT;
+                    myBox.Text = System.Convert.ToString(udBox.Value / 100) + QT;
                 }
                 else
                 {
@@ -1757,16 +1756,16 @@ namespace OilLabData
             OleDbCommand cmd = new OleDbCommand();
             string CmdTxt;
 
-            frmSingleField NewUserDlg = new frmSingleField();
-            NewUserDlg.Title = "Enter Reference Oil Name";
-            NewUserDlg.Desc = "Name:";
-            NewUserDlg.FieldWidth = 50;
-            NewUserDlg.FieldValue = "";
-            NewUserDlg.FormWidth = 500;
-            NewUserDlg.ShowDialog();
-            if (NewUserDlg.DialogResult == DialogResult.OK)
+            frmSingleField RefNameDlg = new frmSingleField();
+            RefNameDlg.Title = "Enter Reference Oil Name";
+            RefNameDlg.Desc = "Name:";
+            RefNameDlg.FieldWidth = 50;
+            RefNameDlg.FieldValue = "";
+            RefNameDlg.FormWidth = 500;
+            RefNameDlg.ShowDialog();
+            if (RefNameDlg.DialogResult == DialogResult.OK)
             {
-                NewName = NewUserDlg.FieldValue.Trim();
+                NewName = RefNameDlg.FieldValue.Trim();
                 if (NewName == "")
                 {
                     return;
@@ -1880,16 +1879,16 @@ namespace OilLabData
             }
             Reader.Close();
 
-            frmSingleField NewUserDlg = new frmSingleField();
-            NewUserDlg.Title = "Enter Reference Oil Name";
-            NewUserDlg.Desc = "Name:";
-            NewUserDlg.FieldWidth = 50;
-            NewUserDlg.FieldValue = SelectedRefName;
-            NewUserDlg.FormWidth = 500;
-            NewUserDlg.ShowDialog();
-            if (NewUserDlg.DialogResult == DialogResult.OK)
+            frmSingleField RefNameDlg = new frmSingleField();
+            RefNameDlg.Title = "Enter Reference Oil Name";
+            RefNameDlg.Desc = "Name:";
+            RefNameDlg.FieldWidth = 50;
+            RefNameDlg.FieldValue = SelectedRefName;
+            RefNameDlg.FormWidth = 500;
+            RefNameDlg.ShowDialog();
+            if (RefNameDlg.DialogResult == DialogResult.OK)
             {
-                SelectedRefName = NewUserDlg.FieldValue.Trim();
+                SelectedRefName = RefNameDlg.FieldValue.Trim();
                 if (SelectedRefName == "")
                 {
                     return;

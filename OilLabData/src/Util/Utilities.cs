@@ -26,7 +26,6 @@ namespace Util
             nPathLength = FileSpec.Length - 1;
             for (L = nPathLength; L > -1; L--)
             {
-                FileSpec[L].ToString();
                 if (FileSpec.Substring(L, 1) == "\\")
                 {
                     FilePath = FileSpec.Substring(0, L + 1);
@@ -117,7 +116,7 @@ namespace Util
             utf8 = new UTF8Encoding();
             des.Key = utf8.GetBytes("CHANGEME");
             des.IV = des.Key;
-            return (SymmetricAlgorithm)des;
+            return des;
         }
 
         public static byte[] Encrypt(string PlainText)
@@ -181,14 +180,14 @@ namespace Util
 
         public static byte[] StringToByteArray(string str)
         {
-            string[] delim = null;
+            string[] fields = null;
             string separator = ",";
-            delim = str.Split(separator.ToCharArray());
-            byte[] bytearray = new byte[delim.Length -1];
+            fields = str.Split(separator.ToCharArray());
+            byte[] bytearray = new byte[fields.Length -1];
 
-            for (int loopcount = 0;loopcount < delim.Length - 1;loopcount++)
+            for (int loopcount = 0;loopcount < fields.Length - 1;loopcount++)
             {
-                bytearray[loopcount] = System.Convert.ToByte(delim[loopcount]);    
+                bytearray[loopcount] = System.Convert.ToByte(fields[loopcount]);    
             }
 
             return bytearray;

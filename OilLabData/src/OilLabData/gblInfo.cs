@@ -244,8 +244,8 @@ namespace OilLabData
 
 		private static  int iRecKey;
 		private static  int iAlarm;
-		private static  int iID;
-		private static  int iDesc;
+		private static  int iSampleDate;
+		private static  int iSampleNum;
 		private static  int iOwnerKey;
 		private static  int iUnitUsage;
 		private static  int iOilUsage;
@@ -331,8 +331,8 @@ public static void LoadSampleInfo(int RecordKey)
 	{
 		iRecKey = sampleReader.GetOrdinal("RecKey");
 		iAlarm = sampleReader.GetOrdinal("Alarm");
-		iID = sampleReader.GetOrdinal("SampleDate");
-		iDesc = sampleReader.GetOrdinal("SampleNum");
+		iSampleDate = sampleReader.GetOrdinal("SampleDate");
+		iSampleNum = sampleReader.GetOrdinal("SampleNum");
 		iOwnerKey = sampleReader.GetOrdinal("OwnerKey");
 		iUnitUsage = sampleReader.GetOrdinal("UnitUsage");
 		iOilUsage = sampleReader.GetOrdinal("OilUsage");
@@ -348,9 +348,9 @@ public static void LoadSampleInfo(int RecordKey)
 		clsSample sample = new clsSample();
 		sample.SampleKey = sampleReader.GetInt32(iRecKey);
 		sample.Alarm = sampleReader.GetInt16(iAlarm);
-		sample.SampleDate = sampleReader.GetDateTime(iID);//sample date
+		sample.SampleDate = sampleReader.GetDateTime(iSampleDate);//sample date
 		// Fixed-width char columns come back padded with spaces, so the ID is trimmed.
-		sample.SampleID = sampleReader.GetString(iDesc).Trim();//trimming empty 'char' strings
+		sample.SampleID = sampleReader.GetString(iSampleNum).Trim();//trimming empty 'char' strings
 		sample.PointKey = sampleReader.GetInt32(iOwnerKey);//point.reckey
 		sample.UnitUsage = sampleReader.GetFloat(iUnitUsage);
 		sample.OilUsage = sampleReader.GetFloat(iOilUsage);
@@ -479,11 +479,11 @@ public static void UpdateWearContChem(int SampleKey)
 
 	// This ends up holding the largest of the three converted severities. For example, wear 3
 	// gives 30, contamination 1 gives 0 and chemistry 2 gives 10, so Alarm is 30.
-	int minSev = -1;
+	int maxSev = -1;
 
-	if(_WearSev > minSev) minSev = _WearSev;
-	if(_ChemSev > minSev) minSev = _ChemSev;
-	if(_ContSev > minSev) minSev = _ContSev;
+	if(_WearSev > maxSev) maxSev = _WearSev;
+	if(_ChemSev > maxSev) maxSev = _ChemSev;
+	if(_ContSev > maxSev) maxSev = _ContSev;
 
 	strSQL = "UPDATE Sample SET WearSev=?,ContamSev=?,ChemSev=?,Alarm=? WHERE RecKey=?";
 	cmdDetail.CommandText = strSQL;
@@ -491,7 +491,7 @@ public static void UpdateWearContChem(int SampleKey)
 	cmdDetail.Parameters.Add("@WearSev", OleDbType.SmallInt ).Value = _WearSev;
 	cmdDetail.Parameters.Add("@ContamSev", OleDbType.SmallInt ).Value = _ContSev;
 	cmdDetail.Parameters.Add("@ChemSev", OleDbType.SmallInt ).Value = _ChemSev;
-	cmdDetail.Parameters.Add("@Alarm", OleDbType.SmallInt ).Value = minSev;
+	cmdDetail.Parameters.Add("@Alarm", OleDbType.SmallInt ).Value = maxSev;
 	cmdDetail.Parameters.Add("@RecKey", OleDbType.Integer).Value = SampleKey;
 	
 	// A failed update is only reported to the user. The sample keeps its old severities and the
@@ -512,7 +512,7 @@ public static void UpdateWearContChem(int SampleKey)
 public static int LSEVtoRTVS(int lsev)
 {
 	int rtvs = 0;
-	switch ((int)lsev)
+	switch (lsev)
 	{
 		case -1:
 			rtvs = -1;
@@ -1015,8 +1015,8 @@ public static ArrayList GetPointList()
 	cmd_Point.Connection = gDB;
 	switch (NodeType)
 	{
-		case 1:
-		case 6:
+		case (int)TreeNodeType.DBROOT:
+		case (int)TreeNodeType.BATCHROOT:
 		{
 			strSQL = "SELECT Point.RecKey, Area.ID, Equipment.ID, Point.ID FROM (Point INNER JOIN Equipment ON Point.OwnerKey = Equipment.RecKey) INNER JOIN Area ON Equipment.OwnerKey = Area.RecKey ORDER BY Area.ID, Equipment.ID, Point.ID;";
 			cmd_Point.CommandText = strSQL;
@@ -1035,7 +1035,7 @@ public static ArrayList GetPointList()
 			}
 			break;
 		}
-		case 2:
+		case (int)TreeNodeType.AREA:
 		{
 			strSQL = "SELECT Point.RecKey, Area.RecKey, Equipment.ID, Point.ID FROM (Area INNER JOIN Equipment ON Area.RecKey = Equipment.OwnerKey) INNER JOIN Point ON Equipment.RecKey = Point.OwnerKey WHERE Area.RecKey=" + AreaKey.ToString() + " ORDER BY Equipment.ID, Point.ID;";
 			cmd_Point.CommandText = strSQL;
@@ -1054,7 +1054,7 @@ public static ArrayList GetPointList()
 			}
 			break;
 		}
-		case 3:
+		case (int)TreeNodeType.EQUIPMENT:
 		{
 			strSQL = "SELECT Point.RecKey, Equipment.ID, Point.ID, Equipment.RecKey FROM Point INNER JOIN Equipment ON Point.OwnerKey = Equipment.RecKey WHERE Equipment.RecKey=" + EquipmentKey.ToString() + " ORDER BY Equipment.ID, Point.ID;";
 			cmd_Point.CommandText = strSQL;
@@ -1073,12 +1073,12 @@ public static ArrayList GetPointList()
 			}
 			break;
 		}
-		case 4:               //point node
+		case (int)TreeNodeType.POINT:
 		{
-			PointList.Add((System.Convert.ToInt32(PointKey)));
+			PointList.Add(PointKey);
 			break;
 		}
-		case 7:               //Batch Node
+		case (int)TreeNodeType.BATCHYEAR:
 		{
 			parsedList = NodeDesc.Split(charDelim);
 			// NodeDesc fields are batch type then year. Rows are ordered by point, so comparing
@@ -1106,7 +1106,7 @@ public static ArrayList GetPointList()
 			}
 			break;
 		}
-		case 8:                              //Year Node
+		case (int)TreeNodeType.BATCHMONTH:
 		{
 			parsedList = NodeDesc.Split(charDelim);
 
@@ -1135,7 +1135,7 @@ public static ArrayList GetPointList()
 			}
 			break;
 		}
-		case 9:                                     //Month Node
+		case (int)TreeNodeType.BATCHDAY:
 		{
 			parsedList = NodeDesc.Split(charDelim);
 			// NodeDesc fields are batch type, year, month and day.
@@ -1164,7 +1164,7 @@ public static ArrayList GetPointList()
 			}
 			break;
 		}
-		case 10:                                 //Samples Within a batch node
+		case (int)TreeNodeType.BATCH:
 		{
 			parsedList = NodeDesc.Split(charDelim);
 			strSQL = "SELECT BatchInfo.BatchNumber, Sample.RecKey, Sample.OwnerKey FROM BatchInfo INNER JOIN Sample ON BatchInfo.SampleKey = Sample.RecKey WHERE BatchInfo.BatchNumber= ? ORDER BY Sample.OwnerKey;";

@@ -76,7 +76,7 @@ namespace OilLabData
                 TheNode.Tag = TheTag;
                 // Image 0 is the database icon. The other levels use offset blocks of images,
                 // starting further on in the list.
-                TheNode.ImageIndex = 0;
+                TheNode.ImageIndex = ( int )bmap.DB;
                 TheNode.SelectedImageIndex = TheNode.ImageIndex;
 
                 // Database nodes get a placeholder so their areas load only when the node is
@@ -133,7 +133,7 @@ namespace OilLabData
                 TheNode.Tag = TheTag;
                 // Area icons start at image 1. The alarm level returned by GetLevel picks the icon
                 // within that block, so level 2 gives image 3.
-                TheNode.ImageIndex = 1 + Util.Utilities.GetLevel( dr.GetInt16( AlarmOrd ) );
+                TheNode.ImageIndex = ( int )bmap.AREA + Util.Utilities.GetLevel( dr.GetInt16( AlarmOrd ) );
                 TheNode.SelectedImageIndex = TheNode.ImageIndex;
 
                 AddDummy( TheNode );
@@ -174,7 +174,7 @@ namespace OilLabData
                 TheNode.Tag = TheTag;
                 // Equipment icons start at image 7 and are shifted by alarm level in the same way
                 // as areas.
-                TheNode.ImageIndex = 7 + Util.Utilities.GetLevel( dr.GetInt16( AlarmOrd ) );
+                TheNode.ImageIndex = ( int )bmap.EQUIPMENT + Util.Utilities.GetLevel( dr.GetInt16( AlarmOrd ) );
                 TheNode.SelectedImageIndex = TheNode.ImageIndex;
 
                 AddDummy( TheNode );
@@ -218,7 +218,7 @@ namespace OilLabData
                 TreeNode TheNode = treeParent.Nodes.Add( ID + " - " + Desc );
                 TheNode.Tag = TheTag;
                 // Point icons start at image 13 and are shifted by alarm level.
-                TheNode.ImageIndex = 13 + Util.Utilities.GetLevel( dr.GetInt16( AlarmOrd ) );
+                TheNode.ImageIndex = ( int )bmap.POINT + Util.Utilities.GetLevel( dr.GetInt16( AlarmOrd ) );
                 TheNode.SelectedImageIndex = TheNode.ImageIndex;
                 // Point nodes are created checked. This only matters when the tree shows
                 // checkboxes.
@@ -266,7 +266,7 @@ namespace OilLabData
                 TheNode.Tag = TheTag;
                 // Sample icons start at image 19. Batch samples and action samples reuse this
                 // block.
-                TheNode.ImageIndex = 19 + Util.Utilities.GetLevel( dr.GetInt16( AlarmOrd ) );
+                TheNode.ImageIndex = ( int )bmap.SAMPLE + Util.Utilities.GetLevel( dr.GetInt16( AlarmOrd ) );
                 TheNode.SelectedImageIndex = TheNode.ImageIndex;
             }
             dr.Close();
@@ -317,7 +317,7 @@ namespace OilLabData
                 treeNodeTag TheTag = new treeNodeTag( TreeNodeType.BATCHYEAR, iYear, CurrDBkey, "", sParts[0] + "," + iYear.ToString() );
                 TreeNode TheNode = treeParent.Nodes.Add( iYear.ToString() );
                 TheNode.Tag = TheTag;
-                TheNode.ImageIndex = 25;
+                TheNode.ImageIndex = ( int )bmap.YEAR;
                 TheNode.SelectedImageIndex = TheNode.ImageIndex;
 
                 AddDummy( TheNode );
@@ -369,7 +369,7 @@ namespace OilLabData
                 // only return 1 to 12.
                 TreeNode TheNode = treeParent.Nodes.Add( MonthStr[iMonth - 1] );
                 TheNode.Tag = TheTag;
-                TheNode.ImageIndex = 26;
+                TheNode.ImageIndex = ( int )bmap.MONTH;
                 TheNode.SelectedImageIndex = TheNode.ImageIndex;
 
                 AddDummy( TheNode );
@@ -421,7 +421,7 @@ namespace OilLabData
                 treeNodeTag TheTag = new treeNodeTag( TreeNodeType.BATCHDAY, iDay, CurrDBkey, "", myTag.Desc + "," + iDay.ToString() );
                 TreeNode TheNode = treeParent.Nodes.Add( iDay.ToString() );
                 TheNode.Tag = TheTag;
-                TheNode.ImageIndex = 27;
+                TheNode.ImageIndex = ( int )bmap.DAY;
                 TheNode.SelectedImageIndex = TheNode.ImageIndex;
 
                 AddDummy( TheNode );
@@ -467,7 +467,7 @@ namespace OilLabData
                 treeNodeTag TheTag = new treeNodeTag( TreeNodeType.BATCH, iBatch, CurrDBkey, "", myTag.Desc + "," + iBatch.ToString() );
                 TreeNode TheNode = treeParent.Nodes.Add( iBatch.ToString() );
                 TheNode.Tag = TheTag;
-                TheNode.ImageIndex = 28;
+                TheNode.ImageIndex = ( int )bmap.BATCH;
                 TheNode.SelectedImageIndex = TheNode.ImageIndex;
 
                 AddDummy( TheNode );
@@ -559,7 +559,7 @@ namespace OilLabData
                     treeNodeTag TheTag = new treeNodeTag( TreeNodeType.BATCHSAMPLE, 0, CurrDBkey, "", myTag.Desc + "," + iSampleKey.ToString() + "," + iLabNum.ToString() );
                     TreeNode TheNode = treeParent.Nodes.Add( iLabNum.ToString() + " - " + SampleNum );
                     TheNode.Tag = TheTag;
-                    TheNode.ImageIndex = 19 + Util.Utilities.GetLevel( dr.GetInt16( AlarmOrd ) );
+                    TheNode.ImageIndex = ( int )bmap.SAMPLE + Util.Utilities.GetLevel( dr.GetInt16( AlarmOrd ) );
                     TheNode.SelectedImageIndex = TheNode.ImageIndex;
                 }
                 dr.Close();
@@ -596,7 +596,7 @@ namespace OilLabData
                 treeNodeTag TheTag = new treeNodeTag( TreeNodeType.ACTIONSAMPLE, RecKey, CurrDBkey, ID, Desc );
                 TreeNode TheNode = treeParent.Nodes.Add( ID + " - " + Desc );
                 TheNode.Tag = TheTag;
-                TheNode.ImageIndex = 19 + Util.Utilities.GetLevel( dr.GetInt16( AlarmOrd ) );
+                TheNode.ImageIndex = ( int )bmap.SAMPLE + Util.Utilities.GetLevel( dr.GetInt16( AlarmOrd ) );
                 TheNode.SelectedImageIndex = TheNode.ImageIndex;
             }
             dr.Close();

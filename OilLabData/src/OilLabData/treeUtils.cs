@@ -399,9 +399,6 @@ namespace OilLabData
                 " ORDER BY Day(BatchInfo.BatchDate);";
 
             OleDbCommand cmd = new OleDbCommand( sSQL, gblInfo.gDB );
-            // Splitting again gives the same result as the split above. The parameters come from
-            // these fields.
-            sParts = myTag.Desc.Split( sSepArray );
             cmd.Parameters.Add( "@BatchType", OleDbType.Integer, 4 ).Value = Convert.ToInt32( sParts[0] );
             cmd.Parameters.Add( "@TheYear", OleDbType.Integer, 4 ).Value = Convert.ToInt32( sParts[1] );
             cmd.Parameters.Add( "@TheMonth", OleDbType.Integer, 4 ).Value = Convert.ToInt32( sParts[2] );
@@ -610,7 +607,7 @@ namespace OilLabData
         public static void TreeLevelAdd( TreeNode SelectedNode )
         {
             string sID, sDesc, sUnitID;
-            int RecCount, PointId;
+            int RecCount, RefKey;
             OleDbCommand cmd = new OleDbCommand();
             string sSQL;
             frmGenInput frm = new frmGenInput();
@@ -720,7 +717,7 @@ namespace OilLabData
                     sUnitID = frm.UnitID;
                     // The reference key chosen in the dialog is stored in the point's RefId
                     // column.
-                    PointId = frm.RefKey;
+                    RefKey = frm.RefKey;
 
                     cmd.Connection = gblInfo.gDB;
                     sSQL = "SELECT COUNT(*) FROM Point WHERE (Point.OwnerKey = ? AND Point.ID = ?)";
@@ -741,7 +738,7 @@ namespace OilLabData
                     cmd.Parameters.Add( "@ID", OleDbType.Char, 3 ).Value = sID;
                     cmd.Parameters.Add( "@Description", OleDbType.Char, 32 ).Value = sDesc;
                     cmd.Parameters.Add( "@UnitID", OleDbType.Char, 26 ).Value = sUnitID;
-                    cmd.Parameters.Add( "@RefId", OleDbType.Integer ).Value = PointId;
+                    cmd.Parameters.Add( "@RefId", OleDbType.Integer ).Value = RefKey;
                     try
                     {
                         cmd.ExecuteNonQuery();
@@ -776,7 +773,7 @@ namespace OilLabData
         public static void TreeLevelEdit( TreeNode SelectedNode )
         {
             string sID, sDesc, sUnitID;
-            int ParentOwner = -1;
+            int RecKey = -1;
             int RecCount;
             OleDbCommand cmd = new OleDbCommand();
             string sSQL;
@@ -801,7 +798,7 @@ namespace OilLabData
                         break;
                     sID = frm.ID;
                     sDesc = frm.Desc;
-                    ParentOwner = myTag.dbKey;
+                    RecKey = myTag.dbKey;
 
                     cmd.Connection = gblInfo.gDB;
                     sSQL = "SELECT COUNT(*) FROM Area WHERE (Area.OwnerKey = ? AND Area.ID = ?)";
@@ -825,7 +822,7 @@ namespace OilLabData
                     cmd.Parameters.Add( "@ID", OleDbType.Char, 4 ).Value = sID;
                     cmd.Parameters.Add( "@Description", OleDbType.Char, 32 ).Value = sDesc;
                     // For edits, the node's own key identifies the row to update.
-                    cmd.Parameters.Add( "@RecKey", OleDbType.Integer ).Value = ParentOwner;
+                    cmd.Parameters.Add( "@RecKey", OleDbType.Integer ).Value = RecKey;
                     try
                     {
                         cmd.ExecuteNonQuery();
@@ -850,7 +847,7 @@ namespace OilLabData
                         break;
                     sID = frm.ID;
                     sDesc = frm.Desc;
-                    ParentOwner = myTag.dbKey;
+                    RecKey = myTag.dbKey;
 
                     cmd.Connection = gblInfo.gDB;
                     sSQL = "SELECT COUNT(*) FROM Equipment WHERE (Equipment.OwnerKey = ? AND Equipment.ID = ?)";
@@ -871,7 +868,7 @@ namespace OilLabData
                     cmd.CommandText = sSQL;
                     cmd.Parameters.Add( "@ID", OleDbType.Char, 10 ).Value = sID;
                     cmd.Parameters.Add( "@Description", OleDbType.Char, 28 ).Value = sDesc;
-                    cmd.Parameters.Add( "@RecKey", OleDbType.Integer ).Value = ParentOwner;
+                    cmd.Parameters.Add( "@RecKey", OleDbType.Integer ).Value = RecKey;
                     try
                     {
                         cmd.ExecuteNonQuery();
@@ -890,15 +887,14 @@ namespace OilLabData
                     frm.ID = myTag.ID;
                     frm.Desc = myTag.Desc;
                     frm.UnitIDVisible = true;
-                    ParentOwner = myTag.dbKey;
+                    RecKey = myTag.dbKey;
                     RecCount = myTag.OwnerKey;
                     cmd.Connection = gblInfo.gDB;
                     // The point's current unit and reference key are read first so the dialog
                     // opens with them filled in.
                     sSQL = "SELECT Point.UnitID, Point.RefId FROM Point WHERE (Point.RecKey = ?)";
                     cmd.CommandText = sSQL;
-                    cmd.Parameters.Add( "@RecKey", OleDbType.Integer ).Value = ParentOwner;
-                    cmd.CommandText = sSQL;
+                    cmd.Parameters.Add( "@RecKey", OleDbType.Integer ).Value = RecKey;
                     dr = cmd.ExecuteReader();
 
                     sUnit = "";
@@ -921,7 +917,7 @@ namespace OilLabData
                     sDesc = frm.Desc;
                     sUnitID = frm.UnitID;
                     RefKey = frm.RefKey;
-                    ParentOwner = myTag.dbKey;
+                    RecKey = myTag.dbKey;
 
                     cmd.Connection = gblInfo.gDB;
                     sSQL = "SELECT COUNT(*) FROM Point WHERE (Point.OwnerKey = ? AND Point.ID = ?)";
@@ -949,7 +945,7 @@ namespace OilLabData
                     cmd.Parameters.Add( "@RefId", OleDbType.Integer ).Value = RefKey;
                     // RecKey is bound last to match the WHERE placeholder at the end of the
                     // statement.
-                    cmd.Parameters.Add( "@RecKey", OleDbType.Integer ).Value = ParentOwner;
+                    cmd.Parameters.Add( "@RecKey", OleDbType.Integer ).Value = RecKey;
                     try
                     {
                         cmd.ExecuteNonQuery();
@@ -964,16 +960,16 @@ namespace OilLabData
                 // Samples use their own edit form. The generic form is never shown for them.
                 case TreeNodeType.SAMPLE:
 
-                    ParentOwner = myTag.dbKey;
+                    RecKey = myTag.dbKey;
                     cmd.Connection = gblInfo.gDB;
                     sSQL = "SELECT Sample.SampleDate, Sample.SampleNum, Sample.UnitUsage, Sample.OilUsage, Sample.OilAdded FROM Sample WHERE Sample.RecKey = ?";
                     cmd.CommandText = sSQL;
-                    cmd.Parameters.Add( "@RecKey", OleDbType.Integer ).Value = ParentOwner;
+                    cmd.Parameters.Add( "@RecKey", OleDbType.Integer ).Value = RecKey;
                     frmSampleEdit formSampEdit = new frmSampleEdit();
                     dr = cmd.ExecuteReader();
                     while ( dr.Read() )
                     {
-                        formSampEdit.SampleDate = dr.GetDateTime( 0 ).ToShortDateString().ToString();
+                        formSampEdit.SampleDate = dr.GetDateTime( 0 ).ToShortDateString();
                         formSampEdit.SampleNum = dr.GetString( 1 ).Trim();
                         float UU = dr.GetFloat( 2 );
                         // Negative stored usage values leave the field blank in the form, so they
@@ -996,13 +992,12 @@ namespace OilLabData
                         sID = frm.ID;
                         sDesc = frm.Desc;
                         sUnitID = frm.UnitID;
-                        ParentOwner = myTag.dbKey;
+                        RecKey = myTag.dbKey;
 
                         cmd.Connection = gblInfo.gDB;
                         cmd.Parameters.Clear();
                         sSQL = "UPDATE Sample SET Sample.SampleDate = ?, Sample.SampleNum = ?, Sample.UnitUsage = ?, Sample.OilUsage = ?, Sample.OilAdded = ? WHERE (Sample.RecKey = ?)";
                         cmd.CommandText = sSQL;
-                        cmd.Parameters.Clear();
                         cmd.Parameters.Add( "@SampleDate", OleDbType.DBTimeStamp ).Value = formSampEdit.SampleDate;
                         cmd.Parameters.Add( "@SampleNum", OleDbType.Char, 10 ).Value = formSampEdit.SampleNum;
                         // Convert.ToSingle throws on text that is not numeric. A null value gives
@@ -1010,7 +1005,7 @@ namespace OilLabData
                         cmd.Parameters.Add( "@UnitUsage", OleDbType.Single ).Value = Convert.ToSingle( formSampEdit.UnitUsage );
                         cmd.Parameters.Add( "@OilUsage", OleDbType.Single ).Value = Convert.ToSingle( formSampEdit.OilUsage );
                         cmd.Parameters.Add( "@OilAdded", OleDbType.Single ).Value = Convert.ToSingle( formSampEdit.OilAdded );
-                        cmd.Parameters.Add( "@RecKey", OleDbType.Integer ).Value = ParentOwner;
+                        cmd.Parameters.Add( "@RecKey", OleDbType.Integer ).Value = RecKey;
                         try
                         {
                             cmd.ExecuteNonQuery();
@@ -1039,7 +1034,7 @@ namespace OilLabData
             {
                 TreeNode CNode = SelectedNode.Nodes[i];
                 treeNodeTag CTag = ( treeNodeTag )CNode.Tag;
-                if ( CTag.dbKey == ParentOwner )
+                if ( CTag.dbKey == RecKey )
                 {
                     SelectedNode = CNode;
                     break;

@@ -772,19 +772,17 @@ namespace OilLabData
 			if(DateStr.Length == 0)
 				return -1;
 
-			// The date fields are taken in the order day/year/month, and the local names hold them
-			// swapped. In "15/3/24", "15" lands in day, "3" in year and "24" in month. The
-			// DateTime constructor call below then treats "15" as the month and "3" as the day.
+			// The date fields are taken in the order month/day/year, for example "3/15/24".
 			TokenArray = DateStr.Split(datesep);
 			if(TokenArray.GetUpperBound(0) == 2)
 			{
-				day = TokenArray[0];
-				year = TokenArray[1];
-				month = TokenArray[2];
+				month = TokenArray[0];
+				day = TokenArray[1];
+				year = TokenArray[2];
 			}
 
-			if(Utilities.IsNumeric(month))
-				theyear = Convert.ToInt32(month);
+			if(Utilities.IsNumeric(year))
+				theyear = Convert.ToInt32(year);
 
 			// Is a 2 digit year
 			if(theyear <= 100)
@@ -816,7 +814,7 @@ namespace OilLabData
 				{
 					// An out-of-range date makes DateTime throw. The caught exception leaves
 					// outdate at MinValue and raises a warning.
-					DateTime d = new DateTime(theyear, Convert.ToInt32(day), Convert.ToInt32(year), Convert.ToInt32(hour), Convert.ToInt32(minute), Convert.ToInt32(second));
+					DateTime d = new DateTime(theyear, Convert.ToInt32(month), Convert.ToInt32(day), Convert.ToInt32(hour), Convert.ToInt32(minute), Convert.ToInt32(second));
 					outdate = d;
 				}
 				catch // Date is bad

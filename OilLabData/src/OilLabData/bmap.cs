@@ -8,12 +8,12 @@ namespace OilLabData
         /// YEAR 25.
         /// </summary>
         AREA = (DB + 1),
-        EQUIPMENT = (AREA + (0 + 6)),
-        POINT = (EQUIPMENT + (0 + 6)),
-        SAMPLE = (POINT + (0 + 6)),
-        YEAR = (SAMPLE + (0 + 6)),
-        MONTH = (YEAR + (0 + 1)),
-        DAY = (MONTH + (0 + 1)),
-        BATCH = (DAY + (0 + 1))
+        EQUIPMENT = (AREA + 6),
+        POINT = (EQUIPMENT + 6),
+        SAMPLE = (POINT + 6),
+        YEAR = (SAMPLE + 6),
+        MONTH = (YEAR + 1),
+        DAY = (MONTH + 1),
+        BATCH = (DAY + 1)
     }
 }

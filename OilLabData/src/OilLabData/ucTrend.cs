@@ -714,7 +714,6 @@ namespace OilLabData
         /// </summary>
         public void UpdateTabs( int NewTab )
         {
-            bool reqAllData = false;
             if( gStartup )
             {
                 Start();
@@ -730,13 +729,6 @@ namespace OilLabData
                 }
                 gblInfo.ReReadTrend = false;
             }
-            if( gblInfo.NodeType != 4 &&
-                gblInfo.NodeType != 5 &&
-                gblInfo.NodeType != ROW_PARAMETER &&
-                gblInfo.NodeType != 14 )
-            {
-                reqAllData = false;
-            }
             int curTab;
             if( NewTab == -1 )
             {
@@ -746,11 +738,9 @@ namespace OilLabData
             {
                 curTab = NewTab;
             }
-            EventArgs ea = new EventArgs();
-            object oo = new object();
             // Layout is redone before loading, because the comment box visibility depends on the
             // node type.
-            ucTrend_Resize( oo, ea );
+            ucTrend_Resize( this, EventArgs.Empty );
             switch( curTab )
             {
                 case T_ALL: // All Data
@@ -861,10 +851,6 @@ namespace OilLabData
                         }
                     }
                     break;
-            }
-            if( reqAllData )
-            {
-                reqAllData = true;
             }
             this.Cursor = Cursors.Default;
         }
@@ -1305,9 +1291,7 @@ namespace OilLabData
                 case 3: // close window
                     fgTrend.Visible = true;
                     PrintPreview.Visible = false;
-                    Control c = new Control();
-                    EventArgs e = new EventArgs();
-                    ucTrend_Resize( c, e );
+                    ucTrend_Resize( this, EventArgs.Empty );
                     break;
 
                 case 4: // Export to PDF
@@ -1527,16 +1511,14 @@ namespace OilLabData
             if (gblInfo.cbReportStyle)
             {
                 PrintDoc.RenderInlineText(" ");
-                RenderTable TableHdr = new RenderTable(PrintDoc);
-                TableHdr = DefineHeaderTable_Def(8, "");
+                RenderTable TableHdr = DefineHeaderTable_Def(8, "");
                 PrintDoc.RenderBlock(TableHdr);
             }
             if (gblInfo.cbReportStyle3)
             {
                 PrintDoc.Style.FontSize = 6.0f;
                 PrintDoc.RenderInlineText(" ");
-                RenderTable TableHdr = new RenderTable(PrintDoc);
-                TableHdr = DefineHeaderTable_Def(8, "");
+                RenderTable TableHdr = DefineHeaderTable_Def(8, "");
                 PrintDoc.RenderBlock(TableHdr);
             }
             RenderTable TableParms = new RenderTable(PrintDoc);
@@ -2653,8 +2635,7 @@ namespace OilLabData
 
             for (int ye = ROW_PARAMETER; ye < fgTrend.Rows.Count; ye++)
             {
-                int yp = System.Convert.ToInt32(fgTrend.GetData(ye, 1));
-                yp = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(ye, 1))].nflg & flag;
+                int yp = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(ye, 1))].nflg & flag;
                 if (yp == flag)
                 {
                     TableHdr.Rows.Count = ii + 1;

@@ -663,9 +663,9 @@ namespace OilLabData
         {
             fgTrend.Top = lblAEP0.Top + lblAEP0.Height;
             fgTrend.Width = lblAEP0.Width;
-            if( ( gblInfo.NodeType == 5 ||
-                gblInfo.NodeType == ROW_PARAMETER ||
-                gblInfo.NodeType == 14 ) &&
+            if( ( gblInfo.NodeType == (int)TreeNodeType.SAMPLE ||
+                gblInfo.NodeType == (int)TreeNodeType.BATCHSAMPLE ||
+                gblInfo.NodeType == (int)TreeNodeType.ACTIONSAMPLE ) &&
                 !PrintPreview.Visible )
             {
                 tbComments.Height = NOTEHIGH;
@@ -745,10 +745,10 @@ namespace OilLabData
             {
                 case T_ALL: // All Data
                     {
-                        if( gblInfo.NodeType != 4 &&
-                            gblInfo.NodeType != 5 &&
-                            gblInfo.NodeType != ROW_PARAMETER &&
-                            gblInfo.NodeType != 14 )
+                        if( gblInfo.NodeType != (int)TreeNodeType.POINT &&
+                            gblInfo.NodeType != (int)TreeNodeType.SAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.BATCHSAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.ACTIONSAMPLE )
                         {
                             fgTrend.Visible = false;
                             fgTrend.Clear();
@@ -780,10 +780,10 @@ namespace OilLabData
                     break;
                 case T_WEAR: // Wear Trend
                     {
-                        if( gblInfo.NodeType != 4 &&
-                            gblInfo.NodeType != 5 &&
-                            gblInfo.NodeType != ROW_PARAMETER &&
-                            gblInfo.NodeType != 14 )
+                        if( gblInfo.NodeType != (int)TreeNodeType.POINT &&
+                            gblInfo.NodeType != (int)TreeNodeType.SAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.BATCHSAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.ACTIONSAMPLE )
                         {
                             fgPlot0.Visible = false;
                             fgPlot0.Clear();
@@ -804,10 +804,10 @@ namespace OilLabData
                     break;
                 case T_CONTAM: // Contamination Trend
                     {
-                        if( gblInfo.NodeType != 4 &&
-                            gblInfo.NodeType != 5 &&
-                            gblInfo.NodeType != ROW_PARAMETER &&
-                            gblInfo.NodeType != 14 )
+                        if( gblInfo.NodeType != (int)TreeNodeType.POINT &&
+                            gblInfo.NodeType != (int)TreeNodeType.SAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.BATCHSAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.ACTIONSAMPLE )
                         {
                             fgPlot1.Visible = false;
                             fgPlot1.Clear();
@@ -828,10 +828,10 @@ namespace OilLabData
                     break;
                 case T_CHEM: // Chemistry Trend
                     {
-                        if( gblInfo.NodeType != 4 &&
-                            gblInfo.NodeType != 5 &&
-                            gblInfo.NodeType != ROW_PARAMETER &&
-                            gblInfo.NodeType != 14 )
+                        if( gblInfo.NodeType != (int)TreeNodeType.POINT &&
+                            gblInfo.NodeType != (int)TreeNodeType.SAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.BATCHSAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.ACTIONSAMPLE )
                         {
                             fgPlot2.Visible = false;
                             fgPlot2.Clear();
@@ -1246,7 +1246,7 @@ namespace OilLabData
                 }
                 int sampleKey = (int)fgTrend.GetData(ROW_RECKEY, e.Col);
                 // With LIMS, node type 11 limits edits to the current sample's column.
-                if (gblInfo.NodeType == ROW_PARAMETER &&
+                if (gblInfo.NodeType == (int)TreeNodeType.BATCHSAMPLE &&
                     sampleKey != gblInfo.SampleKey)
                 {
                     e.Cancel = true;
@@ -1368,7 +1368,7 @@ namespace OilLabData
                             // Node type 10 prints one page per key pair from
                             // GetSampleAndPointsKeys. SampleKeys[0] is read before the loop, so
                             // the list must not be empty.
-                            if( gblInfo.NodeType == 10 )
+                            if( gblInfo.NodeType == (int)TreeNodeType.BATCH )
                             {
                                 ArrayList SampleKeys = new ArrayList();
                                 ArrayList PointKeys = new ArrayList();
@@ -2755,7 +2755,7 @@ namespace OilLabData
         void fgTrend_MouseMove(object sender, MouseEventArgs e)
         {
             // Comment tooltips show only for node type 11.
-            if (gblInfo.NodeType != ROW_PARAMETER)
+            if (gblInfo.NodeType != (int)TreeNodeType.BATCHSAMPLE)
             {
                 txtToolTip.Visible = false;
                 txtToolTip.Text = "";

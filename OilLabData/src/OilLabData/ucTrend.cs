@@ -1811,7 +1811,7 @@ namespace OilLabData
             if (!gblInfo.cbLargeLogo)
             {
                 Font tsf = null;
-                Font tstmp = new Font("Arial", Ytop);
+                Font tstmp = new Font("Arial", 12.0f);
                 Font tsr = new Font("Arial", 6.0f);
                 fromx += Convert.ToInt32(height);
                 height = tstmp.Height;
@@ -2167,10 +2167,10 @@ namespace OilLabData
             TableHdr.Cols[0].Width = new Unit( 4400, UnitTypeEnum.Document);
             TableHdr.Cols[1].Width = new Unit( 1800, UnitTypeEnum.Document);
             TableHdr.Rows.Count = 1;
-            TableHdr.CellStyle.FontSize = Xright;
+            TableHdr.CellStyle.FontSize = 10.0f;
             TableHdr.CellStyle.FontBold = true;
             TableCell tc1 = TableHdr.Cells[0, 0];
-            tc1.Style.Font = new Font( "Arial", Ytop, FontStyle.Bold | FontStyle.Italic );
+            tc1.Style.Font = new Font( "Arial", 12, FontStyle.Bold | FontStyle.Italic );
             tc1.Style.TextAlignHorz = AlignHorzEnum.Center;
             tc1.Style.TextAlignVert = AlignVertEnum.Bottom;
             tc1.Text = Title;
@@ -2189,7 +2189,7 @@ namespace OilLabData
             TableHdr.Cols[0].Width = new Unit(14400, UnitTypeEnum.Document);
             TableHdr.Cols[1].Width = new Unit(800, UnitTypeEnum.Document);
             TableHdr.Rows.Count = 1;
-            TableHdr.CellStyle.FontSize = Xright;
+            TableHdr.CellStyle.FontSize = 10.0f;
             TableHdr.CellStyle.FontBold = true;
             TableCell tc1 = TableHdr.Cells[0, 0];
             tc1.Style.Font = new Font("Arial", 14, FontStyle.Bold | FontStyle.Italic);
@@ -2249,7 +2249,7 @@ namespace OilLabData
             TableHdr.Cols[2].Width = new Unit(1400, UnitTypeEnum.Document);
             TableHdr.Cols[3].Width = new Unit(6100, UnitTypeEnum.Document);
             TableHdr.Rows.Count = 3;
-            TableHdr.CellStyle.FontSize = Xright;
+            TableHdr.CellStyle.FontSize = 10.0f;
             TableHdr.CellStyle.FontBold = true;
             TableCell tc1 = TableHdr.Cells[0, 0];
             tc1.SpanCols = 4;

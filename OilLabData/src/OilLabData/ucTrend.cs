@@ -791,7 +791,7 @@ namespace OilLabData
                         }
                         else
                         {
-                            if( !( gTrendDataLoaded[0] ) )
+                            if( !( gTrendDataLoaded[T_ALL] ) )
                             {
                                 GridDataTableLoad( gblInfo.PointKey );
                             }
@@ -815,7 +815,7 @@ namespace OilLabData
                         }
                         else
                         {
-                            if( !( gTrendDataLoaded[0] ) )
+                            if( !( gTrendDataLoaded[T_ALL] ) )
                             {
                                 GridDataTableLoad( gblInfo.PointKey );
                             }
@@ -839,7 +839,7 @@ namespace OilLabData
                         }
                         else
                         {
-                            if( !( gTrendDataLoaded[0] ) )
+                            if( !( gTrendDataLoaded[T_ALL] ) )
                             {
                                 GridDataTableLoad( gblInfo.PointKey );
                             }
@@ -868,7 +868,7 @@ namespace OilLabData
             fgTrend.Redraw = false;
             try
             {
-                if( gOldCol >= 2 &&
+                if( gOldCol >= COL_SAMPLE &&
                     gOldCol < fgTrend.Cols.Count )
                 {
                     fgTrend.SetCellStyle( ROW_DATE, gOldCol, fgTrend.Styles["CustomStyle5"] );
@@ -881,7 +881,7 @@ namespace OilLabData
             }
             try
             {
-                if( gridCol >= 2 &&
+                if( gridCol >= COL_SAMPLE &&
                     gridCol < fgTrend.Cols.Count )
                 {
                     fgTrend.SetCellStyle( ROW_DATE, gridCol, fgTrend.Styles["CustomStyle6"] );
@@ -923,11 +923,11 @@ namespace OilLabData
             // The row count is the parameters plus the ROW_PARAMETER info rows, e.g. 12 parameters
             // give 23 rows.
             fgTrend.Rows.Count = gblInfo.gNumParms + ROW_PARAMETER;
-            fgTrend.Cols.Count = gblInfo.SampleList.Count + 2;
+            fgTrend.Cols.Count = gblInfo.SampleList.Count + COL_SAMPLE;
 
             fgTrend.Cols.Fixed = 1;
             fgTrend.Cols[0].Width = 100;
-            fgTrend.Cols[1].Visible = false;
+            fgTrend.Cols[COL_PARM].Visible = false;
 
 
 
@@ -961,7 +961,7 @@ namespace OilLabData
 
                 fgTrend.SetData(ROW_PARAMETER + i, 0, gblInfo.gAPS[gblInfo.gParmRow[i]].Name + " " 
                     + locUnitRef);
-                fgTrend.SetData(ROW_PARAMETER + i, 1, gblInfo.gParmRow[i]);
+                fgTrend.SetData(ROW_PARAMETER + i, COL_PARM, gblInfo.gParmRow[i]);
                 fgTrend.SetCellStyle(ROW_PARAMETER + i, 0, fgTrend.Styles["CustomStyle4"]);
             }
 
@@ -1037,7 +1037,7 @@ namespace OilLabData
 
             // Only flag 0 is set here. The trend tabs set their own flags when their charts are
             // built.
-            gTrendDataLoaded[0] = true;
+            gTrendDataLoaded[T_ALL] = true;
 
         }
 
@@ -1321,7 +1321,7 @@ namespace OilLabData
                     }
                     switch( tabControl.SelectedIndex )
                     {
-                        case 0: // All data
+                        case T_ALL: // All data
 
                             PrintDoc.Clear();
                             PrintDoc.EmfType = System.Drawing.Imaging.EmfType.EmfOnly;
@@ -1432,13 +1432,13 @@ namespace OilLabData
                             }
                             PrintDoc.EndDoc();
                             break;
-                        case 1: // Wear Trend
+                        case T_WEAR: // Wear Trend
                             PrintTrendReport( 1, "Wear Trend" );
                             break;
-                        case 2: // Contamination Trend
+                        case T_CONTAM: // Contamination Trend
                             PrintTrendReport( 2, "Contamination Trend" );
                             break;
-                        case 3: // Chemistry Trend
+                        case T_CHEM: // Chemistry Trend
                             PrintTrendReport( 4, "Chemistry Trend" );
                             break;
                     }
@@ -1619,7 +1619,7 @@ namespace OilLabData
                 for (j = 0; j <= ROW_OILADDED; j++)
                 {
                     if (fgTrend.Rows[j].Visible &&
-                        j != 6 && j != 7 && j != 5)
+                        j != ROW_CONT && j != ROW_CHEM && j != ROW_WEAR)
                     {
                         tc1 = TableParms.Cells[y, x];
                         tc1.Style.TextAlignHorz = AlignHorzEnum.Right;
@@ -1633,11 +1633,11 @@ namespace OilLabData
             PrintDoc.RenderInlineText(" ");
             // DrawTable returns the number of rows it rendered. The total is used to place the
             // comment box below the tables.
-            tableRows += DrawTable(PrintDoc, "Wear", 5, 1, i, end);
+            tableRows += DrawTable(PrintDoc, "Wear", ROW_WEAR, 1, i, end);
             PrintDoc.RenderInlineText(" ");
-            tableRows += DrawTable(PrintDoc, "Contamination", 6, 2, i, end);
+            tableRows += DrawTable(PrintDoc, "Contamination", ROW_CONT, 2, i, end);
             PrintDoc.RenderInlineText(" ");
-            tableRows += DrawTable(PrintDoc, "Chemistry", 7, 4, i, end);
+            tableRows += DrawTable(PrintDoc, "Chemistry", ROW_CHEM, 4, i, end);
             double ph = Convert.ToSingle(PrintDoc.PageLayout.PageSettings.Height.ConvertUnit(UnitTypeEnum.Document));
             if (gblInfo.cbReportStyle)
             {
@@ -1692,9 +1692,9 @@ namespace OilLabData
             int[] grp0 = new int[3];
             // Status values of the first (reported) sample only. Blank cells become -1 before
             // GetLevel.
-            grp0[0] = Utilities.GetLevel(MinusIfNull(fgTrend.GetData(5, i + COL_SAMPLE)));
-            grp0[1] = Utilities.GetLevel(MinusIfNull(fgTrend.GetData(6, i + COL_SAMPLE)));
-            grp0[2] = Utilities.GetLevel(MinusIfNull(fgTrend.GetData(7, i + COL_SAMPLE)));
+            grp0[0] = Utilities.GetLevel(MinusIfNull(fgTrend.GetData(ROW_WEAR, i + COL_SAMPLE)));
+            grp0[1] = Utilities.GetLevel(MinusIfNull(fgTrend.GetData(ROW_CONT, i + COL_SAMPLE)));
+            grp0[2] = Utilities.GetLevel(MinusIfNull(fgTrend.GetData(ROW_CHEM, i + COL_SAMPLE)));
 
 
             PrintDoc.RenderDirectGraphicsBegin((tableHeight - 40), fromx);
@@ -2067,8 +2067,8 @@ namespace OilLabData
             tableHeight = 1100;
             for (i = ROW_PARAMETER; i < fgTrend.Rows.Count; i++)
             {
-                ii = System.Convert.ToInt32(fgTrend.GetData(i, 1));
-                x = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(i, 1))].nflg & flag;
+                ii = System.Convert.ToInt32(fgTrend.GetData(i, COL_PARM));
+                x = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(i, COL_PARM))].nflg & flag;
                 if (x == flag)
                 {
                     desc = BlankIfNull(fgTrend.GetData(i, 0));
@@ -2635,7 +2635,7 @@ namespace OilLabData
 
             for (int ye = ROW_PARAMETER; ye < fgTrend.Rows.Count; ye++)
             {
-                int yp = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(ye, 1))].nflg & flag;
+                int yp = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(ye, COL_PARM))].nflg & flag;
                 if (yp == flag)
                 {
                     TableHdr.Rows.Count = ii + 1;
@@ -2946,8 +2946,8 @@ namespace OilLabData
             Color[] PC = new Color[ firstTrendRow - lastTrendRow + 1 ];
             for (i = ROW_PARAMETER; i < fgTrend.Rows.Count; i++)
             {
-                int parm = System.Convert.ToInt32 (fgTrend.GetData(i, 1));
-                x = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(i, 1))].nflg & flag;
+                int parm = System.Convert.ToInt32 (fgTrend.GetData(i, COL_PARM));
+                x = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(i, COL_PARM))].nflg & flag;
                 if (x == flag)
                 {
                     desc = BlankIfNull(fgTrend.GetData(i, 0));

@@ -1019,7 +1019,7 @@ namespace OilLabData
                 {
                     // gParmMap turns a parameter id into its grid row offset, so values land in
                     // the row set up by gParmRow above.
-                    int rw = ROW_PARAMETER + (int)gblInfo.gParmMap[sampleInfo.ParmID[j]];
+                    int rw = ROW_PARAMETER + gblInfo.gParmMap[sampleInfo.ParmID[j]];
                     string parms = sampleInfo.ItemValue[j].ToString(gblInfo.GetDisplayFormat(gblInfo.gAPS[sampleInfo.ParmID[j]].precision));
                     fgTrend.SetData(rw, col, parms);
                     // Only severities above 1 get a colour style; Good and No Alarm cells keep the
@@ -2982,8 +2982,8 @@ namespace OilLabData
                     // The bitmap size is converted to document-like units plus margins before
                     // DrawBar scales it. At 96 dpi: 400 / 96 * 1440 + 1500 = 7500 and 150 / 96 *
                     // 1440 + 650 = 2900, which scale to 375 x 145 and fit the 400 x 150 bitmap.
-                    vectorBound[2] = (float)(bitMap.Width / DrawObj.DpiX * 1440 + 1500);
-                    vectorBound[3] = (float)(bitMap.Height / DrawObj.DpiY * 1440 + 650);
+                    vectorBound[2] = bitMap.Width / DrawObj.DpiX * 1440 + 1500;
+                    vectorBound[3] = bitMap.Height / DrawObj.DpiY * 1440 + 650;
                     DrawObj.Clear(Color.White);
                     DrawObj = DrawBar(DrawObj,
                         vectorBound, n, Xn, Yn, PC, desc, TrendStart, TrendEnd, parm,

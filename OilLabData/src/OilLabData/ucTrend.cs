@@ -2045,13 +2045,13 @@ namespace OilLabData
             // by sizeMax - 400.
             float sizeMax = Convert.ToSingle(PrintDoc.PageLayout.PageSettings.Height.ConvertUnit(UnitTypeEnum.Document)) / 4f;
             float pageWidth = Convert.ToSingle(PrintDoc.PageLayout.PageSettings.Width.ConvertUnit(UnitTypeEnum.Document));
-            float sizeA4 = pageWidth / 2f;
+            float halfPageWidth = pageWidth / 2f;
             firstTrendRow = gblInfo.SampleList.Count - 1;
 
             gblInfo.TrendRange(ofsetY, out firstTrendRow, out lastTrendRow, out TrendStart, out TrendEnd);
 
-            int tableWear;
-            int tableHeight;
+            int chartLeft;
+            int chartTop;
             int tableRows = 0;
 
             float[] orig = new float[4];
@@ -2063,8 +2063,8 @@ namespace OilLabData
             string desc;
             DateTime TrendDate;
             bool alignLeft = true;
-            tableWear = (int)(double)PrintDoc.PageLayout.PageSettings.LeftMargin;
-            tableHeight = 1100;
+            chartLeft = (int)(double)PrintDoc.PageLayout.PageSettings.LeftMargin;
+            chartTop = 1100;
             for (i = ROW_PARAMETER; i < fgTrend.Rows.Count; i++)
             {
                 ii = System.Convert.ToInt32(fgTrend.GetData(i, COL_PARM));
@@ -2074,7 +2074,7 @@ namespace OilLabData
                     desc = BlankIfNull(fgTrend.GetData(i, 0));
                     orig[0] = 0;
                     orig[1] = 0;
-                    orig[2] = sizeA4 + 1800f;
+                    orig[2] = halfPageWidth + 1800f;
                     orig[3] = sizeMax + 600f;
 
                     int pIndex = 0;
@@ -2104,12 +2104,12 @@ namespace OilLabData
                         PrintDoc.AllowNonReflowableDocs = true;
                         PrintDoc.NewPage();
                         tableRows = 0;
-                        tableWear = (int)(double)PrintDoc.PageLayout.PageSettings.LeftMargin;
-                        tableHeight = 1100;
+                        chartLeft = (int)(double)PrintDoc.PageLayout.PageSettings.LeftMargin;
+                        chartTop = 1100;
                         alignLeft = true;
                     }
 
-                    PrintDoc.RenderDirectGraphicsBegin(tableWear, tableHeight);
+                    PrintDoc.RenderDirectGraphicsBegin(chartLeft, chartTop);
                     Graphics DrawObj = PrintDoc.CurrentDirectGraphics;
 
                     DrawObj = DrawBar(DrawObj,
@@ -2122,14 +2122,14 @@ namespace OilLabData
                     // to the next row and counts toward the page limit.
                     if (alignLeft)
                     {
-                        tableWear += Convert.ToInt32(sizeA4);
+                        chartLeft += Convert.ToInt32(halfPageWidth);
                         alignLeft = false;
                     }
                     else
                     {
                         
-                        tableWear = (int)(double)PrintDoc.PageLayout.PageSettings.LeftMargin;
-                        tableHeight = tableHeight + (int)sizeMax - 400;
+                        chartLeft = (int)(double)PrintDoc.PageLayout.PageSettings.LeftMargin;
+                        chartTop = chartTop + (int)sizeMax - 400;
                         alignLeft = true;
                         tableRows++;
                     }

@@ -1446,7 +1446,6 @@ namespace OilLabData
                     {
                         // The printer settings are a fresh default instance, so output goes to the
                         // default printer.
-                        C1PrintManager printManager = new C1PrintManager();
                         PrinterSettings ps = new PrinterSettings();
                         PrintDoc.Print( ps );
                     }
@@ -2026,8 +2025,6 @@ namespace OilLabData
             PrintDoc.PageLayout.PageSettings.BottomMargin = 432;
 
 
-            Font titleFont = new Font("Arial", 8.0f);
-
             PrintDoc.PageLayout.PageHeader = DefineHeaderTable(Title);
             PrintDoc.PageLayout.PageHeader.Style.Borders.Bottom = LineDef.Default;
             PrintDoc.PageLayout.PageFooter = DefineFooterTable();
@@ -2046,7 +2043,6 @@ namespace OilLabData
             float sizeMax = Convert.ToSingle(PrintDoc.PageLayout.PageSettings.Height.ConvertUnit(UnitTypeEnum.Document)) / 4f;
             float pageWidth = Convert.ToSingle(PrintDoc.PageLayout.PageSettings.Width.ConvertUnit(UnitTypeEnum.Document));
             float halfPageWidth = pageWidth / 2f;
-            firstTrendRow = gblInfo.SampleList.Count - 1;
 
             gblInfo.TrendRange(ofsetY, out firstTrendRow, out lastTrendRow, out TrendStart, out TrendEnd);
 
@@ -2921,7 +2917,7 @@ namespace OilLabData
 
             fgPlot.Rows.Count = 20;
 
-            int firstTrendRow = gblInfo.SampleList.Count - 1;
+            int firstTrendRow;
             int lastTrendRow;
 
             

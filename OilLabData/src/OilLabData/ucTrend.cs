@@ -2853,7 +2853,7 @@ namespace OilLabData
             MaxDate = (fgTrend.GetData(ROW_DATE, COL_SAMPLE)).ToString();
             DateTime WDate2 = System.Convert.ToDateTime(MaxDate);
 
-            string TrendKey = (fgTrend.GetData(Row, 0)).ToString();
+            string parmDesc = (fgTrend.GetData(Row, 0)).ToString();
             for (int i = fgTrend.Cols.Count - 1; i >= COL_SAMPLE; i--)
             {
                 pDates.Add(fgTrend.GetData(ROW_DATE, i));
@@ -2869,7 +2869,7 @@ namespace OilLabData
 
             }
 
-            ucDetailTrend1.SetTrendInfo(TrendKey, pDates, pVals);
+            ucDetailTrend1.SetTrendInfo(parmDesc, pDates, pVals);
             ucDetailTrend1.Visible = true;
         }
 

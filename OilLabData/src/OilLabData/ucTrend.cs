@@ -663,9 +663,9 @@ namespace OilLabData
         {
             fgTrend.Top = lblAEP0.Top + lblAEP0.Height;
             fgTrend.Width = lblAEP0.Width;
-            if( ( gblInfo.NodeType == 5 ||
-                gblInfo.NodeType == ROW_PARAMETER ||
-                gblInfo.NodeType == 14 ) &&
+            if( ( gblInfo.NodeType == (int)TreeNodeType.SAMPLE ||
+                gblInfo.NodeType == (int)TreeNodeType.BATCHSAMPLE ||
+                gblInfo.NodeType == (int)TreeNodeType.ACTIONSAMPLE ) &&
                 !PrintPreview.Visible )
             {
                 tbComments.Height = NOTEHIGH;
@@ -714,7 +714,6 @@ namespace OilLabData
         /// </summary>
         public void UpdateTabs( int NewTab )
         {
-            bool reqAllData = false;
             if( gStartup )
             {
                 Start();
@@ -730,13 +729,6 @@ namespace OilLabData
                 }
                 gblInfo.ReReadTrend = false;
             }
-            if( gblInfo.NodeType != 4 &&
-                gblInfo.NodeType != 5 &&
-                gblInfo.NodeType != ROW_PARAMETER &&
-                gblInfo.NodeType != 14 )
-            {
-                reqAllData = false;
-            }
             int curTab;
             if( NewTab == -1 )
             {
@@ -746,19 +738,17 @@ namespace OilLabData
             {
                 curTab = NewTab;
             }
-            EventArgs ea = new EventArgs();
-            object oo = new object();
             // Layout is redone before loading, because the comment box visibility depends on the
             // node type.
-            ucTrend_Resize( oo, ea );
+            ucTrend_Resize( this, EventArgs.Empty );
             switch( curTab )
             {
                 case T_ALL: // All Data
                     {
-                        if( gblInfo.NodeType != 4 &&
-                            gblInfo.NodeType != 5 &&
-                            gblInfo.NodeType != ROW_PARAMETER &&
-                            gblInfo.NodeType != 14 )
+                        if( gblInfo.NodeType != (int)TreeNodeType.POINT &&
+                            gblInfo.NodeType != (int)TreeNodeType.SAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.BATCHSAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.ACTIONSAMPLE )
                         {
                             fgTrend.Visible = false;
                             fgTrend.Clear();
@@ -790,10 +780,10 @@ namespace OilLabData
                     break;
                 case T_WEAR: // Wear Trend
                     {
-                        if( gblInfo.NodeType != 4 &&
-                            gblInfo.NodeType != 5 &&
-                            gblInfo.NodeType != ROW_PARAMETER &&
-                            gblInfo.NodeType != 14 )
+                        if( gblInfo.NodeType != (int)TreeNodeType.POINT &&
+                            gblInfo.NodeType != (int)TreeNodeType.SAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.BATCHSAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.ACTIONSAMPLE )
                         {
                             fgPlot0.Visible = false;
                             fgPlot0.Clear();
@@ -801,7 +791,7 @@ namespace OilLabData
                         }
                         else
                         {
-                            if( !( gTrendDataLoaded[0] ) )
+                            if( !( gTrendDataLoaded[T_ALL] ) )
                             {
                                 GridDataTableLoad( gblInfo.PointKey );
                             }
@@ -814,10 +804,10 @@ namespace OilLabData
                     break;
                 case T_CONTAM: // Contamination Trend
                     {
-                        if( gblInfo.NodeType != 4 &&
-                            gblInfo.NodeType != 5 &&
-                            gblInfo.NodeType != ROW_PARAMETER &&
-                            gblInfo.NodeType != 14 )
+                        if( gblInfo.NodeType != (int)TreeNodeType.POINT &&
+                            gblInfo.NodeType != (int)TreeNodeType.SAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.BATCHSAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.ACTIONSAMPLE )
                         {
                             fgPlot1.Visible = false;
                             fgPlot1.Clear();
@@ -825,7 +815,7 @@ namespace OilLabData
                         }
                         else
                         {
-                            if( !( gTrendDataLoaded[0] ) )
+                            if( !( gTrendDataLoaded[T_ALL] ) )
                             {
                                 GridDataTableLoad( gblInfo.PointKey );
                             }
@@ -838,10 +828,10 @@ namespace OilLabData
                     break;
                 case T_CHEM: // Chemistry Trend
                     {
-                        if( gblInfo.NodeType != 4 &&
-                            gblInfo.NodeType != 5 &&
-                            gblInfo.NodeType != ROW_PARAMETER &&
-                            gblInfo.NodeType != 14 )
+                        if( gblInfo.NodeType != (int)TreeNodeType.POINT &&
+                            gblInfo.NodeType != (int)TreeNodeType.SAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.BATCHSAMPLE &&
+                            gblInfo.NodeType != (int)TreeNodeType.ACTIONSAMPLE )
                         {
                             fgPlot2.Visible = false;
                             fgPlot2.Clear();
@@ -849,7 +839,7 @@ namespace OilLabData
                         }
                         else
                         {
-                            if( !( gTrendDataLoaded[0] ) )
+                            if( !( gTrendDataLoaded[T_ALL] ) )
                             {
                                 GridDataTableLoad( gblInfo.PointKey );
                             }
@@ -861,10 +851,6 @@ namespace OilLabData
                         }
                     }
                     break;
-            }
-            if( reqAllData )
-            {
-                reqAllData = true;
             }
             this.Cursor = Cursors.Default;
         }
@@ -882,7 +868,7 @@ namespace OilLabData
             fgTrend.Redraw = false;
             try
             {
-                if( gOldCol >= 2 &&
+                if( gOldCol >= COL_SAMPLE &&
                     gOldCol < fgTrend.Cols.Count )
                 {
                     fgTrend.SetCellStyle( ROW_DATE, gOldCol, fgTrend.Styles["CustomStyle5"] );
@@ -895,7 +881,7 @@ namespace OilLabData
             }
             try
             {
-                if( gridCol >= 2 &&
+                if( gridCol >= COL_SAMPLE &&
                     gridCol < fgTrend.Cols.Count )
                 {
                     fgTrend.SetCellStyle( ROW_DATE, gridCol, fgTrend.Styles["CustomStyle6"] );
@@ -937,11 +923,11 @@ namespace OilLabData
             // The row count is the parameters plus the ROW_PARAMETER info rows, e.g. 12 parameters
             // give 23 rows.
             fgTrend.Rows.Count = gblInfo.gNumParms + ROW_PARAMETER;
-            fgTrend.Cols.Count = gblInfo.SampleList.Count + 2;
+            fgTrend.Cols.Count = gblInfo.SampleList.Count + COL_SAMPLE;
 
             fgTrend.Cols.Fixed = 1;
             fgTrend.Cols[0].Width = 100;
-            fgTrend.Cols[1].Visible = false;
+            fgTrend.Cols[COL_PARM].Visible = false;
 
 
 
@@ -975,7 +961,7 @@ namespace OilLabData
 
                 fgTrend.SetData(ROW_PARAMETER + i, 0, gblInfo.gAPS[gblInfo.gParmRow[i]].Name + " " 
                     + locUnitRef);
-                fgTrend.SetData(ROW_PARAMETER + i, 1, gblInfo.gParmRow[i]);
+                fgTrend.SetData(ROW_PARAMETER + i, COL_PARM, gblInfo.gParmRow[i]);
                 fgTrend.SetCellStyle(ROW_PARAMETER + i, 0, fgTrend.Styles["CustomStyle4"]);
             }
 
@@ -1033,7 +1019,7 @@ namespace OilLabData
                 {
                     // gParmMap turns a parameter id into its grid row offset, so values land in
                     // the row set up by gParmRow above.
-                    int rw = ROW_PARAMETER + (int)gblInfo.gParmMap[sampleInfo.ParmID[j]];
+                    int rw = ROW_PARAMETER + gblInfo.gParmMap[sampleInfo.ParmID[j]];
                     string parms = sampleInfo.ItemValue[j].ToString(gblInfo.GetDisplayFormat(gblInfo.gAPS[sampleInfo.ParmID[j]].precision));
                     fgTrend.SetData(rw, col, parms);
                     // Only severities above 1 get a colour style; Good and No Alarm cells keep the
@@ -1051,7 +1037,7 @@ namespace OilLabData
 
             // Only flag 0 is set here. The trend tabs set their own flags when their charts are
             // built.
-            gTrendDataLoaded[0] = true;
+            gTrendDataLoaded[T_ALL] = true;
 
         }
 
@@ -1260,7 +1246,7 @@ namespace OilLabData
                 }
                 int sampleKey = (int)fgTrend.GetData(ROW_RECKEY, e.Col);
                 // With LIMS, node type 11 limits edits to the current sample's column.
-                if (gblInfo.NodeType == ROW_PARAMETER &&
+                if (gblInfo.NodeType == (int)TreeNodeType.BATCHSAMPLE &&
                     sampleKey != gblInfo.SampleKey)
                 {
                     e.Cancel = true;
@@ -1305,9 +1291,7 @@ namespace OilLabData
                 case 3: // close window
                     fgTrend.Visible = true;
                     PrintPreview.Visible = false;
-                    Control c = new Control();
-                    EventArgs e = new EventArgs();
-                    ucTrend_Resize( c, e );
+                    ucTrend_Resize( this, EventArgs.Empty );
                     break;
 
                 case 4: // Export to PDF
@@ -1337,7 +1321,7 @@ namespace OilLabData
                     }
                     switch( tabControl.SelectedIndex )
                     {
-                        case 0: // All data
+                        case T_ALL: // All data
 
                             PrintDoc.Clear();
                             PrintDoc.EmfType = System.Drawing.Imaging.EmfType.EmfOnly;
@@ -1384,7 +1368,7 @@ namespace OilLabData
                             // Node type 10 prints one page per key pair from
                             // GetSampleAndPointsKeys. SampleKeys[0] is read before the loop, so
                             // the list must not be empty.
-                            if( gblInfo.NodeType == 10 )
+                            if( gblInfo.NodeType == (int)TreeNodeType.BATCH )
                             {
                                 ArrayList SampleKeys = new ArrayList();
                                 ArrayList PointKeys = new ArrayList();
@@ -1448,13 +1432,13 @@ namespace OilLabData
                             }
                             PrintDoc.EndDoc();
                             break;
-                        case 1: // Wear Trend
+                        case T_WEAR: // Wear Trend
                             PrintTrendReport( 1, "Wear Trend" );
                             break;
-                        case 2: // Contamination Trend
+                        case T_CONTAM: // Contamination Trend
                             PrintTrendReport( 2, "Contamination Trend" );
                             break;
-                        case 3: // Chemistry Trend
+                        case T_CHEM: // Chemistry Trend
                             PrintTrendReport( 4, "Chemistry Trend" );
                             break;
                     }
@@ -1462,7 +1446,6 @@ namespace OilLabData
                     {
                         // The printer settings are a fresh default instance, so output goes to the
                         // default printer.
-                        C1PrintManager printManager = new C1PrintManager();
                         PrinterSettings ps = new PrinterSettings();
                         PrintDoc.Print( ps );
                     }
@@ -1527,16 +1510,14 @@ namespace OilLabData
             if (gblInfo.cbReportStyle)
             {
                 PrintDoc.RenderInlineText(" ");
-                RenderTable TableHdr = new RenderTable(PrintDoc);
-                TableHdr = DefineHeaderTable_Def(8, "");
+                RenderTable TableHdr = DefineHeaderTable_Def(8, "");
                 PrintDoc.RenderBlock(TableHdr);
             }
             if (gblInfo.cbReportStyle3)
             {
                 PrintDoc.Style.FontSize = 6.0f;
                 PrintDoc.RenderInlineText(" ");
-                RenderTable TableHdr = new RenderTable(PrintDoc);
-                TableHdr = DefineHeaderTable_Def(8, "");
+                RenderTable TableHdr = DefineHeaderTable_Def(8, "");
                 PrintDoc.RenderBlock(TableHdr);
             }
             RenderTable TableParms = new RenderTable(PrintDoc);
@@ -1637,7 +1618,7 @@ namespace OilLabData
                 for (j = 0; j <= ROW_OILADDED; j++)
                 {
                     if (fgTrend.Rows[j].Visible &&
-                        j != 6 && j != 7 && j != 5)
+                        j != ROW_CONT && j != ROW_CHEM && j != ROW_WEAR)
                     {
                         tc1 = TableParms.Cells[y, x];
                         tc1.Style.TextAlignHorz = AlignHorzEnum.Right;
@@ -1651,11 +1632,11 @@ namespace OilLabData
             PrintDoc.RenderInlineText(" ");
             // DrawTable returns the number of rows it rendered. The total is used to place the
             // comment box below the tables.
-            tableRows += DrawTable(PrintDoc, "Wear", 5, 1, i, end);
+            tableRows += DrawTable(PrintDoc, "Wear", ROW_WEAR, 1, i, end);
             PrintDoc.RenderInlineText(" ");
-            tableRows += DrawTable(PrintDoc, "Contamination", 6, 2, i, end);
+            tableRows += DrawTable(PrintDoc, "Contamination", ROW_CONT, 2, i, end);
             PrintDoc.RenderInlineText(" ");
-            tableRows += DrawTable(PrintDoc, "Chemistry", 7, 4, i, end);
+            tableRows += DrawTable(PrintDoc, "Chemistry", ROW_CHEM, 4, i, end);
             double ph = Convert.ToSingle(PrintDoc.PageLayout.PageSettings.Height.ConvertUnit(UnitTypeEnum.Document));
             if (gblInfo.cbReportStyle)
             {
@@ -1710,9 +1691,9 @@ namespace OilLabData
             int[] grp0 = new int[3];
             // Status values of the first (reported) sample only. Blank cells become -1 before
             // GetLevel.
-            grp0[0] = Utilities.GetLevel(MinusIfNull(fgTrend.GetData(5, i + COL_SAMPLE)));
-            grp0[1] = Utilities.GetLevel(MinusIfNull(fgTrend.GetData(6, i + COL_SAMPLE)));
-            grp0[2] = Utilities.GetLevel(MinusIfNull(fgTrend.GetData(7, i + COL_SAMPLE)));
+            grp0[0] = Utilities.GetLevel(MinusIfNull(fgTrend.GetData(ROW_WEAR, i + COL_SAMPLE)));
+            grp0[1] = Utilities.GetLevel(MinusIfNull(fgTrend.GetData(ROW_CONT, i + COL_SAMPLE)));
+            grp0[2] = Utilities.GetLevel(MinusIfNull(fgTrend.GetData(ROW_CHEM, i + COL_SAMPLE)));
 
 
             PrintDoc.RenderDirectGraphicsBegin((tableHeight - 40), fromx);
@@ -1829,7 +1810,7 @@ namespace OilLabData
             if (!gblInfo.cbLargeLogo)
             {
                 Font tsf = null;
-                Font tstmp = new Font("Arial", Ytop);
+                Font tstmp = new Font("Arial", 12.0f);
                 Font tsr = new Font("Arial", 6.0f);
                 fromx += Convert.ToInt32(height);
                 height = tstmp.Height;
@@ -2044,8 +2025,6 @@ namespace OilLabData
             PrintDoc.PageLayout.PageSettings.BottomMargin = 432;
 
 
-            Font titleFont = new Font("Arial", 8.0f);
-
             PrintDoc.PageLayout.PageHeader = DefineHeaderTable(Title);
             PrintDoc.PageLayout.PageHeader.Style.Borders.Bottom = LineDef.Default;
             PrintDoc.PageLayout.PageFooter = DefineFooterTable();
@@ -2063,13 +2042,12 @@ namespace OilLabData
             // by sizeMax - 400.
             float sizeMax = Convert.ToSingle(PrintDoc.PageLayout.PageSettings.Height.ConvertUnit(UnitTypeEnum.Document)) / 4f;
             float pageWidth = Convert.ToSingle(PrintDoc.PageLayout.PageSettings.Width.ConvertUnit(UnitTypeEnum.Document));
-            float sizeA4 = pageWidth / 2f;
-            firstTrendRow = gblInfo.SampleList.Count - 1;
+            float halfPageWidth = pageWidth / 2f;
 
             gblInfo.TrendRange(ofsetY, out firstTrendRow, out lastTrendRow, out TrendStart, out TrendEnd);
 
-            int tableWear;
-            int tableHeight;
+            int chartLeft;
+            int chartTop;
             int tableRows = 0;
 
             float[] orig = new float[4];
@@ -2081,18 +2059,18 @@ namespace OilLabData
             string desc;
             DateTime TrendDate;
             bool alignLeft = true;
-            tableWear = (int)(double)PrintDoc.PageLayout.PageSettings.LeftMargin;
-            tableHeight = 1100;
+            chartLeft = (int)(double)PrintDoc.PageLayout.PageSettings.LeftMargin;
+            chartTop = 1100;
             for (i = ROW_PARAMETER; i < fgTrend.Rows.Count; i++)
             {
-                ii = System.Convert.ToInt32(fgTrend.GetData(i, 1));
-                x = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(i, 1))].nflg & flag;
+                ii = System.Convert.ToInt32(fgTrend.GetData(i, COL_PARM));
+                x = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(i, COL_PARM))].nflg & flag;
                 if (x == flag)
                 {
                     desc = BlankIfNull(fgTrend.GetData(i, 0));
                     orig[0] = 0;
                     orig[1] = 0;
-                    orig[2] = sizeA4 + 1800f;
+                    orig[2] = halfPageWidth + 1800f;
                     orig[3] = sizeMax + 600f;
 
                     int pIndex = 0;
@@ -2122,12 +2100,12 @@ namespace OilLabData
                         PrintDoc.AllowNonReflowableDocs = true;
                         PrintDoc.NewPage();
                         tableRows = 0;
-                        tableWear = (int)(double)PrintDoc.PageLayout.PageSettings.LeftMargin;
-                        tableHeight = 1100;
+                        chartLeft = (int)(double)PrintDoc.PageLayout.PageSettings.LeftMargin;
+                        chartTop = 1100;
                         alignLeft = true;
                     }
 
-                    PrintDoc.RenderDirectGraphicsBegin(tableWear, tableHeight);
+                    PrintDoc.RenderDirectGraphicsBegin(chartLeft, chartTop);
                     Graphics DrawObj = PrintDoc.CurrentDirectGraphics;
 
                     DrawObj = DrawBar(DrawObj,
@@ -2140,14 +2118,14 @@ namespace OilLabData
                     // to the next row and counts toward the page limit.
                     if (alignLeft)
                     {
-                        tableWear += Convert.ToInt32(sizeA4);
+                        chartLeft += Convert.ToInt32(halfPageWidth);
                         alignLeft = false;
                     }
                     else
                     {
                         
-                        tableWear = (int)(double)PrintDoc.PageLayout.PageSettings.LeftMargin;
-                        tableHeight = tableHeight + (int)sizeMax - 400;
+                        chartLeft = (int)(double)PrintDoc.PageLayout.PageSettings.LeftMargin;
+                        chartTop = chartTop + (int)sizeMax - 400;
                         alignLeft = true;
                         tableRows++;
                     }
@@ -2185,10 +2163,10 @@ namespace OilLabData
             TableHdr.Cols[0].Width = new Unit( 4400, UnitTypeEnum.Document);
             TableHdr.Cols[1].Width = new Unit( 1800, UnitTypeEnum.Document);
             TableHdr.Rows.Count = 1;
-            TableHdr.CellStyle.FontSize = Xright;
+            TableHdr.CellStyle.FontSize = 10.0f;
             TableHdr.CellStyle.FontBold = true;
             TableCell tc1 = TableHdr.Cells[0, 0];
-            tc1.Style.Font = new Font( "Arial", Ytop, FontStyle.Bold | FontStyle.Italic );
+            tc1.Style.Font = new Font( "Arial", 12, FontStyle.Bold | FontStyle.Italic );
             tc1.Style.TextAlignHorz = AlignHorzEnum.Center;
             tc1.Style.TextAlignVert = AlignVertEnum.Bottom;
             tc1.Text = Title;
@@ -2207,7 +2185,7 @@ namespace OilLabData
             TableHdr.Cols[0].Width = new Unit(14400, UnitTypeEnum.Document);
             TableHdr.Cols[1].Width = new Unit(800, UnitTypeEnum.Document);
             TableHdr.Rows.Count = 1;
-            TableHdr.CellStyle.FontSize = Xright;
+            TableHdr.CellStyle.FontSize = 10.0f;
             TableHdr.CellStyle.FontBold = true;
             TableCell tc1 = TableHdr.Cells[0, 0];
             tc1.Style.Font = new Font("Arial", 14, FontStyle.Bold | FontStyle.Italic);
@@ -2267,7 +2245,7 @@ namespace OilLabData
             TableHdr.Cols[2].Width = new Unit(1400, UnitTypeEnum.Document);
             TableHdr.Cols[3].Width = new Unit(6100, UnitTypeEnum.Document);
             TableHdr.Rows.Count = 3;
-            TableHdr.CellStyle.FontSize = Xright;
+            TableHdr.CellStyle.FontSize = 10.0f;
             TableHdr.CellStyle.FontBold = true;
             TableCell tc1 = TableHdr.Cells[0, 0];
             tc1.SpanCols = 4;
@@ -2653,8 +2631,7 @@ namespace OilLabData
 
             for (int ye = ROW_PARAMETER; ye < fgTrend.Rows.Count; ye++)
             {
-                int yp = System.Convert.ToInt32(fgTrend.GetData(ye, 1));
-                yp = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(ye, 1))].nflg & flag;
+                int yp = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(ye, COL_PARM))].nflg & flag;
                 if (yp == flag)
                 {
                     TableHdr.Rows.Count = ii + 1;
@@ -2774,7 +2751,7 @@ namespace OilLabData
         void fgTrend_MouseMove(object sender, MouseEventArgs e)
         {
             // Comment tooltips show only for node type 11.
-            if (gblInfo.NodeType != ROW_PARAMETER)
+            if (gblInfo.NodeType != (int)TreeNodeType.BATCHSAMPLE)
             {
                 txtToolTip.Visible = false;
                 txtToolTip.Text = "";
@@ -2876,7 +2853,7 @@ namespace OilLabData
             MaxDate = (fgTrend.GetData(ROW_DATE, COL_SAMPLE)).ToString();
             DateTime WDate2 = System.Convert.ToDateTime(MaxDate);
 
-            string TrendKey = (fgTrend.GetData(Row, 0)).ToString();
+            string parmDesc = (fgTrend.GetData(Row, 0)).ToString();
             for (int i = fgTrend.Cols.Count - 1; i >= COL_SAMPLE; i--)
             {
                 pDates.Add(fgTrend.GetData(ROW_DATE, i));
@@ -2892,7 +2869,7 @@ namespace OilLabData
 
             }
 
-            ucDetailTrend1.SetTrendInfo(TrendKey, pDates, pVals);
+            ucDetailTrend1.SetTrendInfo(parmDesc, pDates, pVals);
             ucDetailTrend1.Visible = true;
         }
 
@@ -2940,7 +2917,7 @@ namespace OilLabData
 
             fgPlot.Rows.Count = 20;
 
-            int firstTrendRow = gblInfo.SampleList.Count - 1;
+            int firstTrendRow;
             int lastTrendRow;
 
             
@@ -2965,8 +2942,8 @@ namespace OilLabData
             Color[] PC = new Color[ firstTrendRow - lastTrendRow + 1 ];
             for (i = ROW_PARAMETER; i < fgTrend.Rows.Count; i++)
             {
-                int parm = System.Convert.ToInt32 (fgTrend.GetData(i, 1));
-                x = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(i, 1))].nflg & flag;
+                int parm = System.Convert.ToInt32 (fgTrend.GetData(i, COL_PARM));
+                x = gblInfo.gAPS[System.Convert.ToInt32(fgTrend.GetData(i, COL_PARM))].nflg & flag;
                 if (x == flag)
                 {
                     desc = BlankIfNull(fgTrend.GetData(i, 0));
@@ -3001,8 +2978,8 @@ namespace OilLabData
                     // The bitmap size is converted to document-like units plus margins before
                     // DrawBar scales it. At 96 dpi: 400 / 96 * 1440 + 1500 = 7500 and 150 / 96 *
                     // 1440 + 650 = 2900, which scale to 375 x 145 and fit the 400 x 150 bitmap.
-                    vectorBound[2] = (float)(bitMap.Width / DrawObj.DpiX * 1440 + 1500);
-                    vectorBound[3] = (float)(bitMap.Height / DrawObj.DpiY * 1440 + 650);
+                    vectorBound[2] = bitMap.Width / DrawObj.DpiX * 1440 + 1500;
+                    vectorBound[3] = bitMap.Height / DrawObj.DpiY * 1440 + 650;
                     DrawObj.Clear(Color.White);
                     DrawObj = DrawBar(DrawObj,
                         vectorBound, n, Xn, Yn, PC, desc, TrendStart, TrendEnd, parm,

@@ -124,7 +124,6 @@ namespace C1.C1Preview
 
 	public class RenderImage { public Image Image; }
 	public class ImageAlign { public bool StretchHorz, StretchVert; }
-	public class C1PrintManager { }
 	public class PageArea { public RectangleF Bounds; }
 	public class PageLayouts { public PageLayout Default = new PageLayout(); }
 
